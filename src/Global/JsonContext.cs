@@ -14,12 +14,6 @@ namespace galteVio.Shared.Global
     // List<string> ist dagegen ein bekanntes generisches Konstrukt, das AOT sicher behält
     [ JsonSerializable(typeof(byte[]))]
 
-    // Typeumwandlung (IntToString)
-    [ JsonSerializable(typeof(string), TypeInfoPropertyName = "StringTypeInfo", Converter = typeof(galteVio.Shared.Global.IntConverter))]
-    [ JsonSerializable(typeof(string), TypeInfoPropertyName = "StringSDateTypeInfo", Converter = typeof(galteVio.Shared.Global.DateTimeConverter))]
-    [ JsonSerializable(typeof(string), TypeInfoPropertyName = "StringNType", Converter = typeof(galteVio.Shared.Global.BoolConverter))]
-    [ JsonSerializable(typeof(string), TypeInfoPropertyName = "StringBoolToString", Converter = typeof(galteVio.Shared.Global.BoolStringConverter))]
-
     // AOT-REFLECTION-FIX: List<T> Typen für gebräuchliche Collections explizit deklarieren
 
     // ANWENDUNG UND MODELLE
@@ -28,6 +22,7 @@ namespace galteVio.Shared.Global
     [ JsonSerializable(typeof(List<SharingUsersModel>), TypeInfoPropertyName = "ListSharingUsersModel")]
     [ JsonSerializable(typeof(List<galteVio.Shared.Services.FileData>), TypeInfoPropertyName = "ListvFileDataModel")]
     [ JsonSerializable(typeof(List<BlazorCore.Services.GlobalState.TranslationEntryModel>), TypeInfoPropertyName = "ListTranslationEntryModel")]
+    [ JsonSerializable(typeof(List<BlazorCore.Services.AppState.DownloadAppModel>), TypeInfoPropertyName = "ListDownloadAppModel")]
 
     // CORE UND FRAMEWORK MODELS (DATABASE MODELS)
     [ JsonSerializable(typeof(List<AppParameterModel>), TypeInfoPropertyName = "ListAppParameterModel")]

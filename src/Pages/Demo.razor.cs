@@ -20,13 +20,13 @@ using p11.UI.Services;
 using System.Diagnostics;
 using galteVio.Shared.Pages.Common.Authentication;
 using static BlazorCore.Services.StorageEngine.StorageEngine;
-using static galteVio.Shared.Global.Configuration.ConfigGeneral;
 using JSL = BlazorCore.Services.JsLoader.JsLoader;
 using Lists = BlazorCore.Models.Lists;
 using M = BlazorCore.Models;
 
 namespace galteVio.Shared.Pages;
 
+[Route("/")]
 public class Demo : ComponentBase
 {
 
@@ -290,8 +290,8 @@ public class Demo : ComponentBase
     {
         builder.OpenElement(0, "h1");
         builder.AddAttribute(1, "class", "display-4 p-4 text-white text-center");
-        // An empty title falls back to ApplicationName from the static ConfigGeneral import.
-        builder.AddContent(2, string.IsNullOrEmpty(_title) ? ApplicationName : _title);
+        // An empty title falls back to the configured ApplicationName.
+        builder.AddContent(2, string.IsNullOrEmpty(_title) ? GlobalState.ConfigGeneral.ApplicationName : _title);
         builder.CloseElement();
 
         builder.OpenComponent<AuthorizeView>(3);

@@ -15,6 +15,7 @@ namespace galteVio.Shared.Pages.Common;
 /// Accessibility dropdown whose controls read and write AccessibilityConfig in the app state
 /// directly. The Save button persists those values to platform storage.
 /// </summary>
+[Route("/Accessibility")]
 public class Accessibility : ComponentBase
 {
     [Inject]

@@ -23,6 +23,7 @@ namespace galteVio.Shared.Pages.Common;
 /// literals within each builder or fragment, so diffing can match frames between renders. Don't
 /// compute them or reorder them at runtime.
 /// </summary>
+[Route("/PEdemo")]
 public class PEdemo : ComponentBase
 {
     BlazorCore.Services.Authentication.LoginModel loginModel = new BlazorCore.Services.Authentication.LoginModel();
@@ -126,17 +127,17 @@ public class PEdemo : ComponentBase
         // Each region gives the helper its own sequence space. This lets RenderLegalSection
         // restart its numbers at 0 without clashing with the numbers of this method.
         builder.OpenRegion(36);
-        RenderLegalSection<Imprint>(builder, "Impressum anzeige", "idLanguage1", "languageImprint",
+        RenderLegalSection<ImprintCommon>(builder, "Impressum anzeige", "idLanguage1", "languageImprint",
             LanguageImprint, value => LanguageImprint = value, () => LanguageImprint);
         builder.CloseRegion();
 
         builder.OpenRegion(37);
-        RenderLegalSection<Privacy>(builder, "Datenschutz anzeige", "idLanguage2", "languagePolicy",
+        RenderLegalSection<PrivacyCommon>(builder, "Datenschutz anzeige", "idLanguage2", "languagePolicy",
             LanguagePolicy, value => LanguagePolicy = value, () => LanguagePolicy);
         builder.CloseRegion();
 
         builder.OpenRegion(38);
-        RenderLegalSection<Terms>(builder, "AGB anzeige", "idLanguage3", "languageAGB",
+        RenderLegalSection<TermsCommon>(builder, "AGB anzeige", "idLanguage3", "languageAGB",
             LanguageTerm, value => LanguageTerm = value, () => LanguageTerm);
         builder.CloseRegion();
 

@@ -13,6 +13,7 @@ namespace galteVio.Shared.Pages.Components
     /// Voice chat: each click records one German utterance, shows it, sends it to the chat model,
     /// shows the reply and speaks it. All chat state lives in this instance.
     /// </summary>
+    [Route("/SpeechDemo")]
     public class SpeechDemo : ComponentBase
     {
         private bool isRecording;

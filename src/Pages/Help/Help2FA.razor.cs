@@ -9,6 +9,7 @@ namespace galteVio.Shared.Pages.Help;
 /// Help page for setting up sign-in with an authenticator app. It only picks a language and one of
 /// twelve fixed texts, and passes both to Common.Help for display.
 /// </summary>
+[Route("/Help2FA")]
 public class Help2FA : ComponentBase {
 
    [Inject] protected BlazorCore.Services.Platform.IPlatformBase _platform { get; set; } = default!;

@@ -13,6 +13,7 @@ namespace galteVio.Shared.Pages.Help {
     /// Account help page: resolves a language code, then hands the matching text and that code to
     /// the shared Help component.
     /// </summary>
+    [Route("/HelpAccount")]
     public class HelpAccount : ComponentBase {
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace galteVio.Shared.Pages.Help
     /// Help page for exporting and importing data. It resolves a language once, fills Body with the
     /// matching text, and hands both to the shared Help component to render.
     /// </summary>
+    [Route("/HelpExportImport")]
     public class HelpExportImport : ComponentBase
     {
         [Inject] protected IPlatformBase _platform { get; set; } = default!;

@@ -19,6 +19,7 @@ namespace galteVio.Shared.Pages.Help
     /// This is a help page for the settings screen. It resolves a display language once per
     /// parameter set and passes the matching localized body to the shared Help component.
     /// </summary>
+    [Route("/HelpSettings")]
     public class HelpSettings : ComponentBase
     {
         #region InjectedProperties   

@@ -13,6 +13,7 @@ namespace galteVio.Shared.Pages.Help
     /// Help page for to-do entries. It settles on a language code, picks the matching help text and
     /// passes both to the shared Help component, which does the rendering.
     /// </summary>
+    [Route("/HelpTodo")]
     public class HelpTodo : ComponentBase
     {
         [Inject] protected IPlatformBase _platform { get; set; }

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 
 namespace galteVio.Shared.Pages.Common.Authentication
 {
+    [Route("/AuthenticationError/{ErrorCode}")]
     public partial class AuthenticationError : ComponentBase
     {
         [Parameter]

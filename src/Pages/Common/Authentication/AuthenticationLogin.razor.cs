@@ -160,7 +160,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
 
                 if (_appState != null && _appState.StorageLocation == BlazorCore.Services.AppState.STORAGE_LOCATION.Local)
                 {
-                    __builder2.OpenComponent<Component>(42);
+                    __builder2.OpenComponent<global::galteVio.Shared.Pages.Common.Platform.StorageLocation>(42);
                     __builder2.CloseComponent();
                 }
 

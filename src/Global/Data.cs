@@ -1,0 +1,28 @@
+using System.Text.Json;
+using BlazorCore.Models;
+using BlazorCore.Services.AppState;
+using BlazorCore.Services.GlobalState;
+
+namespace galteVio.Shared.Global;
+
+/// <summary>The app's data set: the translation table for T() (Global/translations.json, per language
+/// code the English text and its translation), the version history and the user settings.</summary>
+public static class Data
+{
+    public static DatasetModel Dataset { get; } = new()
+    {
+        Translations = LoadTranslations(),
+        VersionChangeLog =
+        [
+            new() { Version = "1.0.0", Date = "2026-12-13", ChangeLog = "First release." },
+        ],
+    };
+
+    private static List<TranslationEntryModel> LoadTranslations()
+    {
+        using var stream = typeof(Data).Assembly.GetManifestResourceStream("galteVio.Shared.Global.translations.json")!;
+        var table = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(stream) ?? [];
+        return [.. table.SelectMany(language => language.Value.Select(entry =>
+            new TranslationEntryModel { Language = language.Key, Key = entry.Key, Value = entry.Value }))];
+    }
+}

@@ -1,0 +1,6 @@
+namespace galteVio.Shared.Services;
+
+/// <summary>A file the app handles; registered for JSON in Global.JsonContext.</summary>
+public class FileData
+{
+}

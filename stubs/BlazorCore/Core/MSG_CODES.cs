@@ -1,0 +1,33 @@
+// Stand-in for BlazorCore's MSG_CODES: the message codes the data store puts into out_err and the
+// login/error screens map to texts (parsed from names or numbers, so the values are fixed).
+namespace BlazorCore;
+
+public enum MSG_CODES
+{
+    INFO_EMPTY = 0,
+    INFO_OFFLINE = 1,
+    Alias_Is_Already_Taken = 2,
+    LOGIN_2FA_MISSING = 10,
+    LOGIN_NO_ACCOUNT = 11,
+    LOGIN_ATTEMPTS_EXCEEDED = 12,
+    LOGIN_NO_OTP_CODE = 13,
+    LOGIN_RESET_ATTEMPTS = 14,
+    LOGIN_2FA_FAILED = 15,
+    LOGIN_NO_OTP_RESULTS = 16,
+    LOGIN_2FA_DISABLED_FAILED = 17,
+    LOGIN_MISSING_ACCOUNT_HASH_OR_PASSWORD_HASH = 18,
+    LOGIN_GENERATION_OF_SECRET_OTP_KEY_FAILED = 19,
+    LOGIN_WRONG_RETURN_TYPE = 20,
+    LOGIN_NO_RESULTS = 21,
+    SQLITE_EXCEPTION_JSON_DATA_STRING_EMPTY = 30,
+    SQLITE_EXCEPTION_DATA_ALREADY_EXISTS = 31,
+    SQLITE_EXCEPTION_NOT_HANDLED = 32,
+    SQLITE_NO_CONNECTION = 33,
+    SQLITE_NO_RESULTS = 34,
+    FEEDBACK_WRONG_REQUEST = 40,
+    FEEDBACK_WRONG_RESULTS = 41,
+    STORE_URLS_WRONG_REQUEST = 42,
+    STORE_URLS_WRONG_RESULTS = 43,
+    POOLING_ID_NOT_FOUND = 50,
+    EXTERNAL_LOGIN_UID_NOT_FOUND = 51,
+}

@@ -1,0 +1,217 @@
+// Stand-in for BlazorCore's AppState service (one per circuit): holds the state, looks up translations
+// in the app's data set, logs through ILogger and raises OnChange on every update.
+using BlazorCore.Models;
+using BlazorCore.Services.EventAggregator;
+using BlazorCore.Services.GlobalState;
+using BlazorCore.Services.Platform;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Logging;
+using Microsoft.JSInterop;
+using p11.UI;
+
+namespace BlazorCore.Services.AppState;
+
+public class AppState(IPlatformBase platform, IPlatformStorageBase platformStorage, IGlobalStateBase globalState,
+    IEventAggregator eventAggregator, NavigationManager navigation, ILogger<AppState> logger) : IAppStateBase
+{
+    private Dictionary<string, string> _translations = [];
+    private IJSRuntime? _jsRuntime;
+
+    public event Action? OnChange;
+
+    public APP_LOADING_STATUS AppLoadingStatus { get; set; } = APP_LOADING_STATUS.ApplicationStart;
+    public string? SelectedLanguage { get; private set; }
+    public LTR_RTL LtrRtl { get; private set; } = LTR_RTL.LTR;
+    public bool IsAuthenticated { get; private set; }
+    public bool IsCloudConnected { get; private set; }
+    public bool IsInternetConnected => IsCloudConnected;
+    public bool IsPhone { get; private set; }
+    public bool IsRootPageLoaded { get; private set; }
+    public bool Is2FAActivated { get; private set; }
+    public bool? IsNativeApp { get; private set; }
+    public NativeDevice NativeDeviceType { get; private set; } = NativeDevice.Browser;
+    public STORAGE_LOCATION StorageLocation { get; private set; } = STORAGE_LOCATION.none;
+    public string UserAccount { get; private set; } = string.Empty;
+    public string UnixTS { get; private set; } = string.Empty;
+    public string DeviceId { get; private set; } = string.Empty;
+    public string IdP { get; private set; } = string.Empty;
+    public string Alias { get; private set; } = string.Empty;
+    public string AliasImg { get; private set; } = string.Empty;
+    public string LocalSqLiteDbPath { get; set; } = string.Empty;
+    public CatalogModel Catalog { get; private set; } = new();
+    public DatasetModel Data { get; private set; } = new();
+    public AppInfoModel AppInfo { get; } = new() { StartTime = DateTime.Now };
+    public AccessibilityConfigModel AccessibilityConfig { get; } = new();
+    public List<SettingMetadataModel> SettingsMeta => Data.SettingsMeta;
+
+    private void Changed() => OnChange?.Invoke();
+
+    public string T(string key)
+    {
+        if (string.IsNullOrEmpty(key)) return key;
+        return _translations.TryGetValue(key, out var text) ? text : key;
+    }
+
+    public Task Log(string message, AppLogLevel level = AppLogLevel.Info, object? data = null)
+    {
+        logger.LogInformation("[{Level}] {Message} {Data}", level, message,
+            data is null or string ? data : System.Text.Json.JsonSerializer.Serialize(data));
+        return Task.CompletedTask;
+    }
+
+    public Task Error(string message, Exception? ex = null)
+    {
+        logger.LogError(ex, "{Message}", message);
+        return Task.CompletedTask;
+    }
+
+    public bool IsLogLevel(AppLogLevel level) => globalState.ConfigGeneral.IsDebugEnabled;
+
+    public Task Initialize(IJSRuntime jsRuntime)
+    {
+        _jsRuntime = jsRuntime;
+        AppInfo.Name = globalState.ConfigGeneral.ApplicationName;
+        return Task.CompletedTask;
+    }
+
+    public void GlobalInit(CatalogModel catalog, DatasetModel dataset)
+    {
+        Catalog = catalog;
+        Data = dataset;
+        AppInfo.Name = globalState.ConfigGeneral.ApplicationName;
+    }
+
+    public void UpdateAppLoadingStatus(APP_LOADING_STATUS status)
+    {
+        AppLoadingStatus = status;
+        if (status == APP_LOADING_STATUS.READY) IsRootPageLoaded = true;
+        Changed();
+    }
+
+    /// <summary>Loads the assets of the app (the translations of the chosen language), then shows it.</summary>
+    public async Task LoadInitAppAsync()
+    {
+        AppInfo.StartTime = DateTime.Now;
+        UpdateAppLoadingStatus(APP_LOADING_STATUS.LOADING_ASSETS);
+        await LoadTranslations(true, SelectedLanguage ?? globalState.ConfigGeneral.DefaultLanguage);
+        UpdateAppLoadingStatus(APP_LOADING_STATUS.READY);
+        eventAggregator.RoutesStateHasChanged();
+    }
+
+    public void tryReloadApp()
+    {
+        UpdateAppLoadingStatus(APP_LOADING_STATUS.RELOADING_APP);
+        eventAggregator.RoutesStateHasChanged();
+        navigation.NavigateTo(navigation.Uri, forceLoad: true);
+    }
+
+    public Task UpdateIsNativeApp()
+    {
+        IsNativeApp = PlatformService.IsNative(platform.GetCurrPlatform());
+        Changed();
+        return Task.CompletedTask;
+    }
+
+    public bool HasIsNativeApp() => IsNativeApp.HasValue;
+
+    public void UpdateIsPhoneOrDesktop()
+    {
+        var current = platform.GetCurrPlatform();
+        IsPhone = current is PLATFORMS.ANDROID or PLATFORMS.IOS;
+        Changed();
+    }
+
+    public void UpdateNativeDeviceType()
+    {
+        NativeDeviceType = platform.GetCurrPlatform() switch
+        {
+            PLATFORMS.ANDROID => NativeDevice.ANDROID_PHONE,
+            PLATFORMS.IOS => NativeDevice.IOS_PHONE,
+            PLATFORMS.Wasm => NativeDevice.Browser,
+            _ => NativeDevice.UNKNOWN,
+        };
+        Changed();
+    }
+
+    public void UpdateIsCloudConnected(bool isConnected)
+    {
+        IsCloudConnected = isConnected;
+        Changed();
+    }
+
+    public void HideModalNativeHeaderFooter(bool hide)
+    {
+        _ = _jsRuntime?.InvokeVoidAsync("pE_Web.hideNativeHeaderFooter", hide);
+    }
+
+    public async Task LoadStorageLocation()
+    {
+        var stored = await platformStorage.GetAsync(Catalog.LocalStorage?.storagelocation + globalState.ConfigGeneral.ApplicationName);
+        StorageLocation = int.TryParse(stored?.out_value_str, out var value) && Enum.IsDefined(typeof(STORAGE_LOCATION), value)
+            ? (STORAGE_LOCATION)value
+            : STORAGE_LOCATION.none;
+        Changed();
+    }
+
+    public void UpdateStorageLocation(STORAGE_LOCATION location)
+    {
+        StorageLocation = location;
+        Changed();
+    }
+
+    public bool HasSelectedLanguage() => !string.IsNullOrEmpty(SelectedLanguage);
+
+    public void UpdateSelectedLanguage(string language)
+    {
+        SelectedLanguage = language;
+        AccessibilityConfig.SelectedLanguage = language;
+        Changed();
+    }
+
+    public void UpdateLtrRtl(LTR_RTL ltrRtl)
+    {
+        LtrRtl = ltrRtl;
+        Changed();
+    }
+
+    public Task LoadTranslations(bool force, string language)
+    {
+        if (force || SelectedLanguage != language || _translations.Count == 0)
+        {
+            _translations = Data.Translations
+                .Where(t => string.Equals(t.Language, language, StringComparison.OrdinalIgnoreCase))
+                .GroupBy(t => t.Key)
+                .ToDictionary(g => g.Key, g => g.Last().Value);
+        }
+        UpdateSelectedLanguage(language);
+        return Task.CompletedTask;
+    }
+
+    public bool HasUserAccount() => !string.IsNullOrEmpty(UserAccount);
+
+    public void UpdateUserAccount(string account) { UserAccount = account; Changed(); }
+    public void UpdateUnixTS(string unixTS) { UnixTS = unixTS; Changed(); }
+    public void InitializeUnixTSUser(string unixTS) { UnixTS = unixTS; Changed(); }
+    public void InitializeUnixTSDeviceId(string deviceId) { DeviceId = deviceId; Changed(); }
+    public void UpdateIdP(string idp) { IdP = idp; Changed(); }
+    public void UpdateAlias(string alias) { Alias = alias; Changed(); }
+    public void UpdateAliasImg(string aliasImg) { AliasImg = aliasImg; Changed(); }
+
+    /// <summary>Set by the app initializer from the signed-in user.</summary>
+    public void UpdateAuthentication(bool isAuthenticated, bool is2FAActivated)
+    {
+        IsAuthenticated = isAuthenticated;
+        Is2FAActivated = is2FAActivated;
+        Changed();
+    }
+
+    public void ResetUserCredential()
+    {
+        IsAuthenticated = false;
+        Is2FAActivated = false;
+        UserAccount = UnixTS = IdP = Alias = AliasImg = string.Empty;
+        Changed();
+    }
+
+    public string GenerateUniqueId() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString() + Random.Shared.Next(100, 999);
+}

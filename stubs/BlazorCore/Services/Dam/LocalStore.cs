@@ -1,0 +1,34 @@
+// Stand-in for BlazorCore's local store on the web: the same commands on tables kept in memory
+// (LOCAL_STORAGE_TYPE.MEMORY) or in a JSON file per user (JSON_HYBRID), see IJsonHybridStorageBase.
+using System.Text.Json;
+using BlazorCore.Services.GlobalState;
+using BlazorCore.Services.JsonHybridStorage;
+
+namespace BlazorCore.Services.Dam;
+
+public interface ILocalStore : IDataStore
+{
+    Task Clear();
+    Task Load();
+}
+
+public class JsonLocalStore(IGlobalStateBase globalState, IJsonHybridStorageBase jsonStorage) : TableStore, ILocalStore
+{
+    private string? FilePath => globalState.ConfigGeneral.LocalStorageType == LOCAL_STORAGE_TYPE.JSON_HYBRID ? jsonStorage.FilePath : null;
+
+    protected override async Task Persist()
+    {
+        if (FilePath is { } path)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+            await File.WriteAllTextAsync(path, JsonSerializer.Serialize(Tables));
+        }
+    }
+
+    public async Task Load()
+    {
+        Tables = FilePath is { } path && File.Exists(path)
+            ? JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string?>>>>(await File.ReadAllTextAsync(path)) ?? []
+            : [];
+    }
+}

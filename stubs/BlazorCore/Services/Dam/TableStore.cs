@@ -1,0 +1,40 @@
+// Part of the data-store stand-in: tables of rows (column -> value) and the "Verb>>Table" commands the
+// app sends, executed against them. The cloud stand-in and the local stores share this executor.
+namespace BlazorCore.Services.Dam;
+
+public abstract class TableStore : IDataStore
+{
+    private readonly SemaphoreSlim _lock = new(1, 1);
+    protected Dictionary<string, List<Dictionary<string, string?>>> Tables { get; set; } = [];
+
+    protected List<Dictionary<string, string?>> Table(string name) =>
+        Tables.TryGetValue(name, out var rows) ? rows : Tables[name] = [];
+
+    /// <summary>Writes the tables wherever the store keeps them.</summary>
+    protected virtual Task Persist() => Task.CompletedTask;
+
+    public async Task<StoreResult> Execute(string command, IReadOnlyDictionary<string, string?> parameters)
+    {
+        await _lock.WaitAsync();
+        try
+        {
+            if (!StoreCommands.All.TryGetValue(command, out var handler))
+                return new StoreResult { Error = $"Unknown command: {command}" };
+            var result = handler(this, parameters);
+            await Persist();
+            return result;
+        }
+        finally
+        {
+            _lock.Release();
+        }
+    }
+
+    internal List<Dictionary<string, string?>> Rows(string table) => Table(table);
+
+    public async Task Clear()
+    {
+        Tables.Clear();
+        await Persist();
+    }
+}

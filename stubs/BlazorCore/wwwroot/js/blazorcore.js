@@ -1,0 +1,54 @@
+// Stand-in for the script of the BlazorCore library: the browser side of the platform, start-up and
+// connectivity services (pE_Web, pE_Common).
+window.pE_Common = {
+    debug: false,
+    setDebugMode: function (enabled) { window.pE_Common.debug = !!enabled; }
+};
+
+window.pE_Web = {
+    // A browser page is ready as soon as the script runs; a native web view would call back later.
+    registerWebViewReadyCallback: function (dotNetRef) {
+        setTimeout(function () { dotNetRef.invokeMethodAsync('OnWebViewReady'); }, 0);
+    },
+    setRtl: function (isRtl) { document.documentElement.dir = isRtl ? 'rtl' : 'ltr'; },
+    initPlatform: function (name) { document.body.dataset.platform = name; },
+    hideNativeHeaderFooter: function (hide) { document.body.classList.toggle('native-modal-open', !!hide); },
+    // The native back button: the shell stand-in calls pE_Web.nativeBack() (bound to Alt+ArrowLeft).
+    registerNativeBack: function (dotNetRef) {
+        window.pE_Web.nativeBackRef = dotNetRef;
+        document.addEventListener('keydown', function (e) {
+            if (e.altKey && e.key === 'ArrowLeft') { e.preventDefault(); window.pE_Web.nativeBack(); }
+        });
+    },
+    nativeBack: function () {
+        var ref = window.pE_Web.nativeBackRef;
+        if (ref) { ref.invokeMethodAsync('HandleNativeBack', history.length > 1); }
+    },
+    shareText: async function (title, text) {
+        if (navigator.share) { await navigator.share({ title: title, text: text }); }
+        else { await navigator.clipboard.writeText(text); }
+    },
+    cloudConnectivity: {
+        handler: null,
+        init: function (dotNetRef) {
+            var self = window.pE_Web.cloudConnectivity;
+            self.dispose();
+            self.handler = function () { dotNetRef.invokeMethodAsync('OnBrowserInternetChanged', navigator.onLine); };
+            window.addEventListener('online', self.handler);
+            window.addEventListener('offline', self.handler);
+        },
+        dispose: function () {
+            var self = window.pE_Web.cloudConnectivity;
+            if (self.handler) {
+                window.removeEventListener('online', self.handler);
+                window.removeEventListener('offline', self.handler);
+                self.handler = null;
+            }
+        }
+    },
+    otpFocus: {
+        focusElement: function (el) { if (el) { el.focus(); if (el.select) el.select(); } },
+        focusNext: function (el) { window.pE_Web.otpFocus.focusElement(el); },
+        focusPrev: function (el) { window.pE_Web.otpFocus.focusElement(el); }
+    }
+};

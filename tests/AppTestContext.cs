@@ -1,0 +1,55 @@
+using Bunit;
+using Bunit.TestDoubles;
+using galteVio.Web;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
+
+namespace galteVio.Tests;
+
+/// <summary>
+/// A bUnit context joined as the program joins the app: the host's service registration, an interactive
+/// renderer, a signed-out user, and a browser whose localStorage and script callbacks are emulated.
+/// </summary>
+public class AppTestContext : BunitContext
+{
+    public Dictionary<string, string> Storage { get; } = [];
+    public BunitAuthorizationContext Auth { get; }
+
+    public AppTestContext(string platform = "Wasm")
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "galteVio-tests", Guid.NewGuid().ToString("N"));
+        Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
+        {
+            ["Platform"] = platform,
+            ["LocalDataFolder"] = Path.Combine(folder, "data"),
+            ["MailDropFolder"] = Path.Combine(folder, "maildrop"),
+        }).Build());
+        Services.AddLogging();
+        Services.AddGalteVioServices();
+        Auth = AddAuthorization();
+        SetRendererInfo(new RendererInfo("Server", true));
+
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        JSInterop.AddInvocationHandler(new Handler<string?>("localStorage.getItem", i => Storage.GetValueOrDefault((string)i.Arguments[0]!)));
+        JSInterop.AddInvocationHandler(new Handler<object>("localStorage.setItem", i => Storage[(string)i.Arguments[0]!] = (string)i.Arguments[1]!));
+        JSInterop.AddInvocationHandler(new Handler<object>("localStorage.removeItem", i => Storage.Remove((string)i.Arguments[0]!)));
+        JSInterop.AddInvocationHandler(new Handler<object>("pE_Web.registerWebViewReadyCallback", i =>
+            i.Arguments[0]!.GetType().GetProperty("Value")!.GetValue(i.Arguments[0])!.GetType().GetMethod("OnWebViewReady")!
+                .Invoke(i.Arguments[0]!.GetType().GetProperty("Value")!.GetValue(i.Arguments[0]), null)!));
+    }
+
+    /// <summary>Answers one JS function from the emulated browser.</summary>
+    private sealed class Handler<T>(string identifier, Func<JSRuntimeInvocation, object?> answer)
+        : JSRuntimeInvocationHandlerBase<T>(i => i.Identifier == identifier, false)
+    {
+        public override bool IsVoidResultHandler => typeof(T) == typeof(object);
+
+        protected override Task<T> HandleAsync(JSRuntimeInvocation invocation)
+        {
+            var result = answer(invocation);
+            return Task.FromResult(result is T value ? value : default!);
+        }
+    }
+}
