@@ -32,6 +32,7 @@ app.MapPost("/api/logout", async (HttpContext context, string? returnUrl) =>
     await context.SignOutAsync(CookieAuthenticationDefaults.AuthenticationScheme);
     return Results.LocalRedirect(string.IsNullOrEmpty(returnUrl) ? "/" : returnUrl);
 }).DisableAntiforgery();
+app.MapAuthEndpoints();
 app.MapRazorComponents<App>().AddInteractiveServerRenderMode()
     .AddAdditionalAssemblies(typeof(galteVio.Shared.Routes).Assembly);
 

@@ -582,7 +582,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                     if (enabled2FA && Login.Register == false)
                     {
                         this.StateHasChanged();
-                        (string otpUserInput, string backupCode, string, string) result = await _messageBoxService.ShowAsync<Otp.Otp, (string, string, string, string)>(new { Login.Account, Login.Password, JumpDelayInSec = 150, stateData }, string.IsNullOrEmpty(stateData) ? _appState.T("OTP Code") : _appState.T("PIN"), CssClassModalContent = "tpc-form-bg-01", false);
+                        (string otpUserInput, string backupCode, string, string) result = await _messageBoxService.ShowAsync<Otp.Otp, (string, string, string, string)>(new { EmailHash = Login.Account, PasswordHash = Login.Password, FocusDelayMilliseconds = 150, Pin = stateData }, string.IsNullOrEmpty(stateData) ? _appState.T("OTP Code") : _appState.T("PIN"), CssClassModalContent = "tpc-form-bg-01", false);
 
                         if (result.otpUserInput != null)
                         {
@@ -1145,7 +1145,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
             if (await _otp.CheckServerLoginState(otpParameters) == true)
             {
                 //2FA OTP
-                var result = await _messageBoxService.ShowAsync<Otp.Otp, (string, string, string, string)>(new { Login.Account, Login.Password, JumpDelayInSec = 150 }, "2FA", CssClassModalContent = "tpc-form-bg-01", true);
+                var result = await _messageBoxService.ShowAsync<Otp.Otp, (string, string, string, string)>(new { EmailHash = Login.Account, PasswordHash = Login.Password, FocusDelayMilliseconds = 150 }, "2FA", CssClassModalContent = "tpc-form-bg-01", true);
 
                 if (result.Item1 != null)
                 {

@@ -31,7 +31,7 @@ public class DamService(CloudStore cloud, ILocalStore local, IAppStateBase appSt
     private async Task<StoreResult> Run(IDictionary<string, string?> parameters)
     {
         var command = parameters.TryGetValue("@Case_", out var c) ? c ?? string.Empty : string.Empty;
-        var args = parameters.Where(p => p.Key.StartsWith('@') && p.Key != "@Case_").ToDictionary(p => p.Key, p => p.Value);
+        var args = parameters.Where(p => p.Key != "@Case_" && !p.Key.StartsWith("cmd_")).ToDictionary(p => p.Key, p => p.Value);
         bool useCloud = !parameters.ContainsKey("cmd_no_cloud") && appState.StorageLocation != STORAGE_LOCATION.LOCAL;
         bool useLocal = !parameters.ContainsKey("cmd_no_local") && appState.StorageLocation is STORAGE_LOCATION.LOCAL or STORAGE_LOCATION.CLOUD_LOCAL
             || parameters.ContainsKey("cmd_no_cloud");
