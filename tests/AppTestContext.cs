@@ -54,3 +54,10 @@ public class AppTestContext : BunitContext
         }
     }
 }
+
+/// <summary>The host itself, for its endpoints, with its stores in a folder of its own.</summary>
+public class TestHost : Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactory<Program>
+{
+    protected override void ConfigureWebHost(Microsoft.AspNetCore.Hosting.IWebHostBuilder builder) =>
+        builder.UseSetting("LocalDataFolder", Directory.CreateTempSubdirectory().FullName);
+}

@@ -14,7 +14,7 @@ using p11.UI;
 namespace galteVio.Tests;
 
 /// <summary>The web sign-in: the host's login, provider and logout endpoints, and the components around them.</summary>
-public class SignInTests(WebApplicationFactory<Program> host) : IClassFixture<WebApplicationFactory<Program>>
+public class SignInTests(TestHost host) : IClassFixture<TestHost>
 {
     private const string Secret = "JBSWY3DPEHPK3PXP";
     private readonly HttpClient _client = host.CreateClient(new() { AllowAutoRedirect = false, HandleCookies = false });
