@@ -6,7 +6,8 @@ using BlazorCore.Services.GlobalState;
 namespace galteVio.Shared.Global;
 
 /// <summary>The app's data set: the translation table for T() (Global/translations.json, per language
-/// code the English text and its translation), the version history and the user settings.</summary>
+/// code the English text and its translation), the version history and the user settings (their editors on
+/// AppStateSettings; the storage mode's values are the STORAGE_LOCATION numbers).</summary>
 public static class Data
 {
     public static DatasetModel Dataset { get; } = new()
@@ -15,6 +16,15 @@ public static class Data
         VersionChangeLog =
         [
             new() { Version = "1.0.0", Date = "2026-12-13", ChangeLog = "First release." },
+        ],
+        SettingsMeta =
+        [
+            new() { ParaName = "StorageMode", ParaType = SETTINGS_TYPE.SELECT, Label = "Storage location", Desc = "Where your data is kept.",
+                    ValTempl = "0,Cloud and local;1,Cloud;2,Local", ValStr = "1" },
+            new() { ParaName = "Signature", ParaType = SETTINGS_TYPE.INPUT, Label = "Signature", Desc = "Added to the texts you share." },
+            new() { ParaName = "AccentColor", ParaType = SETTINGS_TYPE.COLOR_PICKER, Label = "Accent color", Desc = "Color of your items.", ValStr = "#0d6efd" },
+            new() { ParaName = "Reminders", ParaType = SETTINGS_TYPE.TOGGLE, Label = "Reminders", Desc = "Notify me when an item is due." },
+            new() { ParaName = "ConfirmDelete", ParaType = SETTINGS_TYPE.CHECKBOX, Label = "Ask before deleting", Desc = "Ask before an item is deleted.", ValBool = true },
         ],
     };
 

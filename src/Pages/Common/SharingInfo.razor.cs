@@ -410,6 +410,7 @@ namespace galteVio.Shared.Pages.Common
                             DisplayName = entry.Alias ?? string.Empty,
                         });
                     }
+                    this.JsonSharingUsers = System.Text.Json.JsonSerializer.Serialize(sharingUsers);
                 }
             }
             catch (Exception ex)

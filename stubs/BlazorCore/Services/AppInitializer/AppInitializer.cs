@@ -1,8 +1,11 @@
 // Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
-// starts, and reloads the user settings after they are saved.
+// starts, loads the user's saved settings (AppParameter rows of scope "set") at the start and again after
+// they are saved.
 using System.Reflection;
+using BlazorCore.Models;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Authentication;
+using BlazorCore.Services.Dam;
 using BlazorCore.Services.GlobalState;
 using BlazorCore.Services.Platform;
 
@@ -15,7 +18,7 @@ public interface IAppInitializerBase
 }
 
 public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalState, IPlatformStorageBase platformStorage,
-    IAuthenticationBase authentication) : IAppInitializerBase
+    IAuthenticationBase authentication, IDamBase dam) : IAppInitializerBase
 {
     public async Task<bool> AppInitializeAsync(Assembly assembly, bool loadLanguage, bool loadUser, bool loadSettings, bool checkToken)
     {
@@ -39,8 +42,25 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
                 appState.UpdateAuthentication(true, user.FindFirst("2FA")?.Value == "1");
             }
         }
+        if (loadSettings) await LoadSettings();
         return true;
     }
 
-    public Task InitializeAfterSavingAsync() => Task.CompletedTask;
+    public Task InitializeAfterSavingAsync() => LoadSettings();
+
+    private async Task LoadSettings()
+    {
+        if (string.IsNullOrEmpty(appState.UnixTS)) return;
+        var saved = await dam.ReadData<AppParameterModel>(new()
+        {
+            ["@Case_"] = "SelectSettings>>AppParameter", ["@AuthUsers_UnixTS"] = appState.UnixTS, ["@Scope"] = "set",
+        });
+        foreach (var row in saved?.out_list ?? [])
+        {
+            if (appState.SettingsMeta.FirstOrDefault(s => s.ParaName == row.ParameterName) is not { } setting) continue;
+            if (setting.ParaType is SETTINGS_TYPE.TOGGLE or SETTINGS_TYPE.CHECKBOX) setting.ValBool = row.ParameterValue == "1";
+            else setting.ValStr = row.ParameterValue;
+            setting.ResetChanged();
+        }
+    }
 }

@@ -42,7 +42,8 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     public DatasetModel Data { get; private set; } = new();
     public AppInfoModel AppInfo { get; } = new() { StartTime = DateTime.Now };
     public AccessibilityConfigModel AccessibilityConfig { get; } = new();
-    public List<SettingMetadataModel> SettingsMeta => Data.SettingsMeta;
+    // The user's own copy of the data set's settings, filled with the saved values by the app initializer.
+    public List<SettingMetadataModel> SettingsMeta { get; private set; } = [];
 
     private void Changed() => OnChange?.Invoke();
 
@@ -78,6 +79,7 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     {
         Catalog = catalog;
         Data = dataset;
+        SettingsMeta = [.. dataset.SettingsMeta.Select(s => (SettingMetadataModel)s.Clone())];
         AppInfo.Name = globalState.ConfigGeneral.ApplicationName;
     }
 
