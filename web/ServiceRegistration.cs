@@ -42,7 +42,7 @@ public static class ServiceRegistration
         services.AddScoped<IOtpBase, OtpService>();
         services.AddScoped<IEmailBase, EmailService>();
         services.AddScoped<ILocalNotification, LocalNotificationService>();
-        services.AddScoped(_ => new HttpClient());
+        services.AddScoped(_ => new HttpClient(new Microsoft.CognitiveServices.Speech.ChatCompletionStandIn()));
 
         services.AddScoped<IMessageBoxService, MessageBoxService>();
         services.AddScoped<IToastService, ToastService>();

@@ -144,8 +144,8 @@ public class PEdemo : ComponentBase
         builder.OpenElement(39, "div");
         builder.AddAttribute(40, "class", "col-12 col-md-6 mx-auto");
         builder.AddMarkupContent(41, "<h3>Einstellungen</h3>\r\n            ");
-        builder.OpenElement(42, "BlazorCore.Services.AppState.AppStateSettings");
-        builder.CloseElement();
+        builder.OpenComponent<global::galteVio.Shared.Pages.Common.AppState.AppStateSettings>(42);
+        builder.CloseComponent();
         builder.CloseElement();
         builder.AddMarkupContent(43, "\r\n        <br> <hr> <br>\r\n\r\n\r\n        ");
 

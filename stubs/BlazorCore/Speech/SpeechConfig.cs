@@ -1,18 +1,32 @@
-// Stand-in for the Azure Speech SDK (Microsoft.CognitiveServices.Speech), which is not available
-// here: the settings of a speech session.
+// Stand-in for the speech SDK (Microsoft.CognitiveServices.Speech); the speech service can't be had here.
+// In place of the microphone and the loudspeaker it uses two files in the folder named by the
+// environment variable SPEECH_STANDIN_DIR (default "speech" in the working folder): each recognition takes
+// the next line of input.txt as the utterance heard, each synthesis appends its text to spoken.txt.
 namespace Microsoft.CognitiveServices.Speech;
 
 public class SpeechConfig
 {
-    private SpeechConfig(string region) => Region = region;
+    internal static string Folder => Environment.GetEnvironmentVariable("SPEECH_STANDIN_DIR") ?? "speech";
 
-    internal string Region { get; }
     public string SpeechRecognitionLanguage { get; set; } = "en-US";
-    public string SpeechSynthesisVoiceName { get; set; } = "";
+    public string SpeechSynthesisVoiceName { get; set; } = string.Empty;
 
-    public static SpeechConfig FromSubscription(string subscriptionKey, string region) => new(region);
+    public static SpeechConfig FromSubscription(string subscriptionKey, string region) => new();
+}
 
-    // The reason every request of this stand-in ends as Canceled.
-    internal string Unavailable(string what) =>
-        $"{what} is not available here: this build has no Azure Speech SDK, so the service in region '{Region}' is not contacted.";
+public enum ResultReason { NoMatch, Canceled, RecognizedSpeech, SynthesizingAudioCompleted }
+
+public class SpeechRecognitionResult
+{
+    internal SpeechRecognitionResult(ResultReason reason, string text) => (Reason, Text) = (reason, text);
+
+    public ResultReason Reason { get; }
+    public string Text { get; }
+}
+
+public class SpeechSynthesisResult
+{
+    internal SpeechSynthesisResult(ResultReason reason) => Reason = reason;
+
+    public ResultReason Reason { get; }
 }

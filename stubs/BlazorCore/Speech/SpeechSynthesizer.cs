@@ -1,12 +1,15 @@
-// Stand-in for the Azure Speech SDK's SpeechSynthesizer (Microsoft.CognitiveServices.Speech): no
-// speech service is available here, so synthesis ends Canceled and nothing is played.
+// Stand-in for the speech SDK's synthesizer: what it would say is appended to spoken.txt in the
+// stand-in's folder (see SpeechConfig), with the voice's name.
 namespace Microsoft.CognitiveServices.Speech;
 
 public sealed class SpeechSynthesizer(SpeechConfig config) : IDisposable
 {
-    public Task<SpeechSynthesisResult> SpeakTextAsync(string text) =>
-        Task.FromResult(new SpeechSynthesisResult(ResultReason.Canceled,
-            config.Unavailable($"Speech synthesis ({config.SpeechSynthesisVoiceName}, {text.Length} characters)")));
+    public async Task<SpeechSynthesisResult> SpeakTextAsync(string text)
+    {
+        Directory.CreateDirectory(SpeechConfig.Folder);
+        await File.AppendAllTextAsync(Path.Combine(SpeechConfig.Folder, "spoken.txt"), $"[{config.SpeechSynthesisVoiceName}] {text}{Environment.NewLine}");
+        return new SpeechSynthesisResult(ResultReason.SynthesizingAudioCompleted);
+    }
 
     public void Dispose() { }
 }
