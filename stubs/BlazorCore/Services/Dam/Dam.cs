@@ -32,9 +32,12 @@ public class DamService(CloudStore cloud, ILocalStore local, IAppStateBase appSt
     {
         var command = parameters.TryGetValue("@Case_", out var c) ? c ?? string.Empty : string.Empty;
         var args = parameters.Where(p => p.Key != "@Case_" && !p.Key.StartsWith("cmd_")).ToDictionary(p => p.Key, p => p.Value);
-        bool useCloud = !parameters.ContainsKey("cmd_no_cloud") && appState.StorageLocation != STORAGE_LOCATION.LOCAL;
+        // Cloud_UseLastAppStateFromLocalStorage: the app's own parameters stay in the local store.
+        bool appStateLocal = appState.StorageLocation == STORAGE_LOCATION.Cloud_UseLastAppStateFromLocalStorage
+            && command.EndsWith(">>AppParameter") && !parameters.Keys.Any(k => k.StartsWith("cmd_"));
+        bool useCloud = !parameters.ContainsKey("cmd_no_cloud") && appState.StorageLocation != STORAGE_LOCATION.LOCAL && !appStateLocal;
         bool useLocal = !parameters.ContainsKey("cmd_no_local") && appState.StorageLocation is STORAGE_LOCATION.LOCAL or STORAGE_LOCATION.CLOUD_LOCAL
-            || parameters.ContainsKey("cmd_no_cloud");
+            || parameters.ContainsKey("cmd_no_cloud") || appStateLocal;
         try
         {
             StoreResult? result = null;

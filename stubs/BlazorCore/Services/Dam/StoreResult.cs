@@ -5,7 +5,7 @@ namespace BlazorCore.Services.Dam;
 
 public class StoreResult
 {
-    public static readonly JsonSerializerOptions JsonOptions = new() { NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString };
+    public static readonly JsonSerializerOptions JsonOptions = new() { NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString, PropertyNameCaseInsensitive = true };
 
     public string? Error { get; set; }
     public string? Value { get; set; }
