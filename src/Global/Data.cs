@@ -5,8 +5,9 @@ using BlazorCore.Services.GlobalState;
 
 namespace galteVio.Shared.Global;
 
-/// <summary>The app's data set: the translation table for T() (Global/translations.json, per language
-/// code the English text and its translation), the version history and the user settings.</summary>
+/// <summary>The app's data set: the translation table for T() (Global/translations.json: the row "" names the
+/// languages, every other row is an English text, the key, with its translations in that order), the version
+/// history and the user settings.</summary>
 public static class Data
 {
     public static DatasetModel Dataset { get; } = new()
@@ -21,8 +22,9 @@ public static class Data
     private static List<TranslationEntryModel> LoadTranslations()
     {
         using var stream = typeof(Data).Assembly.GetManifestResourceStream("galteVio.Shared.Global.translations.json")!;
-        var table = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(stream) ?? [];
-        return [.. table.SelectMany(language => language.Value.Select(entry =>
-            new TranslationEntryModel { Language = language.Key, Key = entry.Key, Value = entry.Value }))];
+        var table = JsonSerializer.Deserialize<Dictionary<string, string[]>>(stream)!;
+        var languages = table[""];
+        return [.. table.Where(row => row.Key != "").SelectMany(row => row.Value.Select((text, i) =>
+            new TranslationEntryModel { Language = languages[i], Key = row.Key, Value = text }))];
     }
 }
