@@ -1,10 +1,13 @@
 // Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
-// starts, and reloads the user settings after they are saved.
+// starts, and reloads the user settings after they are saved. A native app's stored cloud token must be one
+// the sign-in stored (token data with a web API token); another one fails the start ("cloud token is invalid").
 using System.Reflection;
+using System.Text.Json;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Authentication;
 using BlazorCore.Services.GlobalState;
 using BlazorCore.Services.Platform;
+using BlazorCore.Services.SqlClient;
 
 namespace BlazorCore.Services.AppInitializer;
 
@@ -39,7 +42,18 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
                 appState.UpdateAuthentication(true, user.FindFirst("2FA")?.Value == "1");
             }
         }
+        if (checkToken && appState.IsNativeApp == true)
+        {
+            var token = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
+            if (!string.IsNullOrEmpty(token) && !IsTokenData(token)) return false;
+        }
         return true;
+    }
+
+    private static bool IsTokenData(string json)
+    {
+        try { return !string.IsNullOrEmpty(JsonSerializer.Deserialize<ClientStorageModel>(json)?.WebApiToken); }
+        catch (JsonException) { return false; }
     }
 
     public Task InitializeAfterSavingAsync() => Task.CompletedTask;

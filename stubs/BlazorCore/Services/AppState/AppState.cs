@@ -1,5 +1,6 @@
 // Stand-in for BlazorCore's AppState service (one per circuit): holds the state, looks up translations
-// in the app's data set, logs through ILogger and raises OnChange on every update.
+// in the app's data set, logs through ILogger (and, once Initialize handed it the JS runtime, to the
+// browser console) and raises OnChange on every update.
 using BlazorCore.Models;
 using BlazorCore.Services.EventAggregator;
 using BlazorCore.Services.GlobalState;
@@ -26,7 +27,8 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     public bool IsCloudConnected { get; private set; }
     public bool IsInternetConnected => IsCloudConnected;
     public bool IsPhone { get; private set; }
-    public bool IsRootPageLoaded { get; private set; }
+    // The app is shown and its root page is the current location.
+    public bool IsRootPageLoaded => AppLoadingStatus == APP_LOADING_STATUS.READY && navigation.ToBaseRelativePath(navigation.Uri).Split('?', '#')[0] == "";
     public bool Is2FAActivated { get; private set; }
     public bool? IsNativeApp { get; private set; }
     public NativeDevice NativeDeviceType { get; private set; } = NativeDevice.Browser;
@@ -40,7 +42,7 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     public string LocalSqLiteDbPath { get; set; } = string.Empty;
     public CatalogModel Catalog { get; private set; } = new();
     public DatasetModel Data { get; private set; } = new();
-    public AppInfoModel AppInfo { get; } = new() { StartTime = DateTime.Now };
+    public AppInfoModel AppInfo { get; } = new() { StartTime = DateTime.Now, Name = globalState.ConfigGeneral.ApplicationName };
     public AccessibilityConfigModel AccessibilityConfig { get; } = new();
     public List<SettingMetadataModel> SettingsMeta => Data.SettingsMeta;
 
@@ -54,15 +56,29 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
 
     public Task Log(string message, AppLogLevel level = AppLogLevel.Info, object? data = null)
     {
-        logger.LogInformation("[{Level}] {Message} {Data}", level, message,
-            data is null or string ? data : System.Text.Json.JsonSerializer.Serialize(data));
+        var text = data is null or string ? data : System.Text.Json.JsonSerializer.Serialize(data);
+        logger.LogInformation("[{Level}] {Message} {Data}", level, message, text);
+        ToConsole("console.log", $"[{level}] {message} {text}");
         return Task.CompletedTask;
     }
 
     public Task Error(string message, Exception? ex = null)
     {
         logger.LogError(ex, "{Message}", message);
+        ToConsole("console.error", ex is null ? message : $"{message} {ex}");
         return Task.CompletedTask;
+    }
+
+    private void ToConsole(string method, string line)
+    {
+        try
+        {
+            _jsRuntime?.InvokeVoidAsync(method, line).AsTask().ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
+        }
+        catch (Exception ex) when (ex is InvalidOperationException or ObjectDisposedException)
+        {
+            // The browser is gone (or not yet reached): the line is in the server log already.
+        }
     }
 
     public bool IsLogLevel(AppLogLevel level) => globalState.ConfigGeneral.IsDebugEnabled;
@@ -84,18 +100,25 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     public void UpdateAppLoadingStatus(APP_LOADING_STATUS status)
     {
         AppLoadingStatus = status;
-        if (status == APP_LOADING_STATUS.READY) IsRootPageLoaded = true;
         Changed();
     }
 
-    /// <summary>Loads the assets of the app (the translations of the chosen language), then shows it.</summary>
+    /// <summary>Loads the assets of the app from the cloud (the translations of the chosen language), then shows
+    /// its start page. While the cloud is not reachable the status stays LOADING_ASSETS.</summary>
     public async Task LoadInitAppAsync()
     {
         AppInfo.StartTime = DateTime.Now;
         UpdateAppLoadingStatus(APP_LOADING_STATUS.LOADING_ASSETS);
+        var connected = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        void Check() { if (IsCloudConnected) connected.TrySetResult(); }
+        OnChange += Check;
+        Check();
+        await connected.Task;
+        OnChange -= Check;
         await LoadTranslations(true, SelectedLanguage ?? globalState.ConfigGeneral.DefaultLanguage);
         UpdateAppLoadingStatus(APP_LOADING_STATUS.READY);
         eventAggregator.RoutesStateHasChanged();
+        navigation.NavigateTo("/");
     }
 
     public void tryReloadApp()
@@ -184,6 +207,8 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
                 .ToDictionary(g => g.Key, g => g.Last().Value);
         }
         UpdateSelectedLanguage(language);
+        // The root renders its routed page keyed by the language, so the page is built anew in it.
+        eventAggregator.RoutesStateHasChanged();
         return Task.CompletedTask;
     }
 
