@@ -1,8 +1,10 @@
 // Stand-in base of p11.UI's font step controls (P11FontSize, P11FontWeight, P11FontSpacing, P11FontLineheight):
-// reduce/reset/increase buttons for Value, and the value applied to the page through the theme service.
+// reduce/reset/increase buttons for Value, and the value applied to the page through the theme service. A hidden
+// control (the app's start-up) restores the value saved in the browser's storage under its key.
 using System.Globalization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.JSInterop;
 using p11.UI.Services;
 
 namespace p11.UI;
@@ -10,6 +12,7 @@ namespace p11.UI;
 public abstract class P11FontStepBase<T> : ComponentBase
 {
     [Inject] private IThemeService Theme { get; set; } = default!;
+    [Inject] private IJSRuntime JS { get; set; } = default!;
 
     [Parameter] public T Value { get; set; } = default!;
     [Parameter] public EventCallback<T> ValueChanged { get; set; }
@@ -26,7 +29,21 @@ public abstract class P11FontStepBase<T> : ComponentBase
     // The CSS selector, property and value (null: not set) that apply the value.
     protected abstract (string Selector, string Property, string? Css) Rule(T value);
 
+    // The storage key the value is saved under, and the value read back from its stored text.
+    protected abstract string StorageKey { get; }
+    protected abstract T Parse(string stored);
+
     protected static string Num(double value) => value.ToString("0.###", CultureInfo.InvariantCulture);
+
+    protected override async Task OnAfterRenderAsync(bool firstRender)
+    {
+        if (!firstRender || !Hide) return;
+        var stored = await JS.InvokeAsync<string?>("localStorage.getItem", StorageKey);
+        if (string.IsNullOrEmpty(stored)) return;
+        Value = Parse(stored);
+        await ValueChanged.InvokeAsync(Value);
+        OnParametersSet();
+    }
 
     protected override void OnParametersSet()
     {
