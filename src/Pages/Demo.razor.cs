@@ -27,7 +27,7 @@ using M = BlazorCore.Models;
 namespace galteVio.Shared.Pages;
 
 [Route("/")]
-public class Demo : ComponentBase
+public class Demo : ComponentBase, IDisposable
 {
 
     // inject
@@ -38,6 +38,8 @@ public class Demo : ComponentBase
     [Inject] private IPlatformBase Platform { get; set; } = default!;
 
     [Inject] private IDamBase Dam { get; set; } = default!;
+
+    [Inject] private BlazorCore.Services.EventAggregator.IEventAggregator EventAggregator { get; set; } = default!;
 
     private List<M.AppParameterModel> _parameters = new();
     private string _newParameterName = "";
@@ -239,6 +241,7 @@ public class Demo : ComponentBase
     // Overrides
     protected override void OnInitialized()
     {
+        EventAggregator.OnOpenAboutHome += OpenAboutHome;
         // Native features are enabled only on Windows and Mac. Other platforms, or a missing
         // Platform service, leave them off and use the page's own image preview.
         if (Platform != null)
@@ -274,6 +277,10 @@ public class Demo : ComponentBase
         // --- Inlined Logic Ends ---
     }
 
+
+    private void OpenAboutHome() => InvokeAsync(() => { _demo.IsOpenModalAbout = true; StateHasChanged(); });
+
+    public void Dispose() => EventAggregator.OnOpenAboutHome -= OpenAboutHome;
 
     private P11ChartConfig? _config;
 
