@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
+using Microsoft.JSInterop.Infrastructure;
 
 namespace galteVio.Tests;
 
@@ -33,9 +34,9 @@ public class AppTestContext : BunitContext
 
         JSInterop.Mode = JSRuntimeMode.Loose;
         JSInterop.AddInvocationHandler(new Handler<string?>("localStorage.getItem", i => Storage.GetValueOrDefault((string)i.Arguments[0]!)));
-        JSInterop.AddInvocationHandler(new Handler<object>("localStorage.setItem", i => Storage[(string)i.Arguments[0]!] = (string)i.Arguments[1]!));
-        JSInterop.AddInvocationHandler(new Handler<object>("localStorage.removeItem", i => Storage.Remove((string)i.Arguments[0]!)));
-        JSInterop.AddInvocationHandler(new Handler<object>("pE_Web.registerWebViewReadyCallback", i =>
+        JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("localStorage.setItem", i => Storage[(string)i.Arguments[0]!] = (string)i.Arguments[1]!));
+        JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("localStorage.removeItem", i => Storage.Remove((string)i.Arguments[0]!)));
+        JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("pE_Web.registerWebViewReadyCallback", i =>
             i.Arguments[0]!.GetType().GetProperty("Value")!.GetValue(i.Arguments[0])!.GetType().GetMethod("OnWebViewReady")!
                 .Invoke(i.Arguments[0]!.GetType().GetProperty("Value")!.GetValue(i.Arguments[0]), null)!));
     }
@@ -44,7 +45,7 @@ public class AppTestContext : BunitContext
     private sealed class Handler<T>(string identifier, Func<JSRuntimeInvocation, object?> answer)
         : JSRuntimeInvocationHandlerBase<T>(i => i.Identifier == identifier, false)
     {
-        public override bool IsVoidResultHandler => typeof(T) == typeof(object);
+        public override bool IsVoidResultHandler => typeof(T) == typeof(IJSVoidResult);
 
         protected override Task<T> HandleAsync(JSRuntimeInvocation invocation)
         {

@@ -1,18 +1,107 @@
 using BlazorCore.Services.AppState;
 using Bunit;
 using galteVio.Shared;
+using galteVio.Shared.Layout;
+using p11.UI.Services;
 
 namespace galteVio.Tests;
 
 public class StartupTests
 {
+    internal static IRenderedComponent<Routes> Boot(AppTestContext ctx)
+    {
+        var routes = ctx.Render<Routes>();
+        routes.WaitForAssertion(() => Assert.Equal(APP_LOADING_STATUS.READY, ctx.Services.GetRequiredService<IAppStateBase>().AppLoadingStatus), TimeSpan.FromSeconds(10));
+        return routes;
+    }
+
     [Fact]
-    public async Task Routes_boots_through_AppStartup_to_the_home_page()
+    public async Task Routes_shows_the_landing_spinner_then_the_home_page()
     {
         await using var ctx = new AppTestContext();
         var routes = ctx.Render<Routes>();
+        Assert.Equal("galteVio", routes.Find(".tpc-landing-container h1").TextContent);
+        Assert.NotNull(routes.Find(".tpc-landing-container .spinner-border"));
 
         routes.WaitForAssertion(() => Assert.Equal("Blazor-Cross Host", routes.Find("h1").TextContent), TimeSpan.FromSeconds(10));
-        Assert.Equal(APP_LOADING_STATUS.READY, ctx.Services.GetRequiredService<IAppStateBase>().AppLoadingStatus);
+    }
+
+    [Fact]
+    public async Task Log_lines_reach_the_browser_console_once_the_logger_ran()
+    {
+        await using var ctx = new AppTestContext();
+        Boot(ctx);
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "console.log" && ((string)i.Arguments[0]!).Contains("[MainLayout"));
+    }
+
+    [Fact]
+    public async Task A_start_restores_the_stored_language_and_font_settings()
+    {
+        await using var ctx = new AppTestContext();
+        ctx.Storage["language"] = "DE";
+        ctx.Storage["fontsize"] = "{\"Scale\":1.2}";
+        ctx.Storage["fontfamily"] = "Georgia";
+        var routes = Boot(ctx);
+
+        routes.WaitForAssertion(() => Assert.Contains("Nicht angemeldet!", routes.Markup));
+        Assert.Empty(routes.FindAll(".modal"));
+        var css = ctx.Services.GetRequiredService<IThemeService>().BuildCss();
+        Assert.Contains("font-size:120%", css);
+        Assert.Contains("font-family:Georgia", css);
+    }
+
+    [Fact]
+    public async Task An_unreadable_native_token_asks_for_the_storage_location_and_signs_out()
+    {
+        await using var ctx = new AppTestContext("Android");
+        ctx.Storage["oauth_token"] = "not a token";
+        var routes = ctx.Render<Routes>();
+
+        routes.WaitForAssertion(() => Assert.Equal("Cloud token is invalid", routes.Find(".modal-title").TextContent), TimeSpan.FromSeconds(10));
+        routes.FindAll(".modal-footer button").Single(b => b.TextContent == "Local").Click();
+
+        routes.WaitForAssertion(() => Assert.Equal("2", ctx.Storage.GetValueOrDefault("storagelocationgalteVio")));
+        var nav = ctx.Services.GetRequiredService<Bunit.TestDoubles.BunitNavigationManager>();
+        for (var i = 0; i < 100 && nav.History.Count == 0; i++) await Task.Delay(20);
+        Assert.True(nav.History.Single().Options.ForceLoad);
+        Assert.False(ctx.Storage.ContainsKey("oauth_token"));
+        Assert.NotEqual(APP_LOADING_STATUS.READY, ctx.Services.GetRequiredService<IAppStateBase>().AppLoadingStatus);
+    }
+
+    [Fact]
+    public async Task Signed_in_the_footer_shows_both_badges_and_its_logo_opens_About_on_the_home_page()
+    {
+        await using var ctx = new AppTestContext();
+        ctx.Auth.SetAuthorized("tester");
+        var routes = Boot(ctx);
+
+        routes.WaitForAssertion(() => Assert.Contains("Offline", routes.Find("footer").TextContent));
+        Assert.Contains("Cloud", routes.Find("footer").TextContent);
+        routes.Find("footer .tpc-logo").Click();
+        routes.WaitForAssertion(() => Assert.NotNull(routes.Find("#modalTitleAbout")));
+    }
+
+    [Fact]
+    public async Task Native_back_closes_the_top_layer_else_goes_back_else_asks_then_exits()
+    {
+        await using var ctx = new AppTestContext("Android");
+        var routes = Boot(ctx);
+        var toasts = ctx.Services.GetRequiredService<IToastService>();
+        Task Back() => routes.InvokeAsync(() => routes.FindComponent<MainLayout>().Instance.HandleNativeBack(true));
+
+        routes.FindAll("button").First(b => b.TextContent.Trim() == "About").Click();
+        await Back();
+        routes.WaitForAssertion(() => Assert.Empty(routes.FindAll("#modalTitleAbout")));
+        Assert.Empty(toasts.Toasts);
+
+        ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().NavigateTo("/Accessibility");
+        await Back();
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "history.back");
+
+        ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().NavigateTo("/");
+        await Back();
+        Assert.Equal("Press back again to exit the app.", Assert.Single(toasts.Toasts).Message);
+        await Back();
+        Assert.Single(toasts.Toasts);
     }
 }

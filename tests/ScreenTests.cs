@@ -1,0 +1,109 @@
+using BlazorCore.Services.AppState;
+using Bunit;
+using Bunit.TestDoubles;
+using galteVio.Shared.Global;
+using galteVio.Shared.Pages.Common;
+using Microsoft.AspNetCore.Components;
+using p11.UI;
+using p11.UI.Services;
+
+namespace galteVio.Tests;
+
+public class ScreenTests
+{
+    [Fact]
+    public async Task LoadApp_counts_down_while_the_cloud_is_unreachable_then_shows_the_home_page()
+    {
+        await using var ctx = new AppTestContext();
+        var routes = StartupTests.Boot(ctx);
+        var nav = ctx.Services.GetRequiredService<NavigationManager>();
+        nav.NavigateTo("/LoadApp");
+
+        routes.WaitForAssertion(() => Assert.Contains("20", routes.Find("#cargandoApp").TextContent));
+        Assert.Equal("It is taking too long.<br>Please check the application's connection.", routes.Find(".spinner-cancel-text").InnerHtml);
+        await routes.InvokeAsync(() => ctx.Services.GetRequiredService<IAppStateBase>().UpdateIsCloudConnected(true));
+        routes.WaitForAssertion(() => Assert.Equal("http://localhost/", nav.Uri));
+    }
+
+    [Fact]
+    public async Task Try_again_shows_the_reload_spinner_and_reloads_the_page()
+    {
+        await using var ctx = new AppTestContext();
+        var routes = StartupTests.Boot(ctx);
+        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/LoadApp");
+
+        routes.WaitForAssertion(() => routes.Find(".spinner-cancel-btn").Click());
+        Assert.Contains("Reloading application...", routes.Markup);
+        Assert.True(ctx.Services.GetRequiredService<BunitNavigationManager>().History.First().Options.ForceLoad);
+    }
+
+    [Fact]
+    public async Task A_language_picked_on_Accessibility_rebuilds_the_page_in_it_and_Save_stores_the_choices()
+    {
+        await using var ctx = new AppTestContext();
+        var routes = StartupTests.Boot(ctx);
+        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/Accessibility");
+        routes.WaitForAssertion(() => routes.Find("button[title=Accessibility]").Click());
+        var page = routes.FindComponent<Accessibility>().Instance;
+
+        routes.Find("#fruitSelect").Change("DE");
+        routes.WaitForAssertion(() => routes.Find("button[title=Barrierefreiheit]"));
+        Assert.NotSame(page, routes.FindComponent<Accessibility>().Instance);
+        routes.FindAll("button[title=Vergrößern]")[0].Click();
+        routes.FindAll("button[title=Vergrößern]")[1].Click();
+        routes.FindAll("select")[1].Change("Georgia");
+        routes.FindAll("button").Single(b => b.TextContent.Trim() == "Speichern").Click();
+
+        routes.WaitForAssertion(() => Assert.Equal("Die Daten wurden erfolgreich gespeichert.", routes.Find(".toast-body").TextContent));
+        Assert.Equal(["fontfamily", "fontlineheight", "fontsize", "fontspacing", "fontweigh", "language", "ltrrtl", "thememode"], ctx.Storage.Keys.Order());
+        Assert.Equal("DE", ctx.Storage["language"]);
+        routes.WaitForAssertion(() => Assert.Empty(routes.FindAll(".toast")), TimeSpan.FromSeconds(5));
+    }
+
+    [Fact]
+    public async Task Arabic_turns_the_page_right_to_left_after_its_notice()
+    {
+        await using var ctx = new AppTestContext();
+        var routes = StartupTests.Boot(ctx);
+        ctx.Services.GetRequiredService<NavigationManager>().NavigateTo("/Accessibility");
+        routes.WaitForAssertion(() => routes.Find("button[title=Accessibility]").Click());
+
+        routes.Find("#fruitSelect").Change("AR");
+        routes.WaitForAssertion(() => Assert.Equal("ملاحظة مهمة", routes.Find(".modal-title").TextContent));
+        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "pE_Web.setRtl" && (bool)i.Arguments[0]!);
+        routes.Find(".modal-footer button").Click();
+        routes.WaitForAssertion(() => Assert.NotNull(routes.Find("button[title='إمكانية الوصول']")));
+        Assert.Equal(LTR_RTL.RTL, ctx.Services.GetRequiredService<IAppStateBase>().LtrRtl);
+    }
+
+    [Fact]
+    public async Task A_dialog_component_hands_its_result_to_the_awaited_call()
+    {
+        await using var ctx = new AppTestContext();
+        var host = ctx.Render<P11MessageBox>();
+        var boxes = ctx.Services.GetRequiredService<IMessageBoxService>();
+
+        var answer = boxes.ShowAsync<InputBox, string>(new { Label = "Name", Unknown = 1 }, "Who?", null, true);
+        host.WaitForAssertion(() => Assert.Equal("Who?", host.Find(".modal-title").TextContent));
+        host.Find("input").Input("Ada");
+        host.FindAll("button").Single(b => b.TextContent.Trim() == "Ok").Click();
+        Assert.Equal("Ada", await answer);
+
+        var choice = boxes.ShowYesNoAsync("Delete?", "Really?", DialogPurpose.Danger, "Yes", "No");
+        host.WaitForAssertion(() => host.FindAll("button").Single(b => b.TextContent == "No").Click());
+        Assert.Equal(MessageBoxResult.No, await choice);
+        Assert.Empty(host.FindAll(".modal"));
+    }
+
+    public static TheoryData<string> PickerLanguages => [.. Catalog.Sections.Languages.Keys.Where(k => k != "EN")];
+
+    [Theory]
+    [MemberData(nameof(PickerLanguages))]
+    public void Every_text_of_the_table_is_translated_into_each_language_of_the_picker(string language)
+    {
+        var keys = Data.Dataset.Translations.Select(t => t.Key).Distinct().ToList();
+        var texts = Data.Dataset.Translations.Where(t => t.Language == language).ToList();
+        Assert.Equal(keys.Count, texts.Count);
+        Assert.All(texts, t => Assert.False(string.IsNullOrWhiteSpace(t.Value)));
+    }
+}
