@@ -193,7 +193,7 @@ public class Donate : ComponentBase
             // clicks, aria-disabled informs assistive technology, and with "none" the href is "#"
             // anyway.
             builder.AddAttribute(95, "class", "btn btn-primary flex-fill text-center " + (SelectedDonationAmount == "none" ? "disabled" : ""));
-            builder.AddAttribute(96, "aria-disabled", SelectedDonationAmount == "none");
+            builder.AddAttribute(96, "aria-disabled", SelectedDonationAmount == "none" ? "true" : "false");
             builder.AddContent(97, _appState.T("Donate"));
             builder.CloseElement();
         }
