@@ -90,7 +90,8 @@ public class TextsTests
         await using var ctx = new AppTestContext();
         ctx.Storage["language"] = "AR";
         var routes = ctx.Render<Routes>();
-        routes.WaitForAssertion(() => routes.FindAll("button").First(b => b.TextContent.Trim() == "About").Click(), TimeSpan.FromSeconds(10));
+        var about = ctx.Services.GetRequiredService<BlazorCore.Services.AppState.IAppStateBase>();
+        routes.WaitForAssertion(() => routes.FindAll("button").First(b => b.TextContent.Trim() == about.T("About")).Click(), TimeSpan.FromSeconds(10));
 
         routes.WaitForAssertion(() => Assert.Equal(2, routes.FindAll(".modal .card[lang=ar] .card-body li").Select(li => li.Closest(".card")).Distinct().Count()));
         var modal = routes.Find(".modal");
