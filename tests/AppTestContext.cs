@@ -18,9 +18,10 @@ public class AppTestContext : BunitContext
     public Dictionary<string, string> Storage { get; } = [];
     public BunitAuthorizationContext Auth { get; }
 
-    public AppTestContext(string platform = "Wasm")
+    /// <param name="folder">The folder of the stores; a second context on the same folder is a restart.</param>
+    public AppTestContext(string platform = "Wasm", string? folder = null)
     {
-        var folder = Path.Combine(Path.GetTempPath(), "galteVio-tests", Guid.NewGuid().ToString("N"));
+        folder ??= Path.Combine(Path.GetTempPath(), "galteVio-tests", Guid.NewGuid().ToString("N"));
         Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
             ["Platform"] = platform,

@@ -1,4 +1,7 @@
+using BlazorCore.Services.Dam;
+using BlazorCore.Services.GlobalState;
 using Bunit;
+using galteVio.Shared;
 using galteVio.Shared.Pages.Components;
 
 namespace galteVio.Tests;
@@ -20,5 +23,41 @@ public class DemoPagesTests
 
         await page.Find("button").ClickAsync(new());
         page.WaitForAssertion(() => Assert.Contains("Keine Sprache erkannt.", page.Markup));
+    }
+
+    private static IRenderedComponent<Routes> Home(AppTestContext ctx)
+    {
+        var home = ctx.Render<Routes>();
+        home.WaitForAssertion(() => home.Find("button.btn-primary"), TimeSpan.FromSeconds(10));
+        return home;
+    }
+
+    private static void AddParameter(IRenderedComponent<Routes> home, string name)
+    {
+        home.Find("input[placeholder='z.B. AppTheme']").Input(name);
+        home.Find("input[placeholder='z.B. DarkMode']").Input("v-" + name);
+        home.FindAll("button").First(b => b.TextContent.Contains("Speichern")).Click();
+        home.WaitForAssertion(() => Assert.Contains(home.FindAll("td"), td => td.TextContent == name));
+    }
+
+    [Fact]
+    public async Task Demo_parameter_table_keeps_JSON_rows_across_a_restart_while_RAM_rows_go()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        await using (var ctx = new AppTestContext(folder: folder))
+        {
+            var home = Home(ctx);
+            AddParameter(home, "kept");
+            home.FindAll("label").First(l => l.TextContent.Contains("RAM (Memory)")).PreviousElementSibling!.Change(true);
+            home.WaitForAssertion(() => Assert.DoesNotContain(home.FindAll("td"), td => td.TextContent == "kept"));
+            AddParameter(home, "volatile");
+            home.FindAll("button").First(b => b.TextContent.Contains("Löschen")).Click();
+            home.WaitForAssertion(() => Assert.DoesNotContain(home.FindAll("td"), td => td.TextContent == "volatile"));
+            home.FindAll("label").First(l => l.TextContent.Contains("Disk (JSON Hybrid)")).PreviousElementSibling!.Change(true);
+            home.WaitForAssertion(() => Assert.Contains(home.FindAll("td"), td => td.TextContent == "kept"));
+        }
+        await using var restarted = new AppTestContext(folder: folder);
+        var again = Home(restarted);
+        again.WaitForAssertion(() => Assert.Contains(again.FindAll("td"), td => td.TextContent == "kept"));
     }
 }

@@ -14,6 +14,8 @@ public interface ILocalStore : IDataStore
 
 public class JsonLocalStore(IGlobalStateBase globalState, IJsonHybridStorageBase jsonStorage) : TableStore, ILocalStore
 {
+    private string? _loadedFrom;
+
     private string? FilePath => globalState.ConfigGeneral.LocalStorageType == LOCAL_STORAGE_TYPE.JSON_HYBRID ? jsonStorage.FilePath : null;
 
     protected override async Task Persist()
@@ -25,8 +27,11 @@ public class JsonLocalStore(IGlobalStateBase globalState, IJsonHybridStorageBase
         }
     }
 
+    protected override Task Prepare() => FilePath != _loadedFrom ? Load() : Task.CompletedTask;
+
     public async Task Load()
     {
+        _loadedFrom = FilePath;
         Tables = FilePath is { } path && File.Exists(path)
             ? JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string?>>>>(await File.ReadAllTextAsync(path)) ?? []
             : [];

@@ -10,6 +10,9 @@ public abstract class TableStore : IDataStore
     protected List<Dictionary<string, string?>> Table(string name) =>
         Tables.TryGetValue(name, out var rows) ? rows : Tables[name] = [];
 
+    /// <summary>Reads the tables from wherever the store keeps them, before a command runs.</summary>
+    protected virtual Task Prepare() => Task.CompletedTask;
+
     /// <summary>Writes the tables wherever the store keeps them.</summary>
     protected virtual Task Persist() => Task.CompletedTask;
 
@@ -18,6 +21,7 @@ public abstract class TableStore : IDataStore
         await _lock.WaitAsync();
         try
         {
+            await Prepare();
             if (!StoreCommands.All.TryGetValue(command, out var handler))
                 return new StoreResult { Error = $"Unknown command: {command}" };
             var result = handler(this, parameters);
@@ -32,9 +36,10 @@ public abstract class TableStore : IDataStore
 
     internal List<Dictionary<string, string?>> Rows(string table) => Table(table);
 
-    public async Task Clear()
+    /// <summary>Empties the tables held in memory; what a store has written stays.</summary>
+    public Task Clear()
     {
         Tables.Clear();
-        await Persist();
+        return Task.CompletedTask;
     }
 }
