@@ -149,7 +149,7 @@ public class SharingSettingsTests
 
         page.WaitForAssertion(() => Assert.Equal(saved, ctx.JSInterop.Invocations["JaltetorModalJs.submitLogoutForm"].Any()), TimeSpan.FromSeconds(5));
         var local = await ctx.Services.GetRequiredService<IDamBase>().ReadData<AppParameterModel>(new()
-            { ["@Case_"] = "SelectSettings>>AppParameter", ["@AuthUsers_UnixTS"] = Anna, ["@Scope"] = "set", ["cmd_no_cloud"] = "" });
+            { ["@Case_"] = "Select>>AppParameter", ["@AuthUsers_UnixTS"] = Anna, ["@Scope"] = "set", ["cmd_no_cloud"] = "" });
         Assert.Equal(saved ? ["StorageMode=2"] : [], local!.out_list.Select(r => r.ParameterName + "=" + r.ParameterValue));
         Assert.Empty(cloud.Rows("AppParameter"));
         Assert.Equal(saved ? STORAGE_LOCATION.LOCAL : STORAGE_LOCATION.CLOUD, appState.StorageLocation);

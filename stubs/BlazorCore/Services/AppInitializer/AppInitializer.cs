@@ -1,13 +1,16 @@
 // Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
 // starts, loads the user's saved settings (AppParameter rows of scope "set") at the start and again after
-// they are saved.
+// they are saved. A native app's stored cloud token must be one the sign-in stored (token data with a web API
+// token); another one fails the start ("cloud token is invalid").
 using System.Reflection;
+using System.Text.Json;
 using BlazorCore.Models;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Authentication;
 using BlazorCore.Services.Dam;
 using BlazorCore.Services.GlobalState;
 using BlazorCore.Services.Platform;
+using BlazorCore.Services.SqlClient;
 
 namespace BlazorCore.Services.AppInitializer;
 
@@ -42,8 +45,19 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
                 appState.UpdateAuthentication(true, user.FindFirst("2FA")?.Value == "1");
             }
         }
+        if (checkToken && appState.IsNativeApp == true)
+        {
+            var token = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
+            if (!string.IsNullOrEmpty(token) && !IsTokenData(token)) return false;
+        }
         if (loadSettings) await LoadSettings();
         return true;
+    }
+
+    private static bool IsTokenData(string json)
+    {
+        try { return !string.IsNullOrEmpty(JsonSerializer.Deserialize<ClientStorageModel>(json)?.WebApiToken); }
+        catch (JsonException) { return false; }
     }
 
     public Task InitializeAfterSavingAsync() => LoadSettings();
@@ -51,9 +65,11 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
     private async Task LoadSettings()
     {
         if (string.IsNullOrEmpty(appState.UnixTS)) return;
+        // Where the settings editor saved them: the local store in LOCAL mode, otherwise the cloud.
         var saved = await dam.ReadData<AppParameterModel>(new()
         {
-            ["@Case_"] = "SelectSettings>>AppParameter", ["@AuthUsers_UnixTS"] = appState.UnixTS, ["@Scope"] = "set",
+            ["@Case_"] = "Select>>AppParameter", ["@AuthUsers_UnixTS"] = appState.UnixTS, ["@Scope"] = "set",
+            [appState.StorageLocation == STORAGE_LOCATION.LOCAL ? "cmd_no_cloud" : "cmd_no_local"] = "",
         });
         foreach (var row in saved?.out_list ?? [])
         {

@@ -1,5 +1,6 @@
-// Part of the data-store stand-in: the user settings, rows of the AppParameter table (UnixTS, AuthUsers_UnixTS,
-// Scope, ParameterName, ParameterValue, LastUpdateUnixTS), one per user, scope and name.
+// Part of the data-store stand-in: the settings editor's save of the user settings, rows of the AppParameter table
+// (UnixTS, AuthUsers_UnixTS, Scope, ParameterName, ParameterValue, LastUpdateUnixTS), one per user, scope and name;
+// they are read back with Select>>AppParameter.
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using BlazorCore.Models;
@@ -12,12 +13,6 @@ public static partial class StoreCommands
     internal static void AddSettingsCommands()
     {
         All["SaveJson>>AppParameter"] = SaveJsonAppParameter;
-        // Sent by the app initializer (stand-in) to load the user's settings at start.
-        All["SelectSettings>>AppParameter"] = (store, p) => new StoreResult
-        {
-            Rows = [.. store.Rows("AppParameter").Where(r => r.GetValueOrDefault("AuthUsers_UnixTS") == p.GetValueOrDefault("@AuthUsers_UnixTS") &&
-                r.GetValueOrDefault("Scope") == p.GetValueOrDefault("@Scope"))],
-        };
     }
 
     // "@Json": a JSON list of AppParameterModel; each replaces the user's row of that scope and name, or is added.
@@ -30,8 +25,8 @@ public static partial class StoreCommands
         var added = false;
         foreach (var item in items)
         {
-            added |= rows.RemoveAll(r => r.GetValueOrDefault("AuthUsers_UnixTS") == item.AuthUsers_UnixTS &&
-                r.GetValueOrDefault("Scope") == item.Scope && r.GetValueOrDefault("ParameterName") == item.ParameterName) == 0;
+            added |= rows.RemoveAll(r => Column(r, "AuthUsers_UnixTS") == item.AuthUsers_UnixTS &&
+                Column(r, "Scope") == item.Scope && Column(r, "ParameterName") == item.ParameterName) == 0;
             rows.Add(new()
             {
                 ["UnixTS"] = item.UnixTS, ["AuthUsers_UnixTS"] = item.AuthUsers_UnixTS, ["Scope"] = item.Scope,
