@@ -101,13 +101,9 @@ public class SharingSettingsTests
         var page = Show<SharingInfo>(ctx, ("UnixTS", "777"), ("ShareExternally", true),
             ("OnClickSave", EventCallback.Factory.Create<bool>(this, b => noneTicked = b)));
 
-        page.WaitForElement("tbody input[type=checkbox]").Change(true);
-        // The tick is turned into the saved list a moment later; Save sends what it holds then.
-        page.WaitForAssertion(() =>
-        {
-            page.FindAll("button").First(b => b.TextContent.Contains("Save")).Click();
-            Assert.Equal(("777", Bert, Anna), cloud.Rows("AuthUsersTodo").Select(r => (r["Todo_UnixTS"], r["AuthUsers_UnixTS"], r["AuthUsers_ShareFrom_UnixTS"])).Single());
-        });
+        await page.WaitForElement("tbody input[type=checkbox]").ChangeAsync(new ChangeEventArgs { Value = true });
+        await page.FindAll("button").First(b => b.TextContent.Contains("Save")).ClickAsync(new());
+        Assert.Equal(("777", Bert, Anna), cloud.Rows("AuthUsersTodo").Select(r => (r["Todo_UnixTS"], r["AuthUsers_UnixTS"], r["AuthUsers_ShareFrom_UnixTS"])).Single());
         Assert.False(noneTicked);
         Assert.Equal("Buy milk: two liters", ctx.JSInterop.Invocations["navigator.clipboard.writeText"].Last().Arguments[0]);
 
