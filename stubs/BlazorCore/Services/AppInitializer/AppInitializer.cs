@@ -1,10 +1,13 @@
 // Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
-// starts, and reloads the user settings after they are saved. A native app's stored cloud token must be one
-// the sign-in stored (token data with a web API token); another one fails the start ("cloud token is invalid").
+// starts, loads the user's saved settings (AppParameter rows of scope "set") at the start and again after
+// they are saved. A native app's stored cloud token must be one the sign-in stored (token data with a web API
+// token); another one fails the start ("cloud token is invalid").
 using System.Reflection;
 using System.Text.Json;
+using BlazorCore.Models;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Authentication;
+using BlazorCore.Services.Dam;
 using BlazorCore.Services.GlobalState;
 using BlazorCore.Services.Platform;
 using BlazorCore.Services.SqlClient;
@@ -18,7 +21,7 @@ public interface IAppInitializerBase
 }
 
 public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalState, IPlatformStorageBase platformStorage,
-    IAuthenticationBase authentication) : IAppInitializerBase
+    IAuthenticationBase authentication, IDamBase dam) : IAppInitializerBase
 {
     public async Task<bool> AppInitializeAsync(Assembly assembly, bool loadLanguage, bool loadUser, bool loadSettings, bool checkToken)
     {
@@ -47,6 +50,7 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
             var token = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
             if (!string.IsNullOrEmpty(token) && !IsTokenData(token)) return false;
         }
+        if (loadSettings) await LoadSettings();
         return true;
     }
 
@@ -56,5 +60,23 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
         catch (JsonException) { return false; }
     }
 
-    public Task InitializeAfterSavingAsync() => Task.CompletedTask;
+    public Task InitializeAfterSavingAsync() => LoadSettings();
+
+    private async Task LoadSettings()
+    {
+        if (string.IsNullOrEmpty(appState.UnixTS)) return;
+        // Where the settings editor saved them: the local store in LOCAL mode, otherwise the cloud.
+        var saved = await dam.ReadData<AppParameterModel>(new()
+        {
+            ["@Case_"] = "Select>>AppParameter", ["@AuthUsers_UnixTS"] = appState.UnixTS, ["@Scope"] = "set",
+            [appState.StorageLocation == STORAGE_LOCATION.LOCAL ? "cmd_no_cloud" : "cmd_no_local"] = "",
+        });
+        foreach (var row in saved?.out_list ?? [])
+        {
+            if (appState.SettingsMeta.FirstOrDefault(s => s.ParaName == row.ParameterName) is not { } setting) continue;
+            if (setting.ParaType is SETTINGS_TYPE.TOGGLE or SETTINGS_TYPE.CHECKBOX) setting.ValBool = row.ParameterValue == "1";
+            else setting.ValStr = row.ParameterValue;
+            setting.ResetChanged();
+        }
+    }
 }
