@@ -15,6 +15,18 @@ namespace galteVio.Tests;
 /// </summary>
 public class AppTestContext : BunitContext
 {
+    /// <summary>A port nothing listens on: the cloud's hub is unreachable unless a test serves it.</summary>
+    private static readonly int ClosedPort = FreePort();
+
+    private static int FreePort()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
     public Dictionary<string, string> Storage { get; } = [];
     public BunitAuthorizationContext Auth { get; }
 
@@ -27,6 +39,7 @@ public class AppTestContext : BunitContext
             ["Platform"] = platform,
             ["LocalDataFolder"] = Path.Combine(folder, "data"),
             ["MailDropFolder"] = Path.Combine(folder, "maildrop"),
+            ["ConfigWebapi:url_AuthHub"] = $"http://127.0.0.1:{ClosedPort}/hubs/auth",
         }).Build());
         Services.AddLogging();
         Services.AddGalteVioServices();
