@@ -1,8 +1,9 @@
-// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
-// starts, and reloads the user settings after they are saved.
+// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user (with the alias and
+// picture of the cloud profile) when the app starts, and reloads the user settings after they are saved.
 using System.Reflection;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Authentication;
+using BlazorCore.Services.Dam;
 using BlazorCore.Services.GlobalState;
 using BlazorCore.Services.Platform;
 
@@ -15,7 +16,7 @@ public interface IAppInitializerBase
 }
 
 public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalState, IPlatformStorageBase platformStorage,
-    IAuthenticationBase authentication) : IAppInitializerBase
+    IAuthenticationBase authentication, CloudStore cloud) : IAppInitializerBase
 {
     public async Task<bool> AppInitializeAsync(Assembly assembly, bool loadLanguage, bool loadUser, bool loadSettings, bool checkToken)
     {
@@ -35,7 +36,9 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
                 appState.UpdateUserAccount(user.Identity.Name ?? string.Empty);
                 appState.InitializeUnixTSUser(user.FindFirst("UnixTS")?.Value ?? string.Empty);
                 appState.UpdateIdP(user.FindFirst("IdP")?.Value ?? string.Empty);
-                appState.UpdateAlias(user.FindFirst("Alias")?.Value ?? string.Empty);
+                var profile = (await cloud.Execute("Select>>AuthUsersExtend", new Dictionary<string, string?> { ["@AuthUsers_UnixTS"] = appState.UnixTS })).Rows.FirstOrDefault();
+                appState.UpdateAlias(profile?.GetValueOrDefault("DisplayName") ?? string.Empty);
+                appState.UpdateAliasImg(profile?.GetValueOrDefault("imgJpegThumbnail") ?? string.Empty);
                 appState.UpdateAuthentication(true, user.FindFirst("2FA")?.Value == "1");
             }
         }

@@ -31,6 +31,7 @@ public abstract class TableStore : IDataStore
     }
 
     internal List<Dictionary<string, string?>> Rows(string table) => Table(table);
+    internal List<string> TableNames() => [.. Tables.Keys];
 
     public async Task Clear()
     {

@@ -1,5 +1,5 @@
 // Stand-in for BlazorCore's OTP service: asks the cloud store whether an account signs in with a second
-// factor, and generates the TOTP secret, URI, QR code and backup code for the 2FA setup.
+// factor, and has it generate and keep the TOTP secret (with the backup code) of the 2FA setup.
 using BlazorCore.Services.Dam;
 
 namespace BlazorCore.Services.Otp;
@@ -19,6 +19,12 @@ public class OtpService(CloudStore cloud) : IOtpBase
         return result.Error is null ? result.Flag : throw new InvalidOperationException(result.Error);
     }
 
-    public Task<OtpModel> GenerateOtpAsync(OtpParametersModel parameters) =>
-        throw new NotSupportedException("2FA setup is not available yet.");
+    public async Task<OtpModel> GenerateOtpAsync(OtpParametersModel parameters)
+    {
+        var result = await cloud.Execute("GenerateOtp>>AuthUsers", new Dictionary<string, string?>
+        {
+            ["@UnixTS"] = parameters.UnixTS, ["@AuthUsers_UnixTS"] = parameters.AuthUsers_UnixTS, ["@OtpBackupCode"] = parameters.OtpBackupCode,
+        });
+        return new OtpModel { err = result.Error, secret = result.Value, BackupCode = parameters.OtpBackupCode };
+    }
 }
