@@ -1,7 +1,7 @@
-// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
-// starts, loads the user's saved settings (AppParameter rows of scope "set") at the start and again after
-// they are saved. A native app's stored cloud token must be one the sign-in stored (token data with a web API
-// token); another one fails the start ("cloud token is invalid").
+// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user (with the alias and
+// picture of the cloud profile) when the app starts, loads the user's saved settings (AppParameter rows of scope
+// "set") at the start and again after they are saved. A native app's stored cloud token must be one the sign-in
+// stored (token data with a web API token); another one fails the start ("cloud token is invalid").
 using System.Reflection;
 using System.Text.Json;
 using BlazorCore.Models;
@@ -21,7 +21,7 @@ public interface IAppInitializerBase
 }
 
 public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalState, IPlatformStorageBase platformStorage,
-    IAuthenticationBase authentication, IDamBase dam) : IAppInitializerBase
+    IAuthenticationBase authentication, IDamBase dam, CloudStore cloud) : IAppInitializerBase
 {
     public async Task<bool> AppInitializeAsync(Assembly assembly, bool loadLanguage, bool loadUser, bool loadSettings, bool checkToken)
     {
@@ -41,7 +41,9 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
                 appState.UpdateUserAccount(user.Identity.Name ?? string.Empty);
                 appState.InitializeUnixTSUser(user.FindFirst("UnixTS")?.Value ?? string.Empty);
                 appState.UpdateIdP(user.FindFirst("IdP")?.Value ?? string.Empty);
-                appState.UpdateAlias(user.FindFirst("Alias")?.Value ?? string.Empty);
+                var profile = (await cloud.Execute("Select>>AuthUsersExtend", new Dictionary<string, string?> { ["@AuthUsers_UnixTS"] = appState.UnixTS })).Rows.FirstOrDefault();
+                appState.UpdateAlias(profile?.GetValueOrDefault("DisplayName") ?? string.Empty);
+                appState.UpdateAliasImg(profile?.GetValueOrDefault("imgJpegThumbnail") ?? string.Empty);
                 appState.UpdateAuthentication(true, user.FindFirst("2FA")?.Value == "1");
             }
         }

@@ -35,6 +35,7 @@ public abstract class TableStore : IDataStore
     }
 
     internal List<Dictionary<string, string?>> Rows(string table) => Table(table);
+    internal List<string> TableNames() => [.. Tables.Keys];
 
     /// <summary>Empties the tables held in memory; what a store has written stays.</summary>
     public Task Clear()
