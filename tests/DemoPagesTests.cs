@@ -2,6 +2,7 @@ using BlazorCore.Services.Dam;
 using BlazorCore.Services.GlobalState;
 using Bunit;
 using galteVio.Shared;
+using galteVio.Shared.Pages.Common;
 using galteVio.Shared.Pages.Components;
 
 namespace galteVio.Tests;
@@ -59,5 +60,41 @@ public class DemoPagesTests
         await using var restarted = new AppTestContext(folder: folder);
         var again = Home(restarted);
         again.WaitForAssertion(() => Assert.Contains(again.FindAll("td"), td => td.TextContent == "kept"));
+    }
+
+    [Fact]
+    public async Task Demo_chart_switches_to_radar_and_line_and_randomizes_its_values()
+    {
+        await using var ctx = new AppTestContext();
+        var home = Home(ctx);
+        string Points() => string.Join("|", home.FindAll("svg polygon, svg polyline, svg rect").Select(e => e.OuterHtml));
+
+        home.FindAll("button").First(b => b.TextContent.Contains("Switch to Radar")).Click();
+        home.WaitForAssertion(() => Assert.NotEmpty(home.FindAll("svg polygon")));
+        var radar = Points();
+        home.FindAll("button").First(b => b.TextContent.Contains("Randomize Values")).Click();
+        home.WaitForAssertion(() => Assert.NotEqual(radar, Points()));
+        home.FindAll("button").First(b => b.TextContent.Contains("Switch to Line")).Click();
+        home.WaitForAssertion(() => Assert.NotEmpty(home.FindAll("svg polyline")));
+    }
+
+    [Fact]
+    public async Task PEdemo_schedules_a_notification_and_its_translation_select_reloads_the_texts()
+    {
+        await using var ctx = new AppTestContext();
+        ctx.Auth.SetAuthorized("pe");
+        var app = Home(ctx);
+        ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().NavigateTo("/PEdemo");
+        app.WaitForAssertion(() => Assert.Contains("Storage location", app.Markup));
+
+        app.FindAll("button").First(b => b.TextContent == "Send").Click();
+        app.WaitForAssertion(() => Assert.Contains("Bitte geben Sie eine lokale Benachrichtigung ein!", app.Markup));
+        app.Find("textarea").Input("Tee kochen");
+        app.FindAll("button").First(b => b.TextContent == "Send").Click();
+        app.WaitForAssertion(() => Assert.Contains("Lokale Benachrichtigung erfolgreich geplant!", app.Markup));
+
+        app.Find("select[name=languageTranslation]").Change("de-DE");
+        app.WaitForAssertion(() => Assert.Contains("Hallo, wie geht es dir!", app.Markup));
+        Assert.Equal("DE", ctx.Services.GetRequiredService<BlazorCore.Services.AppState.IAppStateBase>().SelectedLanguage);
     }
 }

@@ -201,6 +201,7 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
 
     public Task LoadTranslations(bool force, string language)
     {
+        language = AppLanguage(language);
         if (force || SelectedLanguage != language || _translations.Count == 0)
         {
             _translations = Data.Translations
@@ -212,6 +213,14 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
         // The root renders its routed page keyed by the language, so the page is built anew in it.
         eventAggregator.RoutesStateHasChanged();
         return Task.CompletedTask;
+    }
+
+    /// <summary>The app's language code for a code or a culture name: "de-DE" is "DE", "sr-Cyrl" is "SRC".</summary>
+    private string AppLanguage(string language)
+    {
+        var parts = language.ToUpperInvariant().Split('-');
+        string[] candidates = parts.Length > 1 ? [parts[0] + parts[1][0], parts[0]] : [];
+        return candidates.FirstOrDefault(Catalog.Languages.ContainsKey) ?? language;
     }
 
     public bool HasUserAccount() => !string.IsNullOrEmpty(UserAccount);
