@@ -19,18 +19,22 @@ public class AppTestContext : BunitContext
     public BunitAuthorizationContext Auth { get; }
 
     /// <param name="folder">The folder of the stores; a second context on the same folder is a restart.</param>
-    public AppTestContext(string platform = "Wasm", string? folder = null)
+    /// <param name="cloud">The cloud store of a test host, when the app and the host's endpoints share one server.</param>
+    public AppTestContext(string platform = "Wasm", string? folder = null, BlazorCore.Services.Dam.CloudStore? cloud = null)
     {
         folder ??= Path.Combine(Path.GetTempPath(), "galteVio-tests", Guid.NewGuid().ToString("N"));
-        Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
+        var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
         {
             ["Platform"] = platform,
             ["LocalDataFolder"] = Path.Combine(folder, "data"),
             ["MailDropFolder"] = Path.Combine(folder, "maildrop"),
-        }).Build());
+        }).Build();
+        Services.AddSingleton<IConfiguration>(configuration);
         Services.AddLogging();
-        Services.AddGalteVioServices();
+        // Registered first, so that a native platform's own sign-in state (platform storage) replaces the test's.
         Auth = AddAuthorization();
+        Services.AddGalteVioServices(configuration);
+        if (cloud is not null) Services.AddSingleton(cloud);
         SetRendererInfo(new RendererInfo("Server", true));
 
         JSInterop.Mode = JSRuntimeMode.Loose;

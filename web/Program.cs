@@ -12,7 +12,7 @@ builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 builder.Services.AddSignalR();
 builder.Services.AddAuthentication(CookieAuthenticationDefaults.AuthenticationScheme).AddCookie();
 builder.Services.AddAuthorization();
-builder.Services.AddGalteVioServices();
+builder.Services.AddGalteVioServices(builder.Configuration);
 
 var app = builder.Build();
 

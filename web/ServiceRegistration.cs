@@ -9,6 +9,8 @@ using BlazorCore.Services.JsonHybridStorage;
 using BlazorCore.Services.LocalNotification;
 using BlazorCore.Services.Otp;
 using BlazorCore.Services.Platform;
+using BlazorCore.Services.SqLite;
+using Microsoft.AspNetCore.Components.Authorization;
 using galteVio.Shared.Global;
 using p11.UI.Services;
 
@@ -17,7 +19,7 @@ namespace galteVio.Web;
 /// <summary>Registers every service the app's components inject; the host and the tests both call it.</summary>
 public static class ServiceRegistration
 {
-    public static IServiceCollection AddGalteVioServices(this IServiceCollection services)
+    public static IServiceCollection AddGalteVioServices(this IServiceCollection services, IConfiguration configuration)
     {
         services.AddCascadingAuthenticationState();
         services.AddSingleton<CloudStore>();
@@ -36,7 +38,18 @@ public static class ServiceRegistration
         services.AddScoped<IPlatformBase, PlatformService>();
         services.AddScoped<IPlatformStorageBase, PlatformStorage>();
         services.AddScoped<IJsonHybridStorageBase, JsonHybridStorage>();
-        services.AddScoped<ILocalStore, JsonLocalStore>();
+        // A native platform keeps its local data in SQLite and its sign-in in platform storage.
+        if (PlatformService.IsNative(PlatformService.FromSetting(configuration)))
+        {
+            services.AddScoped<SqLiteStore>();
+            services.AddScoped<ISqLiteBase>(sp => sp.GetRequiredService<SqLiteStore>());
+            services.AddScoped<ILocalStore>(sp => sp.GetRequiredService<SqLiteStore>());
+            services.AddScoped<AuthenticationStateProvider, NativeAuthenticationStateProvider>();
+        }
+        else
+        {
+            services.AddScoped<ILocalStore, JsonLocalStore>();
+        }
         services.AddScoped<IDamBase, DamService>();
         services.AddScoped<IAuthenticationBase, AuthenticationService>();
         services.AddScoped<IOtpBase, OtpService>();

@@ -1,6 +1,7 @@
 // Stand-in for the maker's cloud server: an in-process store (one for the whole host) that executes the
 // data commands the app sends and, as a server keeps its database, writes its tables to cloud.json in the
-// folder of the setting "LocalDataFolder" (default "data").
+// folder of the setting "LocalDataFolder" (default "data"). The server's own rows (cloud-seed.json: the app's
+// store links) are added to what it has kept.
 using System.Text.Json;
 using Microsoft.Extensions.Configuration;
 
@@ -15,6 +16,9 @@ public class CloudStore : TableStore
         _file = Path.Combine(configuration["LocalDataFolder"] ?? "data", "cloud.json");
         if (File.Exists(_file))
             Tables = JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string?>>>>(File.ReadAllText(_file)) ?? [];
+        using var seed = typeof(CloudStore).Assembly.GetManifestResourceStream("cloud-seed.json")!;
+        foreach (var (table, rows) in JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string?>>>>(seed)!)
+            Table(table).AddRange(rows.Where(row => !Table(table).Any(r => r.GetValueOrDefault("UnixTS") == row["UnixTS"])));
     }
 
     protected override async Task Persist()

@@ -79,6 +79,8 @@ public static partial class StoreCommands
             row = new() { ["UnixTS"] = NewId(), ["IdP"] = idp, ["IdPUser"] = user, ["active"] = "1", ["TwoFA"] = "0", ["WebApiToken"] = NewToken() };
             rows.Add(row);
         }
+        // A sign-in started by a native app ("@IdPClientIdent", its polling id) is kept for the app's poll.
+        if (!string.IsNullOrEmpty(p.GetValueOrDefault("@IdPClientIdent"))) row["IdPClientIdent"] = p["@IdPClientIdent"];
         return Token(row);
     }
 

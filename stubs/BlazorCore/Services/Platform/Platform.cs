@@ -1,7 +1,8 @@
 // Stand-in for BlazorCore's platform service. A native shell (phone or desktop web view) is a host this
 // machine lacks: the setting "Platform" names the platform to report (default Wasm, the browser), and
-// the native features answer as plain stand-ins (links are logged as handed to the system browser,
-// clipboard and share go through the browser).
+// the native features answer as plain stand-ins: what the app hands the system browser, the clipboard and the
+// share sheet is logged, then given to the browser (a new tab, its clipboard, its share sheet or a sheet of the
+// stand-in that shows the text); the camera is the browser's camera.
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
@@ -43,12 +44,17 @@ public interface IPlatformBase
     Task AuthenticateAsync(string url, bool ephemeral);
     Task CopyTextToClipboard(string text);
     Task ShareText(string title, string text);
+    Task<string?> CapturePhotoAsync(int quality, bool square);
 }
 
 public class PlatformService(IConfiguration configuration, IJSRuntime js, NavigationManager navigation,
     ILogger<PlatformService> logger) : IPlatformBase
 {
-    private readonly PLATFORMS _platform = Enum.TryParse<PLATFORMS>(configuration["Platform"], true, out var p) ? p : PLATFORMS.Wasm;
+    private readonly PLATFORMS _platform = FromSetting(configuration);
+
+    /// <summary>The platform that the setting "Platform" names (default Wasm).</summary>
+    public static PLATFORMS FromSetting(IConfiguration configuration) =>
+        Enum.TryParse<PLATFORMS>(configuration["Platform"], true, out var p) ? p : PLATFORMS.Wasm;
 
     public PLATFORMS GetCurrPlatform() => _platform;
 
@@ -84,7 +90,23 @@ public class PlatformService(IConfiguration configuration, IJSRuntime js, Naviga
         await js.InvokeVoidAsync("open", url, "_blank");
     }
 
-    public Task CopyTextToClipboard(string text) => js.InvokeVoidAsync("navigator.clipboard.writeText", text).AsTask();
+    public Task CopyTextToClipboard(string text)
+    {
+        logger.LogInformation("Clipboard gets {Text}", text);
+        return js.InvokeVoidAsync("navigator.clipboard.writeText", text).AsTask();
+    }
 
-    public Task ShareText(string title, string text) => js.InvokeVoidAsync("pE_Web.shareText", title, text).AsTask();
+    public Task ShareText(string title, string text)
+    {
+        logger.LogInformation("Share sheet gets {Title}: {Text}", title, text);
+        return js.InvokeVoidAsync("pE_Web.shareText", title, text).AsTask();
+    }
+
+    /// <summary>A shot of the device camera as a JPEG data URL (quality in percent), null without a camera.</summary>
+    public async Task<string?> CapturePhotoAsync(int quality, bool square)
+    {
+        var photo = await js.InvokeAsync<string?>("pE_Web.takePhoto", quality, square);
+        logger.LogInformation("Camera took a photo of {Length} characters", photo?.Length ?? 0);
+        return photo;
+    }
 }
