@@ -316,18 +316,18 @@ namespace galteVio.Shared.Pages.Common
                     case p11.UI.MessageBoxResult.Yes: // Cloud
                     // Escape is handled the same as the Cloud/Local button.
                     case p11.UI.MessageBoxResult.Cancel: // Escape
-                        await _platformStorage.SetAsync(_appState.Catalog.LocalStorage.storagelocation + _globalState.ConfigGeneral.ApplicationName, "0");
+                        await _platformStorage.SetAsync(_appState.Catalog.LocalStorage.storagelocation, "0");
                         await Task.Delay(_globalState.ConfigGeneral.TaskDelay_Capacitor);
                         break;
                     case p11.UI.MessageBoxResult.No: // Lokal
-                        await _platformStorage.SetAsync(_appState.Catalog.LocalStorage.storagelocation + _globalState.ConfigGeneral.ApplicationName, "2");
+                        await _platformStorage.SetAsync(_appState.Catalog.LocalStorage.storagelocation, "2");
                         await Task.Delay(_globalState.ConfigGeneral.TaskDelay_Capacitor);
                         break;
                 }
             }
             else
             {
-                await _platformStorage.SetAsync(_appState.Catalog.LocalStorage.storagelocation + _globalState.ConfigGeneral.ApplicationName, "1");
+                await _platformStorage.SetAsync(_appState.Catalog.LocalStorage.storagelocation, "1");
                 await Task.Delay(_globalState.ConfigGeneral.TaskDelay_Capacitor);
             }
 

@@ -1,5 +1,6 @@
 // Stand-in for BlazorCore's login-form validator: checks the LoginModel of the surrounding EditForm
-// (language chosen, account and password filled) and reports the given texts as validation messages.
+// (a language chosen, in the form or already in the app; account and password filled) and reports the
+// given texts as validation messages.
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 
@@ -10,6 +11,7 @@ public class DynamicValidationValidator : ComponentBase
     private ValidationMessageStore? _messages;
 
     [CascadingParameter] private EditContext? EditContext { get; set; }
+    [Inject] private AppState.IAppStateBase AppState { get; set; } = default!;
     [Parameter] public string TextSelectLanguage { get; set; } = string.Empty;
     [Parameter] public string TextAccountRequired { get; set; } = string.Empty;
     [Parameter] public string TextPasswordRequired { get; set; } = string.Empty;
@@ -26,7 +28,7 @@ public class DynamicValidationValidator : ComponentBase
     {
         if (EditContext?.Model is not LoginModel login || _messages is null) return;
         _messages.Clear();
-        if (string.IsNullOrWhiteSpace(login.Language)) _messages.Add(() => login.Language, TextSelectLanguage);
+        if (string.IsNullOrWhiteSpace(login.Language) && !AppState.HasSelectedLanguage()) _messages.Add(() => login.Language, TextSelectLanguage);
         if (string.IsNullOrWhiteSpace(login.Account)) _messages.Add(() => login.Account, TextAccountRequired);
         if (string.IsNullOrWhiteSpace(login.Password)) _messages.Add(() => login.Password, TextPasswordRequired);
         EditContext.NotifyValidationStateChanged();

@@ -11,8 +11,8 @@ public static class CookiePins
 {
     private const string NotFound = "-1";
 
-    // (entry id, stored encrypted e-mail, stored encrypted PIN or "" when none); "-1" for each
-    // part that is missing or cannot be decrypted.
+    // (entry id, stored encrypted e-mail, the PIN decrypted or "" when none: the login hands it to its PIN
+    // dialog, which compares the typed PIN with it); "-1" for each part that is missing or cannot be decrypted.
     public static async Task<(string status_pin, string email_encrypt, string pepper_encrypt)> GetPinCookieValue(
         string storedList, PepperClientInfo peppers)
     {
@@ -26,7 +26,7 @@ public static class CookiePins
         var entry = list.FirstOrDefault(x => SecretBox.TryDecrypt(x.EmailHash, userKey, out _));
         if (entry is null) return (NotFound, NotFound, NotFound);
 
-        var pin = string.IsNullOrEmpty(entry.Pin) || SecretBox.TryDecrypt(entry.Pin, userKey, out _) ? entry.Pin : NotFound;
+        var pin = string.IsNullOrEmpty(entry.Pin) ? "" : SecretBox.TryDecrypt(entry.Pin, userKey, out var plain) ? plain : NotFound;
         return (entry.Nonce, entry.EmailHash, pin);
     }
 

@@ -20,7 +20,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
 {
     /// <summary>
     /// Account settings panel, built by hand in BuildRenderTree. It renders these sections in
-    /// order: actions, user info, security (only for IdP "jaltetor"), GDPR deletions, and a Close
+    /// order: actions, user info, security (only for IdP "tpc", the own account), GDPR deletions, and a Close
     /// button (not on phones). All deletion handlers end in a logout through the hidden logout
     /// instance.
     /// </summary>
@@ -97,9 +97,9 @@ namespace galteVio.Shared.Pages.Common.Authentication
                 actionBuilder.AddComponentReferenceCapture(21, value => _logoutComponent = (AuthenticationLogout)value);
                 actionBuilder.CloseComponent();
                 actionBuilder.CloseElement();
-                // The password change is offered only for the "jaltetor" identity provider. The
+                // The password change is offered only for the "tpc" identity provider (the own account). The
                 // security section below uses the same condition.
-                if (_appState != null && _appState.IdP == "jaltetor")
+                if (_appState != null && _appState.IdP == "tpc")
                 {
                     actionBuilder.OpenElement(22, "div");
                     actionBuilder.AddAttribute(23, "class", "d-flex flex-column gap-1");
@@ -143,7 +143,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
             }));
             builder.CloseComponent();
 
-            if (_appState != null && _appState.IdP == "jaltetor")
+            if (_appState != null && _appState.IdP == "tpc")
             {
                 builder.OpenComponent<P11HoverEffect>(47);
                 builder.AddComponentParameter(48, "HoverEffectVariant", HoverEffectVariant.Shadow);

@@ -169,7 +169,7 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
 
     public async Task LoadStorageLocation()
     {
-        var stored = await platformStorage.GetAsync(Catalog.LocalStorage?.storagelocation + globalState.ConfigGeneral.ApplicationName);
+        var stored = await platformStorage.GetAsync(Catalog.LocalStorage?.storagelocation ?? "");
         StorageLocation = int.TryParse(stored?.out_value_str, out var value) && Enum.IsDefined(typeof(STORAGE_LOCATION), value)
             ? (STORAGE_LOCATION)value
             : STORAGE_LOCATION.none;

@@ -1,6 +1,8 @@
 // Stand-in for BlazorCore's authentication service. The web path signs in through the host's cookie
 // authentication (the state comes from the host's AuthenticationStateProvider); a native app keeps the
-// token it was given in platform storage. Commands go to the data stores through the DAM.
+// token it was given in platform storage, and its sign-in state is the user of that token
+// (NativeAuthenticationStateProvider). Commands go to the data stores through the DAM.
+using System.Security.Claims;
 using System.Text.Json;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Dam;
@@ -27,6 +29,7 @@ public class AuthenticationService(AuthenticationStateProvider authenticationSta
         if (token is null || string.IsNullOrEmpty(token.WebApiToken))
             return new ScalarModel { out_err = "No token to sign in with" };
         await platformStorage.SetAsync(appState.Catalog.LocalStorage!.oauth_token, json);
+        (authenticationStateProvider as NativeAuthenticationStateProvider)?.Changed();
         return new ScalarModel { out_value_str = token.UnixTS, out_value_bool = true };
     }
 
@@ -34,10 +37,36 @@ public class AuthenticationService(AuthenticationStateProvider authenticationSta
     {
         _ = platformStorage.RemoveAsync(appState.Catalog.LocalStorage!.oauth_token);
         appState.ResetUserCredential();
+        (authenticationStateProvider as NativeAuthenticationStateProvider)?.Changed();
     }
 
     public async Task<ScalarModel> ChangePassword(Dictionary<string, string> parameters, string password, string newPassword, string account) =>
         await dam.Save(parameters!) ?? new ScalarModel { out_err = "No answer" };
 
     public Task<AuthenticationState> GetAuthenticationStateAsync() => authenticationStateProvider.GetAuthenticationStateAsync();
+}
+
+/// <summary>
+/// The sign-in state of a native app: the user of the token data that the sign-in stored in platform storage
+/// (name = the account hash the app put in it, UnixTS, IdP = the provider the app stored under "idp" for an
+/// external sign-in, else its own account "tpc"); signed out without it.
+/// </summary>
+public class NativeAuthenticationStateProvider(IPlatformStorageBase platformStorage, IAppStateBase appState) : AuthenticationStateProvider
+{
+    public override async Task<AuthenticationState> GetAuthenticationStateAsync()
+    {
+        var keys = appState.Catalog.LocalStorage ?? new LocalStorageModel();
+        var json = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
+        ClientStorageModel? token;
+        try { token = string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize<ClientStorageModel>(json); }
+        catch (JsonException) { token = null; }
+        if (string.IsNullOrEmpty(token?.WebApiToken)) return new AuthenticationState(new ClaimsPrincipal(new ClaimsIdentity()));
+
+        var idp = int.TryParse((await platformStorage.GetAsync(keys.idp)).out_value_str, out var number) ? (IdentityProvider)number : IdentityProvider.tpc;
+        return new AuthenticationState(new ClaimsPrincipal(new ClaimsIdentity(
+            [new(ClaimTypes.Name, token.Email), new("UnixTS", token.UnixTS), new("IdP", idp.ToString())], "native")));
+    }
+
+    /// <summary>Tells the components that the stored sign-in changed.</summary>
+    public void Changed() => NotifyAuthenticationStateChanged(GetAuthenticationStateAsync());
 }
