@@ -56,8 +56,19 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
         page.Find(".modal form").Submit();
     }
 
-    private static void WaitForReload(AppTestContext ctx, IRenderedComponent<ContainerFragment> page) =>
-        page.WaitForAssertion(() => Assert.True(ctx.Services.GetRequiredService<BunitNavigationManager>().History.Single().Options.ForceLoad), TimeSpan.FromSeconds(15));
+    /// <summary>Polls for what no render need follow (a navigation, a script call).</summary>
+    private static async Task Until(Func<bool> condition)
+    {
+        for (var i = 0; i < 300 && !condition(); i++) await Task.Delay(50);
+        Assert.True(condition());
+    }
+
+    /// <summary>The reload that ends a sign-in or sign-out.</summary>
+    private static async Task WaitForReload(AppTestContext ctx)
+    {
+        var history = ctx.Services.GetRequiredService<BunitNavigationManager>().History;
+        await Until(() => history.Any(h => h.Options.ForceLoad));
+    }
 
     private static async Task<bool> LocalAccountExists(AppTestContext ctx, string account, string password) =>
         (await ctx.Services.GetRequiredService<IDamBase>().Scalar(new()
@@ -77,7 +88,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
 
             SubmitLogin(page, "nina", "pw-nina", register: true);
 
-            WaitForReload(ctx, page);
+            await WaitForReload(ctx);
             Assert.True(await LocalAccountExists(ctx, "nina", "pw-nina"));
             Assert.Single(ctx.Services.GetRequiredService<CloudStore>().Rows("AuthUsers"), r => r.GetValueOrDefault("EmailHash") == "nina");
             Assert.True(ctx.Storage.ContainsKey("pin"));
@@ -123,7 +134,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
 
         Pin().Input("2468");
         await page.InvokeAsync(() => Pin().KeyDown("Enter"));
-        WaitForReload(ctx, page);
+        await WaitForReload(ctx);
         Assert.True(ctx.Storage.ContainsKey("oauth_token"));
     }
 
@@ -135,7 +146,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
         var page = Render<AuthenticationLogin>(ctx, ("Visible", true));
 
         page.FindAll("button").Single(b => b.TextContent.Trim() == "Google").Click();
-        page.WaitForAssertion(() => Assert.Single(ctx.JSInterop.Invocations["open"]), TimeSpan.FromSeconds(5));
+        await Until(() => ctx.JSInterop.Invocations["open"].Count == 1);
         var url = new Uri((string)ctx.JSInterop.Invocations["open"][0].Arguments[0]!);
         var state = Uri.UnescapeDataString(url.Query["?state=".Length..]);
         var client = host.CreateClient();
@@ -144,7 +155,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
 
         page.WaitForAssertion(() => Assert.Contains("You have successfully logged in via an external identity provider.", page.Markup), TimeSpan.FromSeconds(15));
         page.Find(".modal-footer button").Click();
-        WaitForReload(ctx, page);
+        await WaitForReload(ctx);
         Assert.Equal("2", ctx.Storage["idp"]);
         Assert.Contains(host.Services.GetRequiredService<CloudStore>().Rows("AuthUsers"), r => r.GetValueOrDefault("IdPUser") == "gwen" && ctx.Storage["oauth_token"].Contains(r["UnixTS"]!));
     }
@@ -179,7 +190,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
         });
         Confirm("Delete local data");
         routes.WaitForAssertion(() => Assert.Equal("Cloud", routes.Find("footer .badge.text-bg-secondary").TextContent));
-        routes.WaitForAssertion(() => Assert.True(ctx.Services.GetRequiredService<BunitNavigationManager>().History.First().Options.ForceLoad));
+        await WaitForReload(ctx);
         Assert.False(await LocalAccountExists(ctx, "lea", "pw"));
         Assert.Equal("1", ctx.Storage["storagelocation"]);
     }

@@ -60,7 +60,9 @@ public class StartupTests
         routes.WaitForAssertion(() => Assert.Equal("Cloud token is invalid", routes.Find(".modal-title").TextContent), TimeSpan.FromSeconds(10));
         routes.FindAll(".modal-footer button").Single(b => b.TextContent == "Local").Click();
 
-        routes.WaitForAssertion(() => Assert.Equal("2", ctx.Storage.GetValueOrDefault("storagelocation")), TimeSpan.FromSeconds(5));
+        // Polled: no render follows the write, so a wait for the next render would not see it.
+        for (var i = 0; i < 100 && ctx.Storage.GetValueOrDefault("storagelocation") != "2"; i++) await Task.Delay(20);
+        Assert.Equal("2", ctx.Storage.GetValueOrDefault("storagelocation"));
         var nav = ctx.Services.GetRequiredService<Bunit.TestDoubles.BunitNavigationManager>();
         for (var i = 0; i < 100 && nav.History.Count == 0; i++) await Task.Delay(20);
         Assert.True(nav.History.Single().Options.ForceLoad);

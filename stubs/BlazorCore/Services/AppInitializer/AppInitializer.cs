@@ -1,5 +1,6 @@
 // Stand-in for BlazorCore's app initializer: restores the language and the signed-in user when the app
-// starts, and reloads the user settings after they are saved. A native app's stored cloud token must be one
+// starts (on a native platform the user of the token kept in platform storage, see
+// NativeAuthenticationStateProvider), and reloads the user settings after they are saved. A native app's stored cloud token must be one
 // the sign-in stored (token data with a web API token); another one fails the start ("cloud token is invalid").
 using System.Reflection;
 using System.Text.Json;
