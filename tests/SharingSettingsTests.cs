@@ -119,7 +119,7 @@ public class SharingSettingsTests
         page.Find("input.form-control").Input("Greetings");
         page.Find("input[role=switch]").Change(true);
         page.FindAll("button").First(b => b.TextContent == "Save").Click();
-        page.WaitForAssertion(() => Assert.Equal(["Signature=Greetings", "Reminders=1"], cloud.Rows("AppParameter").Select(r => r["ParameterName"] + "=" + r["ParameterValue"])), TimeSpan.FromSeconds(5));
+        page.WaitForAssertion(() => Assert.Equal(["Signature=Greetings", "Reminders=1"], cloud.Rows("AppParameter").Where(r => r.GetValueOrDefault("Scope") == "set").Select(r => r["ParameterName"] + "=" + r["ParameterValue"])), TimeSpan.FromSeconds(5));
 
         using var next = ctx.Services.CreateScope();
         var appState = next.ServiceProvider.GetRequiredService<AppState>();
@@ -147,7 +147,7 @@ public class SharingSettingsTests
         var local = await ctx.Services.GetRequiredService<IDamBase>().ReadData<AppParameterModel>(new()
             { ["@Case_"] = "Select>>AppParameter", ["@AuthUsers_UnixTS"] = Anna, ["@Scope"] = "set", ["cmd_no_cloud"] = "" });
         Assert.Equal(saved ? ["StorageMode=2"] : [], local!.out_list.Select(r => r.ParameterName + "=" + r.ParameterValue));
-        Assert.Empty(cloud.Rows("AppParameter"));
+        Assert.Empty(cloud.Rows("AppParameter").Where(r => r.GetValueOrDefault("Scope") == "set"));
         Assert.Equal(saved ? STORAGE_LOCATION.LOCAL : STORAGE_LOCATION.CLOUD, appState.StorageLocation);
     }
 
@@ -163,7 +163,7 @@ public class SharingSettingsTests
         page.WaitForAssertion(() => Assert.Contains("Would you like to save them before exiting?", page.Find(".modal-body").TextContent));
         page.FindAll(".modal-footer button").Single(b => b.TextContent == "No").Click();
         page.WaitForAssertion(() => Assert.True(cancelled));
-        Assert.Empty(cloud.Rows("AppParameter"));
+        Assert.Empty(cloud.Rows("AppParameter").Where(r => r.GetValueOrDefault("Scope") == "set"));
     }
 
     [Fact]

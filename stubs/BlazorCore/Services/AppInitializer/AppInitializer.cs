@@ -1,4 +1,5 @@
-// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user (with the alias and
+// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user (on a native platform
+// the user of the token kept in platform storage, see NativeAuthenticationStateProvider; with the alias and
 // picture of the cloud profile) when the app starts, loads the user's saved settings (AppParameter rows of scope
 // "set") at the start and again after they are saved. A native app's stored cloud token must be one the sign-in
 // stored (token data with a web API token); another one fails the start ("cloud token is invalid").

@@ -1,7 +1,8 @@
 // Stand-in for BlazorCore's platform service. A native shell (phone or desktop web view) is a host this
 // machine lacks: the setting "Platform" names the platform to report (default Wasm, the browser), and
-// the native features answer as plain stand-ins (links are logged as handed to the system browser,
-// clipboard and share go through the browser).
+// the native features answer as plain stand-ins: what the app hands the system browser, the clipboard and the
+// share sheet is logged, then given to the browser (a new tab, its clipboard, its share sheet or a sheet of the
+// stand-in that shows the text); the camera is the browser's camera.
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
@@ -48,7 +49,11 @@ public interface IPlatformBase
 public class PlatformService(IConfiguration configuration, IJSRuntime js, NavigationManager navigation,
     ILogger<PlatformService> logger) : IPlatformBase
 {
-    private readonly PLATFORMS _platform = Enum.TryParse<PLATFORMS>(configuration["Platform"], true, out var p) ? p : PLATFORMS.Wasm;
+    private readonly PLATFORMS _platform = FromSetting(configuration);
+
+    /// <summary>The platform that the setting "Platform" names (default Wasm).</summary>
+    public static PLATFORMS FromSetting(IConfiguration configuration) =>
+        Enum.TryParse<PLATFORMS>(configuration["Platform"], true, out var p) ? p : PLATFORMS.Wasm;
 
     public PLATFORMS GetCurrPlatform() => _platform;
 
@@ -84,7 +89,16 @@ public class PlatformService(IConfiguration configuration, IJSRuntime js, Naviga
         await js.InvokeVoidAsync("open", url, "_blank");
     }
 
-    public Task CopyTextToClipboard(string text) => js.InvokeVoidAsync("navigator.clipboard.writeText", text).AsTask();
+    public Task CopyTextToClipboard(string text)
+    {
+        logger.LogInformation("Clipboard gets {Text}", text);
+        return js.InvokeVoidAsync("navigator.clipboard.writeText", text).AsTask();
+    }
 
-    public Task ShareText(string title, string text) => js.InvokeVoidAsync("pE_Web.shareText", title, text).AsTask();
+    public Task ShareText(string title, string text)
+    {
+        logger.LogInformation("Share sheet gets {Title}: {Text}", title, text);
+        return js.InvokeVoidAsync("pE_Web.shareText", title, text).AsTask();
+    }
+
 }

@@ -24,9 +24,17 @@ window.pE_Web = {
         var ref = window.pE_Web.nativeBackRef;
         if (ref) { ref.invokeMethodAsync('HandleNativeBack', history.length > 1); }
     },
+    // The share sheet: the browser's own where it has one, else a sheet that shows what the app hands it.
     shareText: async function (title, text) {
-        if (navigator.share) { await navigator.share({ title: title, text: text }); }
-        else { await navigator.clipboard.writeText(text); }
+        if (navigator.share) { await navigator.share({ title: title, text: text }); return; }
+        var sheet = document.createElement('div');
+        sheet.className = 'pe-share-sheet position-fixed bottom-0 start-0 end-0 bg-white border-top shadow p-3';
+        sheet.style.zIndex = 2000;
+        sheet.innerHTML = '<h6>Share</h6><strong></strong><p class="mb-2" style="white-space:pre-wrap"></p><button type="button" class="btn btn-secondary btn-sm">Close</button>';
+        sheet.querySelector('strong').textContent = title;
+        sheet.querySelector('p').textContent = text;
+        sheet.querySelector('button').onclick = function () { sheet.remove(); };
+        document.body.appendChild(sheet);
     },
     cloudConnectivity: {
         handler: null,
