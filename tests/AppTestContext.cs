@@ -55,8 +55,10 @@ public class AppTestContext : BunitContext
         JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("localStorage.setItem", i => Storage[(string)i.Arguments[0]!] = (string)i.Arguments[1]!));
         JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("localStorage.removeItem", i => Storage.Remove((string)i.Arguments[0]!)));
         JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("pE_Web.registerWebViewReadyCallback", i =>
-            i.Arguments[0]!.GetType().GetProperty("Value")!.GetValue(i.Arguments[0])!.GetType().GetMethod("OnWebViewReady")!
-                .Invoke(i.Arguments[0]!.GetType().GetProperty("Value")!.GetValue(i.Arguments[0]), null)!));
+        {
+            ((DotNetObjectReference<galteVio.Shared.Pages.Common.AppStartup>)i.Arguments[0]!).Value.OnWebViewReady();
+            return null;
+        }));
     }
 
     /// <summary>Answers one JS function from the emulated browser.</summary>

@@ -26,13 +26,6 @@ public class DemoPagesTests
         page.WaitForAssertion(() => Assert.Contains("Keine Sprache erkannt.", page.Markup));
     }
 
-    private static IRenderedComponent<Routes> Home(AppTestContext ctx)
-    {
-        var home = ctx.Render<Routes>();
-        home.WaitForAssertion(() => home.Find("button.btn-primary"), TimeSpan.FromSeconds(10));
-        return home;
-    }
-
     private static void AddParameter(IRenderedComponent<Routes> home, string name)
     {
         home.Find("input[placeholder='z.B. AppTheme']").Input(name);
@@ -47,7 +40,7 @@ public class DemoPagesTests
         var folder = Directory.CreateTempSubdirectory().FullName;
         await using (var ctx = new AppTestContext(folder: folder))
         {
-            var home = Home(ctx);
+            var home = StartupTests.Boot(ctx);
             AddParameter(home, "kept");
             home.FindAll("label").First(l => l.TextContent.Contains("RAM (Memory)")).PreviousElementSibling!.Change(true);
             home.WaitForAssertion(() => Assert.DoesNotContain(home.FindAll("td"), td => td.TextContent == "kept"));
@@ -58,7 +51,7 @@ public class DemoPagesTests
             home.WaitForAssertion(() => Assert.Contains(home.FindAll("td"), td => td.TextContent == "kept"));
         }
         await using var restarted = new AppTestContext(folder: folder);
-        var again = Home(restarted);
+        var again = StartupTests.Boot(restarted);
         again.WaitForAssertion(() => Assert.Contains(again.FindAll("td"), td => td.TextContent == "kept"));
     }
 
@@ -66,7 +59,7 @@ public class DemoPagesTests
     public async Task Demo_chart_switches_to_radar_and_line_and_randomizes_its_values()
     {
         await using var ctx = new AppTestContext();
-        var home = Home(ctx);
+        var home = StartupTests.Boot(ctx);
         string Points() => string.Join("|", home.FindAll("svg polygon, svg polyline, svg rect").Select(e => e.OuterHtml));
 
         home.FindAll("button").First(b => b.TextContent.Contains("Switch to Radar")).Click();
@@ -83,7 +76,7 @@ public class DemoPagesTests
     {
         await using var ctx = new AppTestContext();
         ctx.Auth.SetAuthorized("pe");
-        var app = Home(ctx);
+        var app = StartupTests.Boot(ctx);
         ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>().NavigateTo("/PEdemo");
         app.WaitForAssertion(() => Assert.Contains("Storage location", app.Markup));
 

@@ -18,7 +18,6 @@ namespace galteVio.Tests;
 /// system-browser sign-in, the account panel's local buttons and the footer badge.</summary>
 public class NativeTests(TestHost host) : IClassFixture<TestHost>
 {
-    private static string NewFolder() => Path.Combine(Path.GetTempPath(), "galteVio-tests", Guid.NewGuid().ToString("N"));
 
     /// <summary>The app state as the start-up leaves it in a native app that reaches the cloud.</summary>
     private static async Task<IAppStateBase> Started(AppTestContext ctx, STORAGE_LOCATION location)
@@ -79,7 +78,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
     [Fact]
     public async Task Registering_creates_the_cloud_and_the_local_account_and_the_next_start_is_signed_in()
     {
-        var folder = NewFolder();
+        var folder = Directory.CreateTempSubdirectory().FullName;
         Dictionary<string, string> storage;
         await using (var ctx = new AppTestContext("Android", folder))
         {

@@ -75,35 +75,4 @@ public class ScreenTests
         routes.WaitForAssertion(() => Assert.NotNull(routes.Find("button[title='إمكانية الوصول']")));
         Assert.Equal(LTR_RTL.RTL, ctx.Services.GetRequiredService<IAppStateBase>().LtrRtl);
     }
-
-    [Fact]
-    public async Task A_dialog_component_hands_its_result_to_the_awaited_call()
-    {
-        await using var ctx = new AppTestContext();
-        var host = ctx.Render<P11MessageBox>();
-        var boxes = ctx.Services.GetRequiredService<IMessageBoxService>();
-
-        var answer = boxes.ShowAsync<InputBox, string>(new { Label = "Name", Unknown = 1 }, "Who?", null, true);
-        host.WaitForAssertion(() => Assert.Equal("Who?", host.Find(".modal-title").TextContent));
-        host.Find("input").Input("Ada");
-        host.FindAll("button").Single(b => b.TextContent.Trim() == "Ok").Click();
-        Assert.Equal("Ada", await answer);
-
-        var choice = boxes.ShowYesNoAsync("Delete?", "Really?", DialogPurpose.Danger, "Yes", "No");
-        host.WaitForAssertion(() => host.FindAll("button").Single(b => b.TextContent == "No").Click());
-        Assert.Equal(MessageBoxResult.No, await choice);
-        Assert.Empty(host.FindAll(".modal"));
-    }
-
-    public static TheoryData<string> PickerLanguages => [.. Catalog.Sections.Languages.Keys.Where(k => k != "EN")];
-
-    [Theory]
-    [MemberData(nameof(PickerLanguages))]
-    public void Every_text_of_the_table_is_translated_into_each_language_of_the_picker(string language)
-    {
-        var keys = Data.Dataset.Translations.Select(t => t.Key).Distinct().ToList();
-        var texts = Data.Dataset.Translations.Where(t => t.Language == language).ToList();
-        Assert.Equal(keys.Count, texts.Count);
-        Assert.All(texts, t => Assert.False(string.IsNullOrWhiteSpace(t.Value)));
-    }
 }

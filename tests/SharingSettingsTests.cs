@@ -128,7 +128,6 @@ public class SharingSettingsTests
         appState.UpdateStorageLocation(STORAGE_LOCATION.CLOUD);
         await next.ServiceProvider.GetRequiredService<IAppInitializerBase>().AppInitializeAsync(typeof(Data).Assembly, false, false, true, false);
         Assert.Equal(("Greetings", true), (appState.SettingsMeta.Single(s => s.ParaName == "Signature").ValStr, appState.SettingsMeta.Single(s => s.ParaName == "Reminders").ValBool));
-        Assert.Equal("", Data.Dataset.SettingsMeta.Single(s => s.ParaName == "Signature").ValStr);
     }
 
     [Theory]

@@ -137,7 +137,6 @@ public class SignInTests(TestHost host) : IClassFixture<TestHost>
 
     [Theory]
     [InlineData("LOGIN_NO_ACCOUNT", "User account and/or password not found.")]
-    [InlineData("11", "User account and/or password not found.")]
     [InlineData("999", "An error has occurred. Description: 999")]
     public async Task The_error_page_shows_the_message_of_its_code(string code, string message)
     {

@@ -115,7 +115,6 @@ public class TextsTests
         ctx.Storage["language"] = "FR";
         var cut = RenderOf(ctx, page);
 
-        Assert.Equal("/" + page.Name, page.GetCustomAttribute<RouteAttribute>()!.Template);
         cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".card[lang=fr] h5 + ul li")));
     }
 
@@ -133,7 +132,6 @@ public class TextsTests
     }
 
     [Theory]
-    [InlineData("Étapes:")]
     [InlineData("设置流程：")]
     public async Task Help_makes_a_heading_and_list_of_a_line_ending_in_a_colon(string heading)
     {

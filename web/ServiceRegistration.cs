@@ -37,7 +37,8 @@ public static class ServiceRegistration
         services.AddScoped<IEventAggregator, EventAggregator>();
         services.AddScoped<IPlatformBase, PlatformService>();
         services.AddScoped<IPlatformStorageBase, PlatformStorage>();
-        services.AddScoped<IJsonHybridStorageBase, JsonHybridStorage>();
+        services.AddScoped<JsonHybridStorage>();
+        services.AddScoped<IJsonHybridStorageBase>(sp => sp.GetRequiredService<JsonHybridStorage>());
         // A native platform keeps its local data in SQLite and its sign-in in platform storage.
         if (PlatformService.IsNative(PlatformService.FromSetting(configuration)))
         {
@@ -60,8 +61,7 @@ public static class ServiceRegistration
         services.AddScoped<IMessageBoxService, MessageBoxService>();
         services.AddScoped<IToastService, ToastService>();
         services.AddScoped<IThemeService, ThemeService>();
-        services.AddScoped<EventStateService>();
-        services.AddScoped<IEventStateService>(sp => sp.GetRequiredService<EventStateService>());
+        services.AddScoped<IEventStateService, EventStateService>();
         return services;
     }
 }

@@ -17,9 +17,9 @@ public static class Catalog
         },
         DownloadApp =
         [
-            new() { Id = "url_store_android", Name = "Android" },
-            new() { Id = "url_store_ios", Name = "iOS" },
-            new() { Id = "url_store_windows", Name = "Windows" },
+            new() { Id = "url_store_android" },
+            new() { Id = "url_store_ios" },
+            new() { Id = "url_store_windows" },
         ],
         Fonts = ["Arial", "Georgia", "Verdana", "Courier New"],
     };

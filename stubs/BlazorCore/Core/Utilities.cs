@@ -11,11 +11,6 @@ public static class Utilities
         if (string.IsNullOrWhiteSpace(base64))
             return "application/octet-stream";
 
-        // A full data URL already names its type.
-        var end = base64.IndexOfAny([';', ','], 0);
-        if (base64.StartsWith("data:", StringComparison.OrdinalIgnoreCase) && end > 5)
-            return base64[5..end];
-
         // 16 base64 characters give the first 12 bytes, enough for every signature below.
         var text = base64.Trim();
         var head = text[..Math.Min(16, text.Length / 4 * 4)];

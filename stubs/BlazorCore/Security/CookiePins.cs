@@ -12,7 +12,7 @@ public static class CookiePins
     private const string NotFound = "-1";
 
     // (entry id, stored encrypted e-mail, the PIN decrypted or "" when none: the login hands it to its PIN
-    // dialog, which compares the typed PIN with it); "-1" for each part that is missing or cannot be decrypted.
+    // dialog, which compares the typed PIN with it); "-1" for each part when the list or the entry is missing.
     public static async Task<(string status_pin, string email_encrypt, string pepper_encrypt)> GetPinCookieValue(
         string storedList, PepperClientInfo peppers)
     {
@@ -26,7 +26,7 @@ public static class CookiePins
         var entry = list.FirstOrDefault(x => SecretBox.TryDecrypt(x.EmailHash, userKey, out _));
         if (entry is null) return (NotFound, NotFound, NotFound);
 
-        var pin = string.IsNullOrEmpty(entry.Pin) ? "" : SecretBox.TryDecrypt(entry.Pin, userKey, out var plain) ? plain : NotFound;
+        SecretBox.TryDecrypt(entry.Pin, userKey, out var pin);
         return (entry.Nonce, entry.EmailHash, pin);
     }
 
@@ -37,13 +37,6 @@ public static class CookiePins
     private static List<PinsModel> ReadList(string storedList, PepperClientInfo peppers)
     {
         if (!SecretBox.TryDecrypt(storedList, peppers.ApplicationNamePepper, out var json)) return [];
-        try
-        {
-            return JsonSerializer.Deserialize(json, JsonContext.Default.ListPinsModel) ?? [];
-        }
-        catch (JsonException)
-        {
-            return [];
-        }
+        return JsonSerializer.Deserialize(json, JsonContext.Default.ListPinsModel) ?? [];
     }
 }

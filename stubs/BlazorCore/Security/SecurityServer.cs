@@ -14,38 +14,26 @@ namespace BlazorCore.Services.ServerShared;
 internal sealed class SecurityServer : ISecurityServer
 {
     internal const string PepperVariable = "BLAZORCORE_PEPPER";
-    private byte[] _setting = Encoding.UTF8.GetBytes(Environment.GetEnvironmentVariable(PepperVariable) ?? "");
-    private bool _disposed;
+    private static readonly byte[] Setting = Encoding.UTF8.GetBytes(Environment.GetEnvironmentVariable(PepperVariable) ?? "");
 
     public Task<byte[]> DecryptPepperAsync(string sealedPepper) =>
-        Task.FromResult(HMACSHA256.HashData(Live(_setting), Encoding.UTF8.GetBytes(sealedPepper ?? "")));
+        Task.FromResult(HMACSHA256.HashData(Setting, Encoding.UTF8.GetBytes(sealedPepper ?? "")));
 
     public Task<string> HashCredentialsAsync(string secret, string account, byte[] pepper)
     {
-        var salt = HMACSHA256.HashData(Live(pepper), Encoding.UTF8.GetBytes(account ?? ""));
+        var salt = HMACSHA256.HashData(pepper, Encoding.UTF8.GetBytes(account ?? ""));
         var hash = Rfc2898DeriveBytes.Pbkdf2(Encoding.UTF8.GetBytes(secret ?? ""), salt, 100_000, HashAlgorithmName.SHA256, 32);
         return Task.FromResult(Convert.ToHexStringLower(hash));
     }
 
     public Task<string> HashUsernameAsync(string account, byte[] pepper) =>
-        Task.FromResult(Convert.ToHexStringLower(HMACSHA256.HashData(Live(pepper), Encoding.UTF8.GetBytes(account ?? ""))));
+        Task.FromResult(Convert.ToHexStringLower(HMACSHA256.HashData(pepper, Encoding.UTF8.GetBytes(account ?? ""))));
 
     public Task<string> GenerateDeterministicPepperAsync(string seed) =>
-        Task.FromResult(Convert.ToHexStringLower(SHA256.HashData(Encoding.UTF8.GetBytes(Live(seed)))));
+        Task.FromResult(SecurityHelp.ComputeSha256Hash(seed));
 
     public Task<string> EncryptBase32SecretAsync(string plainText, byte[] key) =>
-        Task.FromResult(SecretBox.Encrypt(plainText ?? "", Live(key)));
+        Task.FromResult(SecretBox.Encrypt(plainText ?? "", key));
 
-    public void Dispose()
-    {
-        CryptographicOperations.ZeroMemory(_setting);
-        _setting = [];
-        _disposed = true;
-    }
-
-    private T Live<T>(T value)
-    {
-        ObjectDisposedException.ThrowIf(_disposed, this);
-        return value;
-    }
+    public void Dispose() { }
 }

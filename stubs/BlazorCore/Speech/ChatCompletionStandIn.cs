@@ -1,6 +1,6 @@
 // Stand-in for the chat-completion service that SpeechDemo calls (the service can't be had here): an
 // HttpMessageHandler for the page's HttpClient that answers a chat-completions request on this machine,
-// building its reply from the last user message it is sent; a request without one gets an error body.
+// building its reply from the last user message it is sent.
 using System.Net;
 using System.Text;
 using System.Text.Json;
@@ -14,9 +14,7 @@ public class ChatCompletionStandIn : HttpMessageHandler
     {
         var body = request.Content is null ? null : JsonNode.Parse(await request.Content.ReadAsStringAsync(cancellationToken));
         var userText = body?["messages"]?.AsArray().LastOrDefault(m => (string?)m?["role"] == "user")?["content"]?.GetValue<string>();
-        object answer = string.IsNullOrWhiteSpace(userText)
-            ? new { error = new { message = "The request holds no user message." } }
-            : new { choices = new[] { new { message = new { role = "assistant", content = Reply(userText) } } } };
+        var answer = new { choices = new[] { new { message = new { role = "assistant", content = Reply(userText ?? "") } } } };
         return new HttpResponseMessage(HttpStatusCode.OK)
         {
             Content = new StringContent(JsonSerializer.Serialize(answer), Encoding.UTF8, "application/json"),

@@ -14,7 +14,7 @@ public class SpeechConfig
     public static SpeechConfig FromSubscription(string subscriptionKey, string region) => new();
 }
 
-public enum ResultReason { NoMatch, Canceled, RecognizedSpeech, SynthesizingAudioCompleted }
+public enum ResultReason { NoMatch, RecognizedSpeech }
 
 public class SpeechRecognitionResult
 {
@@ -22,11 +22,4 @@ public class SpeechRecognitionResult
 
     public ResultReason Reason { get; }
     public string Text { get; }
-}
-
-public class SpeechSynthesisResult
-{
-    internal SpeechSynthesisResult(ResultReason reason) => Reason = reason;
-
-    public ResultReason Reason { get; }
 }

@@ -4,11 +4,10 @@ namespace Microsoft.CognitiveServices.Speech;
 
 public sealed class SpeechSynthesizer(SpeechConfig config) : IDisposable
 {
-    public async Task<SpeechSynthesisResult> SpeakTextAsync(string text)
+    public async Task SpeakTextAsync(string text)
     {
         Directory.CreateDirectory(SpeechConfig.Folder);
         await File.AppendAllTextAsync(Path.Combine(SpeechConfig.Folder, "spoken.txt"), $"[{config.SpeechSynthesisVoiceName}] {text}{Environment.NewLine}");
-        return new SpeechSynthesisResult(ResultReason.SynthesizingAudioCompleted);
     }
 
     public void Dispose() { }

@@ -1,7 +1,6 @@
 // Stand-in for p11.UI's event state service: the stack of open layers (modals, overlays, dialogs)
 // that a native back press closes from the top.
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Routing;
 
 namespace p11.UI.Services;
 
@@ -20,32 +19,17 @@ public interface IEventStateService
 public class EventStateService : IEventStateService
 {
     private readonly List<(object Owner, Func<Task> Close)> _layers = new();
-    private NavigationManager? _navigation;
-    private bool _debug;
 
 #pragma warning disable CS0067
     public event Action? OnStackChanged;
     public event Func<Task>? OnGlobalBackNavigationRequested;
 #pragma warning restore CS0067
 
-    public void SetNavigationManager(NavigationManager navigation)
-    {
-        if (_navigation != null) _navigation.LocationChanged -= OnLocationChanged;
-        _navigation = navigation;
-        _navigation.LocationChanged += OnLocationChanged;
-    }
+    public void SetNavigationManager(NavigationManager navigation) { }
 
-    public Task SetDebugModeAsync(bool enabled)
-    {
-        _debug = enabled;
-        return Task.CompletedTask;
-    }
+    public Task SetDebugModeAsync(bool enabled) => Task.CompletedTask;
 
-    public Task InitializeAsync(NativeDevice device)
-    {
-        Log($"initialized for {device}");
-        return Task.CompletedTask;
-    }
+    public Task InitializeAsync(NativeDevice device) => Task.CompletedTask;
 
     public async Task<bool> TryCloseTopLayerAsync()
     {
@@ -60,24 +44,11 @@ public class EventStateService : IEventStateService
     {
         if (_layers.Exists(l => l.Owner == owner)) return;
         _layers.Add((owner, close));
-        Changed();
+        OnStackChanged?.Invoke();
     }
 
     public void RemoveLayer(object owner)
     {
-        if (_layers.RemoveAll(l => l.Owner == owner) > 0) Changed();
-    }
-
-    private void Changed()
-    {
-        Log($"layer stack: {_layers.Count}");
-        OnStackChanged?.Invoke();
-    }
-
-    private void OnLocationChanged(object? sender, LocationChangedEventArgs e) => Log($"location {e.Location}");
-
-    private void Log(string message)
-    {
-        if (_debug) System.Console.WriteLine("[P11 EventState] " + message);
+        if (_layers.RemoveAll(l => l.Owner == owner) > 0) OnStackChanged?.Invoke();
     }
 }

@@ -24,9 +24,8 @@ public class ThemeService : IThemeService
             if (!_rules.TryGetValue(selector, out var rule)) _rules[selector] = rule = new();
             foreach (var (name, value) in variables)
             {
-                var clean = string.Concat((value ?? "").Where(c => c is not ('{' or '}' or ';' or '<' or '>')));
-                if (rule.TryGetValue(name, out var old) && old == clean) continue;
-                rule[name] = clean;
+                if (rule.TryGetValue(name, out var old) && old == value) continue;
+                rule[name] = value;
                 changed = true;
             }
         }

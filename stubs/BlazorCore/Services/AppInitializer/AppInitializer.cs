@@ -51,16 +51,10 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
         if (checkToken && appState.IsNativeApp == true)
         {
             var token = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
-            if (!string.IsNullOrEmpty(token) && !IsTokenData(token)) return false;
+            if (!string.IsNullOrEmpty(token) && NativeAuthenticationStateProvider.Token(token) is null) return false;
         }
         if (loadSettings) await LoadSettings();
         return true;
-    }
-
-    private static bool IsTokenData(string json)
-    {
-        try { return !string.IsNullOrEmpty(JsonSerializer.Deserialize<ClientStorageModel>(json)?.WebApiToken); }
-        catch (JsonException) { return false; }
     }
 
     public Task InitializeAfterSavingAsync() => LoadSettings();

@@ -35,7 +35,6 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     public STORAGE_LOCATION StorageLocation { get; private set; } = STORAGE_LOCATION.none;
     public string UserAccount { get; private set; } = string.Empty;
     public string UnixTS { get; private set; } = string.Empty;
-    public string DeviceId { get; private set; } = string.Empty;
     public string IdP { get; private set; } = string.Empty;
     public string Alias { get; private set; } = string.Empty;
     public string AliasImg { get; private set; } = string.Empty;
@@ -228,7 +227,7 @@ public class AppState(IPlatformBase platform, IPlatformStorageBase platformStora
     public void UpdateUserAccount(string account) { UserAccount = account; Changed(); }
     public void UpdateUnixTS(string unixTS) { UnixTS = unixTS; Changed(); }
     public void InitializeUnixTSUser(string unixTS) { UnixTS = unixTS; Changed(); }
-    public void InitializeUnixTSDeviceId(string deviceId) { DeviceId = deviceId; Changed(); }
+    public void InitializeUnixTSDeviceId(string deviceId) => Changed();
     public void UpdateIdP(string idp) { IdP = idp; Changed(); }
     public void UpdateAlias(string alias) { Alias = alias; Changed(); }
     public void UpdateAliasImg(string aliasImg) { AliasImg = aliasImg; Changed(); }

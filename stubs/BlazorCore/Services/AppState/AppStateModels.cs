@@ -18,7 +18,6 @@ public class CatalogModel
 public class DownloadAppModel
 {
     public string Id { get; set; } = string.Empty;
-    public string Name { get; set; } = string.Empty;
     public string Url { get; set; } = string.Empty;
     public string Icon { get; set; } = string.Empty;
 }

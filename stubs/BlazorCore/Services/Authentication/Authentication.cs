@@ -25,8 +25,7 @@ public class AuthenticationService(AuthenticationStateProvider authenticationSta
 {
     public async Task<ScalarModel> Login(string json)
     {
-        var token = JsonSerializer.Deserialize<ClientStorageModel>(json);
-        if (token is null || string.IsNullOrEmpty(token.WebApiToken))
+        if (NativeAuthenticationStateProvider.Token(json) is not { } token)
             return new ScalarModel { out_err = "No token to sign in with" };
         await platformStorage.SetAsync(appState.Catalog.LocalStorage!.oauth_token, json);
         (authenticationStateProvider as NativeAuthenticationStateProvider)?.Changed();
@@ -41,7 +40,7 @@ public class AuthenticationService(AuthenticationStateProvider authenticationSta
     }
 
     public async Task<ScalarModel> ChangePassword(Dictionary<string, string> parameters, string password, string newPassword, string account) =>
-        await dam.Save(parameters!) ?? new ScalarModel { out_err = "No answer" };
+        (await dam.Save(parameters!))!;
 
     public Task<AuthenticationState> GetAuthenticationStateAsync() => authenticationStateProvider.GetAuthenticationStateAsync();
 }
@@ -57,14 +56,18 @@ public class NativeAuthenticationStateProvider(IPlatformStorageBase platformStor
     {
         var keys = appState.Catalog.LocalStorage ?? new LocalStorageModel();
         var json = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
-        ClientStorageModel? token;
-        try { token = string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize<ClientStorageModel>(json); }
-        catch (JsonException) { token = null; }
-        if (string.IsNullOrEmpty(token?.WebApiToken)) return new AuthenticationState(new ClaimsPrincipal(new ClaimsIdentity()));
+        if (Token(json) is not { } token) return new AuthenticationState(new ClaimsPrincipal(new ClaimsIdentity()));
 
         var idp = int.TryParse((await platformStorage.GetAsync(keys.idp)).out_value_str, out var number) ? (IdentityProvider)number : IdentityProvider.tpc;
         return new AuthenticationState(new ClaimsPrincipal(new ClaimsIdentity(
             [new(ClaimTypes.Name, token.Email), new("UnixTS", token.UnixTS), new("IdP", idp.ToString())], "native")));
+    }
+
+    /// <summary>The token data of a sign-in, null for text that holds none (no JSON, no web API token).</summary>
+    public static ClientStorageModel? Token(string? json)
+    {
+        try { return string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize<ClientStorageModel>(json) is { WebApiToken.Length: > 0 } token ? token : null; }
+        catch (JsonException) { return null; }
     }
 
     /// <summary>Tells the components that the stored sign-in changed.</summary>

@@ -18,7 +18,7 @@ public class CloudStore : TableStore
             Tables = JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string?>>>>(File.ReadAllText(_file)) ?? [];
         using var seed = typeof(CloudStore).Assembly.GetManifestResourceStream("cloud-seed.json")!;
         foreach (var (table, rows) in JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string?>>>>(seed)!)
-            Table(table).AddRange(rows.Where(row => !Table(table).Any(r => r.GetValueOrDefault("UnixTS") == row["UnixTS"])));
+            Rows(table).AddRange(rows.Where(row => !Rows(table).Any(r => r.GetValueOrDefault("UnixTS") == row["UnixTS"])));
     }
 
     protected override async Task Persist()

@@ -20,12 +20,6 @@ public interface IDamBase
     Task LoadJsonStorage();
 }
 
-/// <summary>A store that executes the data commands: the cloud stand-in or a local store.</summary>
-public interface IDataStore
-{
-    Task<StoreResult> Execute(string command, IReadOnlyDictionary<string, string?> parameters);
-}
-
 public class DamService(CloudStore cloud, ILocalStore local, IAppStateBase appState) : IDamBase
 {
     private async Task<StoreResult> Run(IDictionary<string, string?> parameters)
@@ -81,7 +75,6 @@ public class DamService(CloudStore cloud, ILocalStore local, IAppStateBase appSt
         out_err = r.Error ?? string.Empty,
         WebApiToken = r.Rows.FirstOrDefault()?.GetValueOrDefault("WebApiToken") ?? string.Empty,
         UnixTS = r.Rows.FirstOrDefault()?.GetValueOrDefault("UnixTS") ?? string.Empty,
-        Email = r.Rows.FirstOrDefault()?.GetValueOrDefault("Email") ?? string.Empty,
     };
 
     public Task DeleteData() => local.Clear();

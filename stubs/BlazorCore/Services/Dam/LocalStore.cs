@@ -6,13 +6,14 @@ using BlazorCore.Services.JsonHybridStorage;
 
 namespace BlazorCore.Services.Dam;
 
-public interface ILocalStore : IDataStore
+public interface ILocalStore
 {
+    Task<StoreResult> Execute(string command, IReadOnlyDictionary<string, string?> parameters);
     Task Clear();
     Task Load();
 }
 
-public class JsonLocalStore(IGlobalStateBase globalState, IJsonHybridStorageBase jsonStorage) : TableStore, ILocalStore
+public class JsonLocalStore(IGlobalStateBase globalState, JsonHybridStorage.JsonHybridStorage jsonStorage) : TableStore, ILocalStore
 {
     private string? _loadedFrom;
 

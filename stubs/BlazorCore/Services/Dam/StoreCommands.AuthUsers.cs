@@ -1,6 +1,6 @@
 // Part of the data-store stand-in: the sign-in commands on the AuthUsers table.
 // A row: UnixTS (the user's id), IdP, EmailHash (own account name) or IdPUser (a provider's user),
-// PasswordSalt + PasswordHash (PBKDF2-SHA256), TermsAccepted, active, WebApiToken, and for 2FA
+// PasswordSalt + PasswordHash (PBKDF2-SHA256), TermsAccepted, WebApiToken, and for 2FA
 // TwoFA ("1" = on), OtpSecret (Base32 TOTP secret) and OtpBackupCode (SHA-256 hex of the backup code).
 // Errors are MSG_CODES names, as the callers parse them.
 using System.Runtime.CompilerServices;
@@ -43,7 +43,7 @@ public static partial class StoreCommands
                 ["UnixTS"] = string.IsNullOrEmpty(p.GetValueOrDefault("@UnixTS")) ? NewId() : p["@UnixTS"],
                 ["IdP"] = p.GetValueOrDefault("@IdP") ?? "tpc", ["EmailHash"] = account,
                 ["PasswordSalt"] = Convert.ToHexString(salt), ["PasswordHash"] = HashPassword(password, salt),
-                ["TermsAccepted"] = p.GetValueOrDefault("@TermsAccepted") ?? "0", ["active"] = "1",
+                ["TermsAccepted"] = p.GetValueOrDefault("@TermsAccepted") ?? "0",
                 ["TwoFA"] = p.GetValueOrDefault("@Int__TwoFA") ?? "0", ["WebApiToken"] = NewToken(),
             };
             store.Rows("AuthUsers").Add(row);
@@ -76,7 +76,7 @@ public static partial class StoreCommands
         var row = rows.FirstOrDefault(r => r.GetValueOrDefault("IdP") == idp && r.GetValueOrDefault("IdPUser") == user);
         if (row is null)
         {
-            row = new() { ["UnixTS"] = NewId(), ["IdP"] = idp, ["IdPUser"] = user, ["active"] = "1", ["TwoFA"] = "0", ["WebApiToken"] = NewToken() };
+            row = new() { ["UnixTS"] = NewId(), ["IdP"] = idp, ["IdPUser"] = user, ["TwoFA"] = "0", ["WebApiToken"] = NewToken() };
             rows.Add(row);
         }
         // A sign-in started by a native app ("@IdPClientIdent", its polling id) is kept for the app's poll.

@@ -2,12 +2,12 @@
 // app sends, executed against them. The cloud stand-in and the local stores share this executor.
 namespace BlazorCore.Services.Dam;
 
-public abstract class TableStore : IDataStore
+public abstract class TableStore
 {
     private readonly SemaphoreSlim _lock = new(1, 1);
     protected Dictionary<string, List<Dictionary<string, string?>>> Tables { get; set; } = [];
 
-    protected List<Dictionary<string, string?>> Table(string name) =>
+    internal List<Dictionary<string, string?>> Rows(string name) =>
         Tables.TryGetValue(name, out var rows) ? rows : Tables[name] = [];
 
     /// <summary>Reads the tables from wherever the store keeps them, before a command runs.</summary>
@@ -34,7 +34,6 @@ public abstract class TableStore : IDataStore
         }
     }
 
-    internal List<Dictionary<string, string?>> Rows(string table) => Table(table);
     internal List<string> TableNames() => [.. Tables.Keys];
 
     /// <summary>Empties the tables held in memory; what a store has written stays.</summary>

@@ -8,7 +8,6 @@ public interface IEventAggregator
     event Action? OnRefreshLandingpage;
     event Action? OnLanguageHasChanged;
     event Action? OnOpenAboutHome;
-    event Action? OnToggleSettingsHome;
     event Action? OnParametersSetAuthenticationExtend;
     void RoutesStateHasChanged();
     void RefreshLandingpage();
@@ -23,12 +22,11 @@ public class EventAggregator : IEventAggregator
     public event Action? OnRefreshLandingpage;
     public event Action? OnLanguageHasChanged;
     public event Action? OnOpenAboutHome;
-    public event Action? OnToggleSettingsHome;
     public event Action? OnParametersSetAuthenticationExtend;
 
     public void RoutesStateHasChanged() => OnRoutesStateHasChanged?.Invoke();
     public void RefreshLandingpage() => OnRefreshLandingpage?.Invoke();
     public void LanguageHasChanged() => OnLanguageHasChanged?.Invoke();
     public void OpenAboutHome() => OnOpenAboutHome?.Invoke();
-    public void ToggleSettingsHome() => OnToggleSettingsHome?.Invoke();
+    public void ToggleSettingsHome() { }
 }

@@ -15,12 +15,10 @@ public class GlobalState : IGlobalStateBase
 {
     public ConfigGeneralModel ConfigGeneral { get; private set; } = new();
     public ConfigWebapiModel ConfigWebapi { get; private set; } = new();
-    public CatalogModel Catalog { get; private set; } = new();
 
     public void GlobalInit(ConfigGeneralModel configGeneral, ConfigWebapiModel configWebapi, CatalogModel catalog)
     {
         ConfigGeneral = configGeneral;
         ConfigWebapi = configWebapi;
-        Catalog = catalog;
     }
 }

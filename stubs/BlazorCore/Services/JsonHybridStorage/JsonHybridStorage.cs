@@ -6,7 +6,6 @@ namespace BlazorCore.Services.JsonHybridStorage;
 
 public interface IJsonHybridStorageBase
 {
-    string? FilePath { get; }
     Task InitializeAsync(bool create, string prefixKey);
 }
 

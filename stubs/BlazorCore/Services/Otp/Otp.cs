@@ -16,15 +16,15 @@ public class OtpService(CloudStore cloud) : IOtpBase
     {
         var result = await cloud.Execute("CheckServerLoginState>>AuthUsers",
             new Dictionary<string, string?> { ["@Account"] = parameters.Account });
-        return result.Error is null ? result.Flag : throw new InvalidOperationException(result.Error);
+        return result.Flag;
     }
 
     public async Task<OtpModel> GenerateOtpAsync(OtpParametersModel parameters)
     {
         var result = await cloud.Execute("GenerateOtp>>AuthUsers", new Dictionary<string, string?>
         {
-            ["@UnixTS"] = parameters.UnixTS, ["@AuthUsers_UnixTS"] = parameters.AuthUsers_UnixTS, ["@OtpBackupCode"] = parameters.OtpBackupCode,
+            ["@AuthUsers_UnixTS"] = parameters.AuthUsers_UnixTS, ["@OtpBackupCode"] = parameters.OtpBackupCode,
         });
-        return new OtpModel { err = result.Error, secret = result.Value, BackupCode = parameters.OtpBackupCode };
+        return new OtpModel { err = result.Error, secret = result.Value };
     }
 }

@@ -66,7 +66,7 @@ public class SqLiteStore(IConfiguration configuration, AppState.AppState appStat
         {
             await using var command = new SqliteCommand($"SELECT * FROM {Name(table)}", connection);
             await using var reader = await command.ExecuteReaderAsync();
-            var rows = Table(table);
+            var rows = Rows(table);
             while (await reader.ReadAsync())
                 rows.Add(Enumerable.Range(0, reader.FieldCount).ToDictionary(reader.GetName, i => reader.IsDBNull(i) ? null : reader.GetString(i)));
         }

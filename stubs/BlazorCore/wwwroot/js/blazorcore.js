@@ -15,10 +15,12 @@ window.pE_Web = {
     hideNativeHeaderFooter: function (hide) { document.body.classList.toggle('native-modal-open', !!hide); },
     // The native back button: the shell stand-in calls pE_Web.nativeBack() (bound to Alt+ArrowLeft).
     registerNativeBack: function (dotNetRef) {
+        if (!window.pE_Web.nativeBackRef) {
+            document.addEventListener('keydown', function (e) {
+                if (e.altKey && e.key === 'ArrowLeft') { e.preventDefault(); window.pE_Web.nativeBack(); }
+            });
+        }
         window.pE_Web.nativeBackRef = dotNetRef;
-        document.addEventListener('keydown', function (e) {
-            if (e.altKey && e.key === 'ArrowLeft') { e.preventDefault(); window.pE_Web.nativeBack(); }
-        });
     },
     nativeBack: function () {
         var ref = window.pE_Web.nativeBackRef;
