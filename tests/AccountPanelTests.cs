@@ -73,7 +73,7 @@ public class AccountPanelTests
         other.FindAll("button").Single(b => b.TextContent.Contains("Save")).Click();
 
         other.WaitForAssertion(() => Assert.Contains(((ToastService)ctx.Services.GetRequiredService<IToastService>()).Toasts, t => t.Message.Contains("already in use")));
-        Assert.Equal("", other.Find("input:not([type=file])").GetAttribute("value") ?? "");
+        other.WaitForAssertion(() => Assert.Equal("", other.Find("input:not([type=file])").GetAttribute("value") ?? ""));
         Assert.Single(cloud.Rows("AuthUsersExtend"));
 
         other.Find("input:not([type=file])").Input("Kim");
