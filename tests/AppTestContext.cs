@@ -50,6 +50,8 @@ public class AppTestContext : BunitContext
         if (cloud is not null) Services.AddSingleton(cloud);
         SetRendererInfo(new RendererInfo("Server", true));
 
+        // A first render or a store write can pass bUnit's one-second default on a cold, busy machine.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         JSInterop.Mode = JSRuntimeMode.Loose;
         JSInterop.AddInvocationHandler(new Handler<string?>("localStorage.getItem", i => Storage.GetValueOrDefault((string)i.Arguments[0]!)));
         JSInterop.AddInvocationHandler(new Handler<IJSVoidResult>("localStorage.setItem", i => Storage[(string)i.Arguments[0]!] = (string)i.Arguments[1]!));

@@ -15,9 +15,6 @@ namespace galteVio.Tests;
 /// <summary>Legal texts, About, help pages and Donate.</summary>
 public class TextsTests
 {
-    // The first render of a long text can pass bUnit's one-second default on a cold, busy machine.
-    public TextsTests() => BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(5);
-
     private static IRenderedComponent<ContainerFragment> RenderOf(AppTestContext ctx, Type component, Dictionary<string, object?>? parameters = null) =>
         ctx.Render(b => { b.OpenComponent(0, component); foreach (var p in parameters ?? []) b.AddComponentParameter(1, p.Key, p.Value); b.CloseComponent(); });
 
