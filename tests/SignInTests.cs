@@ -59,8 +59,8 @@ public class SignInTests(TestHost host) : IClassFixture<TestHost>
         ctx.Auth.SetAuthorized(user.Identity.Name!);
         ctx.Auth.SetClaims([.. user.Claims]);
         var routes = ctx.Render<Routes>();
-        routes.WaitForAssertion(() => Assert.Contains("Successfully logged in!", routes.Markup), TimeSpan.FromSeconds(10));
-        Assert.Equal("tpc", ctx.Services.GetRequiredService<IAppStateBase>().IdP);
+        routes.WaitForAssertion(() => Assert.Contains("Successfully logged in!", routes.Markup));
+        routes.WaitForAssertion(() => Assert.Equal("tpc", ctx.Services.GetRequiredService<IAppStateBase>().IdP));
     }
 
     [Theory]
