@@ -108,6 +108,22 @@ public class AccountPanelTests
     }
 
     [Fact]
+    public async Task The_panels_2FA_Setup_opens_the_setup_page_through_its_host_and_Close_returns_to_the_panel()
+    {
+        await using var ctx = new AppTestContext();
+        var routes = StartupTests.Boot(ctx);
+        await SignIn(ctx, "uma");
+        var nav = ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>();
+        nav.NavigateTo("/AuthenticationForm");
+
+        routes.WaitForAssertion(() => routes.FindAll("button").Single(b => b.TextContent == "2FA-Setup").Click());
+        var setup = routes.WaitForComponent<OtpSetup>();
+        Assert.Equal("http://localhost/OtpSetup", nav.Uri);
+        setup.FindAll("button").Single(b => b.TextContent.Trim() == "Close").Click();
+        routes.WaitForAssertion(() => Assert.Equal("http://localhost/AuthenticationForm", nav.Uri));
+    }
+
+    [Fact]
     public async Task The_2FA_setup_shows_a_QR_code_whose_secret_and_backup_code_pass_the_next_sign_in()
     {
         await using var ctx = new AppTestContext();

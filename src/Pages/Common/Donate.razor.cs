@@ -12,7 +12,6 @@ namespace galteVio.Shared.Pages.Common;
 /// This donation dialog lets the user choose a platform and an amount, then opens the matching
 /// payment page either as a link or through the platform service.
 /// </summary>
-[Route("/Donate")]
 public class Donate : ComponentBase
 {
     [Parameter]

@@ -22,7 +22,6 @@ namespace galteVio.Shared.Pages.Common
     /// ticked ones and, when ShareExternally is set, offers clipboard copy and the platform share
     /// sheet for the item's title and text.
     /// </summary>
-    [Route("/SharingInfo/{UnixTS}")]
     public class SharingInfo : ComponentBase
     {
         [CascadingParameter(Name = "OpenModalCallback")]

@@ -28,7 +28,6 @@ namespace galteVio.Shared.Pages.Common.AppState;
 /// Edits cloned copies of the app's setting metadata and writes only changed entries to the cloud,
 /// to local storage, or to both, depending on the selected storage location.
 /// </summary>
-[Route("/AppStateSettings")]
 public class
     AppStateSettings : ComponentBase, IDisposable
 {

@@ -24,7 +24,6 @@ namespace galteVio.Shared.Pages.Common.Authentication
     /// button (not on phones). All deletion handlers end in a logout through the hidden logout
     /// instance.
     /// </summary>
-    [Route("/AuthenticationForm")]
     public class AuthenticationForm : ComponentBase
     {
         [Inject] private IGlobalStateBase _globalState { get; set; }
