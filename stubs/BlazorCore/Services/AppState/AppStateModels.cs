@@ -50,7 +50,7 @@ public class AccessibilityConfigModel
     public string SelectedSecondaryColor { get; set; } = string.Empty;
     public string SelectedLanguage { get; set; } = string.Empty;
     public string cssDefault { get; set; } = string.Empty;
-    public string cssMono { get; set; } = "filter: grayscale(100%);";
+    public string cssMono { get; set; } = string.Empty;
 }
 
 public class AppInfoModel
