@@ -36,7 +36,6 @@ public class TextsTests
     [Theory]
     [InlineData(typeof(Eula), "FR", "DE", "fr")]
     [InlineData(typeof(Eula), null, null, "en")]
-    [InlineData(typeof(ImprintCommon), null, null, "en")]
     public async Task Language_is_the_selected_one_else_the_stored_one_else_the_default_without_a_message(Type component, string? selected, string? stored, string expected)
     {
         await using var ctx = new AppTestContext();

@@ -165,7 +165,7 @@ namespace galteVio.Shared.Pages.Common
                         }
                         else if (index + 1 < BodyBlocks.Length)
                         {
-                            // A line ending with ':' followed by lines starting with '-' becomes a list
+                            // A line ending with ':' or '：' followed by lines starting with '-' becomes a list
                             if (!string.IsNullOrEmpty(block) && (block.EndsWith(":") || block.EndsWith("：")) && BodyBlocks[index + 1].StartsWith("-"))
                             {
                                 // The last line never starts a list, because the enclosing branch

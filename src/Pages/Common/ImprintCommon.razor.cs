@@ -114,9 +114,8 @@ namespace galteVio.Shared.Pages.Common
                         // When nothing was returned, the message ends with "Unknown: Eula" instead
                         // of a storage error. The fallback below is assigned only after
                         // ShowOkAsync completes.
-                        if (langSetting == null || !string.IsNullOrEmpty(langSetting.out_err))
-                            await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error", _appState?.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!") + " " + (langSetting != null ? langSetting.out_err : "Unknown: Eula"),
-                               p11.UI.DialogPurpose.Error, verificationText: "Ok");
+                        await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error", _appState?.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!") + " " + (langSetting != null ? langSetting.out_err : "Unknown: Eula"),
+                           p11.UI.DialogPurpose.Error, verificationText: "Ok");
                         Language = _globalState.ConfigGeneral.DefaultLanguage;
                     }
                 }
