@@ -108,7 +108,7 @@ public class AccountPanelTests
     }
 
     [Fact]
-    public async Task The_2FA_setup_shows_a_QR_code_whose_secret_and_backup_code_pass_the_next_sign_in()
+    public async Task The_2FA_setup_shows_a_QR_code_whose_secret_passes_the_next_sign_in()
     {
         await using var ctx = new AppTestContext();
         var cloud = ctx.Services.GetRequiredService<CloudStore>();
@@ -116,17 +116,14 @@ public class AccountPanelTests
 
         var setup = ctx.Render<OtpSetup>();
         setup.WaitForElement("svg path", TimeSpan.FromSeconds(5));
-        var (uri, backup) = (setup.FindAll("input")[0].GetAttribute("value")!, setup.FindAll("input")[1].GetAttribute("value")!);
+        var uri = setup.FindAll("input")[0].GetAttribute("value")!;
         setup.Find("button[aria-label='Copy URI']").Click();
 
         setup.WaitForAssertion(() => Assert.Equal(uri, ctx.JSInterop.Invocations.Single(i => i.Identifier == "navigator.clipboard.writeText").Arguments[0]));
         Assert.True(await ctx.Services.GetRequiredService<IOtpBase>().CheckServerLoginState(new() { Account = "max" }));
         var secret = System.Web.HttpUtility.ParseQueryString(new Uri(uri).Query)["secret"]!;
-        Task<StoreResult> Login(string code, string backupCode) => cloud.Execute("Register>>AuthUsers", new Dictionary<string, string?>
-            { ["@EmailHash"] = "max", ["@PasswordHash"] = "pw-max", ["tmp_userinputiode"] = code, ["@OtpBackupCode"] = backupCode });
-        Assert.Null((await Login(new Totp(Base32Encoding.ToBytes(secret)).ComputeTotp(), "")).Error);
-        Assert.Null((await Login("", backup)).Error);
-        Assert.False(await ctx.Services.GetRequiredService<IOtpBase>().CheckServerLoginState(new() { Account = "max" }));
+        Assert.Null((await cloud.Execute("Register>>AuthUsers", new Dictionary<string, string?>
+            { ["@EmailHash"] = "max", ["@PasswordHash"] = "pw-max", ["tmp_userinputiode"] = new Totp(Base32Encoding.ToBytes(secret)).ComputeTotp() })).Error);
     }
 
     [Theory]

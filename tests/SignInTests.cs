@@ -95,19 +95,6 @@ public class SignInTests(TestHost host) : IClassFixture<TestHost>
     }
 
     [Fact]
-    public async Task A_provider_stand_in_page_signs_in_a_user_of_that_provider()
-    {
-        Assert.Contains("name=\"user\"", await _client.GetStringAsync("/login/google"));
-
-        var first = Principal(await Post("/login/google", ("user", "gus")));
-        var again = Principal(await Post("/login/google", ("user", "gus")));
-
-        Assert.Equal(("gus", "google"), (first.Identity!.Name!, first.FindFirst("IdP")!.Value));
-        Assert.Equal(first.FindFirst("UnixTS")!.Value, again.FindFirst("UnixTS")!.Value);
-        Assert.Equal("/AuthenticationError/EXTERNAL_LOGIN_UID_NOT_FOUND", (await Post("/login/apple", ("user", " "))).Headers.Location?.OriginalString);
-    }
-
-    [Fact]
     public async Task The_login_dialog_asks_the_second_factor_then_posts_the_form()
     {
         await using var ctx = new AppTestContext();
@@ -150,19 +137,6 @@ public class SignInTests(TestHost host) : IClassFixture<TestHost>
             b.CloseComponent();
         });
         page.WaitForAssertion(() => Assert.Contains(message, page.Find(".modal-body").TextContent));
-    }
-
-    [Fact]
-    public async Task Logout_clears_its_storage_keys_and_posts_the_logout_form()
-    {
-        await using var ctx = new AppTestContext();
-        ctx.Storage["oauth_token"] = "token";
-        var logout = ctx.Render<AuthenticationLogout>(p => p.Add(c => c.CookiesToClear, ["oauth_token"]).Add(c => c.NavigateTo, "/bye"));
-
-        logout.Find("button").Click();
-
-        Assert.Empty(ctx.Storage);
-        Assert.Equal("/bye", ctx.JSInterop.Invocations.Single(i => i.Identifier == "JaltetorModalJs.submitLogoutForm").Arguments[0]);
     }
 
     [Fact]

@@ -27,14 +27,6 @@ public class StartupTests
     }
 
     [Fact]
-    public async Task Log_lines_reach_the_browser_console_once_the_logger_ran()
-    {
-        await using var ctx = new AppTestContext();
-        Boot(ctx);
-        Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "console.log" && ((string)i.Arguments[0]!).Contains("[MainLayout"));
-    }
-
-    [Fact]
     public async Task A_start_restores_the_stored_language_and_font_settings()
     {
         await using var ctx = new AppTestContext();

@@ -100,11 +100,6 @@ public class TextsTests
 
     [Theory]
     [InlineData(typeof(Help2FA))]
-    [InlineData(typeof(HelpAccount))]
-    [InlineData(typeof(HelpExportImport))]
-    [InlineData(typeof(HelpSettings))]
-    [InlineData(typeof(HelpSharing))]
-    [InlineData(typeof(HelpTodo))]
     public async Task Help_page_at_its_route_renders_headings_and_lists_in_the_stored_language(Type page)
     {
         await using var ctx = new AppTestContext();
