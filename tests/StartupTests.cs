@@ -1,4 +1,5 @@
 using BlazorCore.Services.AppState;
+using BlazorCore.Services.Dam;
 using Bunit;
 using galteVio.Shared;
 using galteVio.Shared.Layout;
@@ -40,6 +41,33 @@ public class StartupTests
         var css = ctx.Services.GetRequiredService<IThemeService>().BuildCss();
         Assert.Contains("font-size:120%", css);
         Assert.Contains("font-family:Georgia", css);
+    }
+
+    [Theory]
+    [InlineData("Accept", "1")]
+    [InlineData("Reject", "0")]
+    public async Task A_signed_in_user_who_has_not_accepted_the_terms_accepts_them_at_start_or_is_signed_out(string button, string stored)
+    {
+        await using var ctx = new AppTestContext();
+        var cloud = ctx.Services.GetRequiredService<CloudStore>();
+        var id = (await cloud.Execute("Register>>AuthUsers", new Dictionary<string, string?> { ["@EmailHash"] = "eva", ["@PasswordHash"] = "pw", ["@Int__Registration"] = "1" })).Value!;
+        ctx.Auth.SetAuthorized("eva");
+        ctx.Auth.SetClaims(new System.Security.Claims.Claim("UnixTS", id));
+        // No hub is served here: the cloud turns connected while the start waits on its last script call, before the terms check.
+        var rtl = ctx.JSInterop.SetupVoid("pE_Web.setRtl", _ => true);
+        var routes = ctx.Render<Routes>();
+        for (var i = 0; i < 500 && rtl.Invocations.Count == 0; i++) await Task.Delay(20);
+        ctx.Services.GetRequiredService<IAppStateBase>().UpdateIsCloudConnected(true);
+        rtl.SetVoidResult();
+
+        routes.WaitForAssertion(() => routes.FindAll(".modal button").Single(b => b.TextContent.Trim() == button).Click());
+        if (button == "Reject")
+        {
+            routes.WaitForAssertion(() => Assert.Equal("Terms/Conditions/EULA rejected", routes.Find(".modal-title").TextContent));
+            routes.Find(".modal-footer button").Click();
+            routes.WaitForAssertion(() => Assert.Contains(ctx.JSInterop.Invocations, i => i.Identifier == "JaltetorModalJs.submitLogoutForm"));
+        }
+        routes.WaitForAssertion(() => Assert.Equal(stored, cloud.Rows("AuthUsers").Single()["TermsAccepted"]));
     }
 
     [Fact]
