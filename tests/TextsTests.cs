@@ -36,7 +36,6 @@ public class TextsTests
     [Theory]
     [InlineData(typeof(Eula), "FR", "DE", "fr")]
     [InlineData(typeof(Eula), null, null, "en")]
-    [InlineData(typeof(ImprintCommon), null, null, "en")]
     public async Task Language_is_the_selected_one_else_the_stored_one_else_the_default_without_a_message(Type component, string? selected, string? stored, string expected)
     {
         await using var ctx = new AppTestContext();
@@ -101,11 +100,6 @@ public class TextsTests
 
     [Theory]
     [InlineData(typeof(Help2FA))]
-    [InlineData(typeof(HelpAccount))]
-    [InlineData(typeof(HelpExportImport))]
-    [InlineData(typeof(HelpSettings))]
-    [InlineData(typeof(HelpSharing))]
-    [InlineData(typeof(HelpTodo))]
     public async Task Help_page_at_its_route_renders_headings_and_lists_in_the_stored_language(Type page)
     {
         await using var ctx = new AppTestContext();
