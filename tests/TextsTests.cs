@@ -59,8 +59,12 @@ public class TextsTests
 
         for (var i = 0; i < boxes; i++)
         {
-            cut.WaitForAssertion(() => Assert.Contains("storage locked", cut.Find(".modal-body").TextContent));
-            cut.Find(".modal-footer button").Click();
+            // Clicked inside the wait: a render between finding the button and clicking it replaces its handler.
+            cut.WaitForAssertion(() =>
+            {
+                Assert.Contains("storage locked", cut.Find(".modal-body").TextContent);
+                cut.Find(".modal-footer button").Click();
+            });
         }
         cut.WaitForAssertion(() => Assert.Equal("en", cut.Find(".card").GetAttribute("lang")));
         Assert.Empty(cut.FindAll(".modal"));
