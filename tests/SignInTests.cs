@@ -5,6 +5,7 @@ using BlazorCore.Services.ServerShared;
 using Bunit;
 using galteVio.Shared;
 using galteVio.Shared.Pages.Common.Authentication;
+using Jint;
 using Microsoft.AspNetCore.Authentication.Cookies;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Options;
@@ -61,6 +62,20 @@ public class SignInTests(TestHost host) : IClassFixture<TestHost>
         var routes = ctx.Render<Routes>();
         routes.WaitForAssertion(() => Assert.Contains("Successfully logged in!", routes.Markup));
         routes.WaitForAssertion(() => Assert.Equal("tpc", ctx.Services.GetRequiredService<IAppStateBase>().IdP));
+    }
+
+    [Fact]
+    public async Task The_logout_script_ends_once_the_host_has_signed_out_then_goes_to_the_return_url()
+    {
+        HttpResponseMessage? logout = null;
+        var js = new Engine(o => o.ExperimentalFeatures = ExperimentalFeature.TaskInterop).Execute("var window = globalThis, location = {};");
+        js.SetValue("fetch", new Func<string, object, Task>(async (url, _) => logout = await Post("/" + url)));
+        js.Execute(await _client.GetStringAsync("/_content/galteVio.Shared/js/app.js"));
+
+        await js.Evaluate("JaltetorModalJs.submitLogoutForm('/bye')").UnwrapIfPromiseAsync();
+
+        Assert.Contains(".AspNetCore.Cookies=;", logout?.Headers.GetValues("Set-Cookie").Single());
+        Assert.Equal("/bye", js.Evaluate("location.href").AsString());
     }
 
     [Theory]

@@ -1,5 +1,5 @@
 // The app's own browser helpers: the login form submit (the body of AuthenticationLogin's inline script,
-// which a browser does not run from rendered markup), the logout form that posts to the host, and the
+// which a browser does not run from rendered markup), the logout that posts to the host, and the
 // picture drawing of Media.
 window.loginHelper = {
     submitLoginForm: function () {
@@ -11,12 +11,10 @@ window.loginHelper = {
 };
 
 window.JaltetorModalJs = {
-    submitLogoutForm: function (returnUrl) {
-        const form = document.createElement("form");
-        form.method = "post";
-        form.action = "api/logout?returnUrl=" + encodeURIComponent(returnUrl || "/");
-        document.body.appendChild(form);
-        form.submit();
+    // Ends once the host has signed out, so that a caller's reload cannot cut the post off.
+    submitLogoutForm: async function (returnUrl) {
+        await fetch("api/logout", { method: "post", redirect: "manual" });
+        location.href = returnUrl || "/";
     }
 };
 
