@@ -160,6 +160,23 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
     }
 
     [Fact]
+    public async Task The_home_page_logout_ends_a_provider_session_with_its_identity_provider()
+    {
+        await using var ctx = new AppTestContext("Android");
+        var gwen = (await ctx.Services.GetRequiredService<CloudStore>().Execute("SignInExternal>>AuthUsers", new Dictionary<string, string?> { ["@IdP"] = "google", ["@IdPUser"] = "gwen" })).Rows[0];
+        ctx.Storage["oauth_token"] = System.Text.Json.JsonSerializer.Serialize(new BlazorCore.Services.SqlClient.ClientStorageModel { WebApiToken = gwen["WebApiToken"]!, UnixTS = gwen["UnixTS"]!, Email = "gwen" });
+        ctx.Storage["idp"] = "2";
+        ctx.Auth.SetAuthorized("gwen");
+        var routes = StartupTests.Boot(ctx);
+        Assert.Equal("google", ctx.Services.GetRequiredService<IAppStateBase>().IdP);
+
+        routes.WaitForAssertion(() => routes.FindAll("button").Single(b => b.TextContent.Trim() == "Logout").Click());
+
+        await WaitForReload(ctx);
+        Assert.DoesNotContain(ctx.Storage.Keys, k => k is "oauth_token" or "idp");
+    }
+
+    [Fact]
     public async Task The_local_delete_buttons_empty_the_SQLite_store_or_name_the_file_that_cannot_be_removed()
     {
         await using var ctx = new AppTestContext("Android");

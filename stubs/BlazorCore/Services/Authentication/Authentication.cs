@@ -35,6 +35,7 @@ public class AuthenticationService(AuthenticationStateProvider authenticationSta
     public void Logout()
     {
         _ = platformStorage.RemoveAsync(appState.Catalog.LocalStorage!.oauth_token);
+        _ = platformStorage.RemoveAsync(appState.Catalog.LocalStorage.idp);
         appState.ResetUserCredential();
         (authenticationStateProvider as NativeAuthenticationStateProvider)?.Changed();
     }
