@@ -50,11 +50,13 @@ public class StartupTests
         Assert.Contains("font-family:Georgia", css);
     }
 
-    [Fact]
-    public async Task An_unreadable_native_token_asks_for_the_storage_location_and_signs_out()
+    [Theory]
+    [InlineData("not a token")]
+    [InlineData("{\"WebApiToken\":\"AB12\",\"UnixTS\":\"999\",\"Email\":\"nobody\"}")]
+    public async Task A_native_token_unreadable_or_unknown_to_the_store_asks_for_the_storage_location_and_signs_out(string token)
     {
         await using var ctx = new AppTestContext("Android");
-        ctx.Storage["oauth_token"] = "not a token";
+        ctx.Storage["oauth_token"] = token;
         var routes = ctx.Render<Routes>();
 
         routes.WaitForAssertion(() => Assert.Equal("Cloud token is invalid", routes.Find(".modal-title").TextContent), TimeSpan.FromSeconds(10));

@@ -2,7 +2,8 @@
 // the user of the token kept in platform storage, see NativeAuthenticationStateProvider; with the alias and
 // picture of the cloud profile) when the app starts, loads the user's saved settings (AppParameter rows of scope
 // "set") at the start and again after they are saved. A native app's stored cloud token must be one the sign-in
-// stored (token data with a web API token); another one fails the start ("cloud token is invalid").
+// stored (token data with the web API token of its user's row in the store of the storage location); another one
+// fails the start ("cloud token is invalid").
 using System.Reflection;
 using System.Text.Json;
 using BlazorCore.Models;
@@ -51,7 +52,8 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
         if (checkToken && appState.IsNativeApp == true)
         {
             var token = (await platformStorage.GetAsync(keys.oauth_token)).out_value_str;
-            if (!string.IsNullOrEmpty(token) && NativeAuthenticationStateProvider.Token(token) is null) return false;
+            if (!string.IsNullOrEmpty(token) && (NativeAuthenticationStateProvider.Token(token) is not { } stored || (await dam.GetTokenTPC(new()
+                { ["@Case_"] = "SelectByUnixTS>>AuthUsers", ["@UnixTS"] = stored.UnixTS })).WebApiToken != stored.WebApiToken)) return false;
         }
         if (loadSettings) await LoadSettings();
         return true;

@@ -20,6 +20,7 @@ public static partial class StoreCommands
         All["CheckServerLoginState>>AuthUsers"] = (store, p) =>
             new StoreResult { Flag = FindAccount(store, p.GetValueOrDefault("@Account"))?.GetValueOrDefault("TwoFA") == "1" };
         All["SignInExternal>>AuthUsers"] = SignInExternal;
+        All["SelectByUnixTS>>AuthUsers"] = (store, p) => ById(store, p.GetValueOrDefault("@UnixTS")) is { } row ? Token(row) : Fail(MSG_CODES.LOGIN_NO_ACCOUNT);
         All["SelectTermsAccepted>>AuthUsers"] = (store, p) => ById(store, p.GetValueOrDefault("@AuthUsers_UnixTS")) is { } row
             ? new StoreResult { Value = row.GetValueOrDefault("TermsAccepted") ?? "0", Flag = row.GetValueOrDefault("TermsAccepted") == "1" }
             : Fail(MSG_CODES.LOGIN_NO_ACCOUNT);
