@@ -112,6 +112,20 @@ public class SharingSettingsTests
     }
 
     [Fact]
+    public async Task Sharing_info_ticks_the_partners_that_have_the_item_and_unticking_unshares_it()
+    {
+        await using var ctx = SignedIn(out _, out var cloud);
+        cloud.Rows("SharingUsers").Add(new() { ["UnixTS"] = "9", ["AuthUsers_UnixTS"] = Anna, ["AuthUsers_ShareTo_UnixTS"] = Bert, ["SharingStatus"] = "1" });
+        cloud.Rows("AuthUsersTodo").Add(new() { ["UnixTS"] = "5", ["Todo_UnixTS"] = "777", ["AuthUsers_UnixTS"] = Bert, ["AuthUsers_ShareFrom_UnixTS"] = Anna });
+        var page = Show<SharingInfo>(ctx, ("UnixTS", "777"));
+
+        page.WaitForAssertion(() => Assert.True(page.Find("tbody input[type=checkbox]").HasAttribute("checked")));
+        await page.Find("tbody input[type=checkbox]").ChangeAsync(new ChangeEventArgs { Value = false });
+        await page.FindAll("button").First(b => b.TextContent.Contains("Save")).ClickAsync(new());
+        Assert.Empty(cloud.Rows("AuthUsersTodo"));
+    }
+
+    [Fact]
     public async Task Saved_settings_are_written_to_the_cloud_and_loaded_at_the_next_start()
     {
         await using var ctx = SignedIn(out _, out var cloud);

@@ -47,6 +47,7 @@ namespace galteVio.Shared.Pages.Common
 
 
         private List<SharingInfoModel> list_SharingUsers = new List<SharingInfoModel>();
+        private List<SharingInfoJsonModel> list_AuthUsersTodo = new List<SharingInfoJsonModel>();
 
         private string? Title = null;
         private string? Text = null;
@@ -309,10 +310,10 @@ namespace galteVio.Shared.Pages.Common
                 {
                     foreach (SharingUsersModel item in response.out_list)
                     {
-                        var isChecked = false;
+                        var isChecked = this.list_AuthUsersTodo.Any(x => x.AuthUsers_UnixTS == item?.Int__AuthUsers_UnixTS);
 
                         // Only entries with SharingStatus 1 are listed, and null entries are
-                        // skipped. Every listed user starts unticked, whatever was shared before.
+                        // skipped. A listed user starts ticked when the item is shared with them.
                         if (item != null && item.SharingStatus == 1)
                         {
                             this.list_SharingUsers.Add(new SharingInfoModel
@@ -344,7 +345,17 @@ namespace galteVio.Shared.Pages.Common
 
         private async Task LoadAuthUsersTodo()
         {
+            Dictionary<string, string> dictParams = new Dictionary<string, string>
+            {
+                { "@Case_", "Select>>AuthUsersTodo" },
+                { "@Todo_UnixTS", UnixTS! },
+            };
 
+            var response = await _dam.ReadData<SharingInfoJsonModel>(dictParams);
+            if (response != null && response.out_list != null && string.IsNullOrEmpty(response.out_err))
+            {
+                this.list_AuthUsersTodo = response.out_list;
+            }
         }
 
 

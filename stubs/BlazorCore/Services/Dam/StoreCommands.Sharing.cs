@@ -44,6 +44,10 @@ public static partial class StoreCommands
                 ? new StoreResult() : Fail(MSG_CODES.SQLITE_NO_RESULTS);
         };
         All["Save>>AuthUsersTodo"] = SaveAuthUsersTodo;
+        All["Select>>AuthUsersTodo"] = (store, p) => new StoreResult
+        {
+            Rows = [.. store.Rows("AuthUsersTodo").Where(r => r["Todo_UnixTS"] == p.GetValueOrDefault("@Todo_UnixTS"))],
+        };
         All["SharingInfoByUnixTS>>Todo"] = (store, p) =>
             store.Rows("Todo").FirstOrDefault(r => r.GetValueOrDefault("UnixTS") == p.GetValueOrDefault("@UnixTS")) is { } todo
                 ? new StoreResult { Value = todo.GetValueOrDefault("Title") + ": " + todo.GetValueOrDefault("Text") }
