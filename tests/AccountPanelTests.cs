@@ -124,6 +124,25 @@ public class AccountPanelTests
     }
 
     [Fact]
+    public async Task The_cookie_lists_Close_leaves_the_panel_for_home_while_No_on_its_confirmation_brings_the_panel_back()
+    {
+        await using var ctx = new AppTestContext();
+        var routes = StartupTests.Boot(ctx);
+        await SignIn(ctx, "ivy");
+        var nav = ctx.Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>();
+        nav.NavigateTo("/AuthenticationForm");
+
+        routes.WaitForAssertion(() => routes.FindAll("button").Single(b => b.TextContent.Trim() == "Delete all cookies").Click());
+        routes.WaitForAssertion(() => routes.FindAll(".modal button").Single(b => b.TextContent.Trim() == "No").Click());
+        await Task.Delay(700);
+        Assert.DoesNotContain(routes.FindAll("div[hidden] button"), b => b.TextContent.Trim() == "Delete all cookies");
+        Assert.Equal("http://localhost/AuthenticationForm", nav.Uri);
+
+        routes.FindAll("button").First(b => b.TextContent.Trim() == "Close").Click();
+        routes.WaitForAssertion(() => Assert.Equal("http://localhost/", nav.Uri));
+    }
+
+    [Fact]
     public async Task The_2FA_setup_shows_a_QR_code_whose_secret_passes_the_next_sign_in()
     {
         await using var ctx = new AppTestContext();
