@@ -34,6 +34,7 @@ public class StartupTests
         ctx.Storage["language"] = "DE";
         ctx.Storage["fontsize"] = "{\"Scale\":1.2}";
         ctx.Storage["fontfamily"] = "Georgia";
+        ctx.Storage["thememode"] = "Mono";
         var routes = Boot(ctx);
 
         routes.WaitForAssertion(() => Assert.Contains("Nicht angemeldet!", routes.Markup));
@@ -41,6 +42,8 @@ public class StartupTests
         var css = ctx.Services.GetRequiredService<IThemeService>().BuildCss();
         Assert.Contains("font-size:120%", css);
         Assert.Contains("font-family:Georgia", css);
+        Assert.Contains("filter:grayscale(1)", css);
+        Assert.True(ctx.Services.GetRequiredService<IAppStateBase>().AccessibilityConfig.IsActivatedMonochrome);
     }
 
     [Theory]

@@ -1,4 +1,4 @@
-// Stand-in for BlazorCore's app initializer: restores the language and the signed-in user (on a native platform
+// Stand-in for BlazorCore's app initializer: restores the language, the mono mode and the signed-in user (on a native platform
 // the user of the token kept in platform storage, see NativeAuthenticationStateProvider; with the alias and
 // picture of the cloud profile) when the app starts, loads the user's saved settings (AppParameter rows of scope
 // "set") at the start and again after they are saved. A native app's stored cloud token must be one the sign-in
@@ -13,6 +13,7 @@ using BlazorCore.Services.Dam;
 using BlazorCore.Services.GlobalState;
 using BlazorCore.Services.Platform;
 using BlazorCore.Services.SqlClient;
+using p11.UI.Services;
 
 namespace BlazorCore.Services.AppInitializer;
 
@@ -23,7 +24,7 @@ public interface IAppInitializerBase
 }
 
 public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalState, IPlatformStorageBase platformStorage,
-    IAuthenticationBase authentication, IDamBase dam, CloudStore cloud) : IAppInitializerBase
+    IAuthenticationBase authentication, IDamBase dam, CloudStore cloud, IThemeService theme) : IAppInitializerBase
 {
     public async Task<bool> AppInitializeAsync(Assembly assembly, bool loadLanguage, bool loadUser, bool loadSettings, bool checkToken)
     {
@@ -34,6 +35,9 @@ public class AppInitializer(AppState.AppState appState, IGlobalStateBase globalS
             await appState.LoadTranslations(true, string.IsNullOrEmpty(language) ? globalState.ConfigGeneral.DefaultLanguage : language);
             var ltrRtl = (await platformStorage.GetAsync(keys.ltrrtl)).out_value_str;
             appState.UpdateLtrRtl(Enum.TryParse<LTR_RTL>(ltrRtl, out var direction) ? direction : LTR_RTL.LTR);
+            // Mono mode as the accessibility page saved it, greying the page as its switch does.
+            appState.AccessibilityConfig.IsActivatedMonochrome = (await platformStorage.GetAsync(keys.thememode)).out_value_str == THEMEMODE.Mono.ToString();
+            if (appState.AccessibilityConfig.IsActivatedMonochrome) theme.SetScopedVariables("html", new() { ["filter"] = "grayscale(1)" });
         }
         if (loadUser)
         {
