@@ -65,6 +65,15 @@ public class SignInTests(TestHost host) : IClassFixture<TestHost>
     }
 
     [Fact]
+    public async Task An_unknown_address_is_answered_with_the_app_so_that_its_router_sends_it_home()
+    {
+        var response = await _client.GetAsync("/NoSuchPage");
+
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, response.StatusCode);
+        Assert.Contains("_framework/blazor.web.js", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task The_logout_script_ends_once_the_host_has_signed_out_then_goes_to_the_return_url()
     {
         HttpResponseMessage? logout = null;

@@ -15,6 +15,8 @@ builder.Services.AddAuthorization();
 builder.Services.AddGalteVioServices(builder.Configuration);
 
 var app = builder.Build();
+// An unknown address reaches the app's router, whose NotFound redirects to "/".
+app.UseStatusCodePagesWithReExecute("/");
 
 app.UseStaticFiles(new StaticFileOptions
 {
