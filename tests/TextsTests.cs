@@ -103,14 +103,16 @@ public class TextsTests
     }
 
     [Theory]
-    [InlineData(typeof(Help2FA))]
-    public async Task Help_page_at_its_route_renders_headings_and_lists_in_the_stored_language(Type page)
+    [InlineData(typeof(Help2FA), null, "FR")]
+    [InlineData(typeof(HelpAccount), "DE", "DE")]
+    public async Task Help_page_renders_headings_lists_and_its_manual_link_in_the_stored_or_given_language(Type page, string? given, string shown)
     {
         await using var ctx = new AppTestContext();
         ctx.Storage["language"] = "FR";
-        var cut = RenderOf(ctx, page);
+        var cut = RenderOf(ctx, page, given is null ? null : new() { ["Language"] = given });
 
-        cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".card[lang=fr] h5 + ul li")));
+        cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll($".card[lang={shown.ToLower()}] h5 + ul li")));
+        Assert.Contains($"UserGuide_{shown}.pdf", cut.Markup);
     }
 
     [Fact]

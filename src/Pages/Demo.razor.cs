@@ -210,15 +210,9 @@ public class Demo : ComponentBase, IDisposable
         if (_config == null || _config.Data.Datasets.Count == 0) return;
 
         var rand = new Random();
-        // This replaces only the first dataset, with four values to match the Q1–Q4 labels.
-        // Random.Next excludes the upper bound, so each value is 1000–9999.
-        _config.Data.Datasets[0].Data = new List<double?>
-        {
-            rand.Next(1000, 10000),
-            rand.Next(1000, 10000),
-            rand.Next(1000, 10000),
-            rand.Next(1000, 10000)
-        };
+        // This replaces only the first dataset, with one value per label (Q1–Q4, or the radar's
+        // six). Random.Next excludes the upper bound, so each value is 1000–9999.
+        _config.Data.Datasets[0].Data = _config.Data.Labels.Select(_ => (double?)rand.Next(1000, 10000)).ToList();
         StateHasChanged();
     }
 

@@ -85,6 +85,8 @@ namespace galteVio.Shared.Pages.Components
 
         private async Task StartVoice()
         {
+            // A click while recognition or the model call still runs starts nothing new.
+            if (isRecording) return;
             try
             {
                 // Set the flag and render before the long await, so the button shows the listening

@@ -23,7 +23,7 @@ public class Help2FA : ComponentBase {
    /// OnParametersSetAsync looks the language up only while this is null or whitespace. A value set
    /// beforehand, or one found on an earlier pass, is kept on every later parameter update.
    /// </summary>
-   public string? Language { get; set; }
+   [Parameter] public string? Language { get; set; }
 
 
    /// <summary>
@@ -80,25 +80,22 @@ public class Help2FA : ComponentBase {
       // Codes are matched exactly and case-sensitively, so "en" or "sr" hit no case. Adding a
       // language needs both a new text and a new case here.
       switch (Language) {
-         // The manual link is completed with the app state's selected language, not with Language.
-         // The two can differ when Language came from storage, from the default, or was set
-         // beforehand. Example: a text ending in "…UserGuide_" with selected language "DE" ends in
-         // "…UserGuide_DE.pdf" followed by CRLF. A null selected language concatenates as empty
-         // and gives "…UserGuide_.pdf".
-         case "EN": Body = _langEN + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "DE": Body = _langDE + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "FR": Body = _langFR + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "IT": Body = _langIT + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "AR": Body = _langAR + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "ZH": Body = _langZH + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "HI": Body = _langHI + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "ES": Body = _langES + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "ID": Body = _langID + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "PT": Body = _langPT + _appState.SelectedLanguage + ".pdf\r\n"; break;
+         // The manual link is completed with the resolved Language. Example: a text ending in
+         // "…UserGuide_" with Language "DE" ends in "…UserGuide_DE.pdf" followed by CRLF.
+         case "EN": Body = _langEN + Language + ".pdf\r\n"; break;
+         case "DE": Body = _langDE + Language + ".pdf\r\n"; break;
+         case "FR": Body = _langFR + Language + ".pdf\r\n"; break;
+         case "IT": Body = _langIT + Language + ".pdf\r\n"; break;
+         case "AR": Body = _langAR + Language + ".pdf\r\n"; break;
+         case "ZH": Body = _langZH + Language + ".pdf\r\n"; break;
+         case "HI": Body = _langHI + Language + ".pdf\r\n"; break;
+         case "ES": Body = _langES + Language + ".pdf\r\n"; break;
+         case "ID": Body = _langID + Language + ".pdf\r\n"; break;
+         case "PT": Body = _langPT + Language + ".pdf\r\n"; break;
          // "SRL" selects _langSR_L, whose text is in Latin script, and "SRC" selects _langSR_C,
          // whose text is in Cyrillic.
-         case "SRL": Body = _langSR_L + _appState.SelectedLanguage + ".pdf\r\n"; break;
-         case "SRC": Body = _langSR_C + _appState.SelectedLanguage + ".pdf\r\n"; break;
+         case "SRL": Body = _langSR_L + Language + ".pdf\r\n"; break;
+         case "SRC": Body = _langSR_C + Language + ".pdf\r\n"; break;
       }
 
    }

@@ -50,7 +50,7 @@ namespace galteVio.Shared.Pages.Help {
 		/// A null, empty or whitespace value starts the lookup. Once the lookup fills it in, the
 		/// value stays on the component, so later passes skip the lookup and keep it.
 		/// </summary>
-		public string Language { get; set; }
+		[Parameter] public string Language { get; set; }
 		#endregion
 
         /// <summary>
@@ -117,10 +117,8 @@ namespace galteVio.Shared.Pages.Help {
 				case "EN":
 					// These are verbatim strings: line breaks are kept as typed, so each body
 					// begins with a newline, and a double quote inside has to be written twice.
-					// The manual link's file suffix is read from _appState.SelectedLanguage at
-					// this moment, which can differ from Language when Language was preset, stored
-					// or defaulted. With "DE" the link ends in UserGuide_DE.pdf, and with a null
-					// selection in UserGuide_.pdf.
+					// The manual link's file suffix is the resolved Language. With "DE" the link
+					// ends in UserGuide_DE.pdf.
 					Body = @"
 1. Account (Account Management):
 - The Account form is divided into four main areas: Actions, User Information (Profile), Two-Factor Authentication (2FA), and GDPR Options.
@@ -159,7 +157,7 @@ _content/Shared/img/video_Account.gif
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "DE":
@@ -201,7 +199,7 @@ _content/Shared/img/video_Account.gif
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "FR":
@@ -243,7 +241,7 @@ _content/Shared/img/video_Account.gif
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "IT":
@@ -285,7 +283,7 @@ _content/Shared/img/video_Account.gif
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "AR":
@@ -327,7 +325,7 @@ _content/Shared/img/video_Account.gif
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "ZH":
@@ -369,7 +367,7 @@ _content/Shared/img/video_Account.gif
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "HI":
@@ -411,7 +409,7 @@ _content/Shared/img/video_Account.gif
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए उपयोगकर्ता मैनुअल में मिल सकता है
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "ES":
@@ -453,7 +451,7 @@ _content/Shared/img/video_Account.gif
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "ID":
@@ -495,7 +493,7 @@ _content/Shared/img/video_Account.gif
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "PT":
@@ -537,7 +535,7 @@ _content/Shared/img/video_Account.gif
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "SRL":
@@ -579,7 +577,7 @@ _content/Shared/img/video_Account.gif
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 				case "SRC":
@@ -621,7 +619,7 @@ _content/Shared/img/video_Account.gif
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + @".pdf
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + @".pdf
 ";
 					break;
 			}

@@ -34,7 +34,7 @@ namespace galteVio.Shared.Pages.Help
         /// local storage or the configured default. Once filled, later parameter passes skip the
         /// lookup and keep the same language for this instance.
         /// </summary>
-        public string? Language { get; set; }
+        [Parameter] public string? Language { get; set; }
 
         /// <summary>
         /// The sequence numbers 0 to 2 are fixed constants, as Blazor's diffing requires. They must
@@ -113,9 +113,7 @@ namespace galteVio.Shared.Pages.Help
             // unmatched code leaves Body as it was, which is empty on the first pass. All twelve
             // texts keep the same line layout: three numbered sections, the two image paths on
             // lines of their own, and a closing note with the manual link. An edit to one text
-            // should be carried into the others. The link suffix is read from
-            // _appState.SelectedLanguage, not from Language. When it is null, the concatenation
-            // leaves the suffix empty.
+            // should be carried into the others. The link suffix is the resolved Language.
             switch (Language)
             {
                 // Lines end in "\r\n" and use inline <b> markup. The text is handed to Help
@@ -140,7 +138,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Note\r\n" +
 "A detailed description of the application can be found in our linked user manual\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "DE":
@@ -163,7 +161,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Hinweis\r\n" +
 "Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "FR":
@@ -186,7 +184,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Note\r\n" +
 "Une description détaillée de l'application se trouve dans notre manuel utilisateur lié\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "IT":
@@ -209,7 +207,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Nota\r\n" +
 "Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "AR":
@@ -232,7 +230,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "ملاحظة\r\n" +
 "وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "ZH":
@@ -255,7 +253,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "注意\r\n" +
 "应用的详细描述可在我们链接的用户手册中找到\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "HI":
@@ -278,7 +276,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "नोट\r\n" +
 "एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "ES":
@@ -301,7 +299,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Nota\r\n" +
 "Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "ID":
@@ -324,7 +322,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Catatan\r\n" +
 "Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "PT":
@@ -347,7 +345,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Nota\r\n" +
 "Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 // This text is written in Latin script.
@@ -371,7 +369,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Napomena\r\n" +
 "Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 // The same text as the SRL case, written in Cyrillic script.
@@ -395,7 +393,7 @@ namespace galteVio.Shared.Pages.Help
 "\r\n" +
 "Напомена\r\n" +
 "Детаљан опис апликације налази се у нашем повезаном корисничком приручнику\r\n" +
-"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+"https://manual.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
             }
         }

@@ -60,7 +60,7 @@ namespace galteVio.Shared.Pages.Help
         /// <summary>
         /// Gets or sets the user interface language.
         /// </summary>
-        public string? Language { get; set; } = null;
+        [Parameter] public string? Language { get; set; } = null;
 
         /// <summary>
         /// Body is the only text passed to the Help component. It stays empty until a case in
@@ -153,7 +153,7 @@ namespace galteVio.Shared.Pages.Help
                     // Each body is a verbatim interpolated string, so it starts with a newline
                     // right after the opening quote. Any literal brace added to the text must be
                     // written doubled. The only interpolation is the language code in the manual
-                    // link, taken from _appState.SelectedLanguage rather than Language. The <b>
+                    // link, taken from the resolved Language. The <b>
                     // tags are part of the text handed to the Help component.
                     Body = @$"
 1. Settings:
@@ -189,7 +189,7 @@ namespace galteVio.Shared.Pages.Help
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -231,7 +231,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -270,7 +270,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -309,7 +309,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -348,7 +348,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -387,7 +387,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -426,7 +426,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -465,7 +465,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -504,7 +504,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -543,7 +543,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -584,7 +584,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 
@@ -623,7 +623,7 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(_appState.SelectedLanguage)}.pdf
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_{(Language)}.pdf
 ";
                     break;
 

@@ -34,7 +34,7 @@ public partial class HelpSharing : ComponentBase
 	/// This is a plain property, not a [Parameter]. Once it holds a non-blank value,
 	/// OnParametersSetAsync keeps it and skips the whole lookup on every later parameter update.
 	/// </summary>
-	public string? Language { get; set; }
+	[Parameter] public string? Language { get; set; }
 	/// <summary>
 	/// Starts empty, and stays empty until Language matches one of the codes in the switch. Help
 	/// therefore receives "" for any unknown or unresolved language.
@@ -108,10 +108,8 @@ public partial class HelpSharing : ComponentBase
 				// Every language body follows the same layout. It has four numbered sections,
 				// inline <b> tags around the key term, an image path on its own line after
 				// sections 2 to 4, and a closing note with the manual link. Keep the cases aligned
-				// when editing one of them. The manual file name is built from
-				// _appState.SelectedLanguage, not from Language. When Language came from storage
-				// or the default, the suffix follows whatever SelectedLanguage holds; for example,
-				// "DE" gives a name ending in UserGuide_DE.pdf.
+				// when editing one of them. The manual file name is built from the resolved
+				// Language; for example, "DE" gives a name ending in UserGuide_DE.pdf.
 				Body = @"
 1. Sharing (Data Sharing):
 - The Sharing form is used to define a base of users with whom data is intended to be shared.
@@ -139,7 +137,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				// Each case must end in break, because C# does not allow falling through into the
 				// next case.
@@ -174,7 +172,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -206,7 +204,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -238,7 +236,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -272,7 +270,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -304,7 +302,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 			// Unlike the other cases, this one has no blank line before it. That is purely layout
@@ -337,7 +335,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -369,7 +367,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -401,7 +399,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -433,7 +431,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -467,7 +465,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 
@@ -501,7 +499,7 @@ _content/Shared/img/video_SharingTodo.gif
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf" + @"
+https://docs.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf" + @"
 ";
 				break;
 		}

@@ -25,7 +25,7 @@ namespace galteVio.Shared.Pages.Help
         /// When left blank, this is filled once in OnParametersSetAsync. Once it holds a value,
         /// later parameter passes skip the lookup and keep it.
         /// </summary>
-        public string Language { get; set; }
+        [Parameter] public string Language { get; set; }
         /// <summary>
         /// Starts empty so the render that runs before the language is resolved passes an empty
         /// string, not null, to DocumentBody. It also stays empty when no case in the switch
@@ -104,8 +104,7 @@ namespace galteVio.Shared.Pages.Help
 // the text lines start at the left margin; indenting them would indent the help text. It begins
 // with a line break right after @". A double quote inside must be written as two. The inner
 // line-ending characters come from the source file, while the final \r\n is added explicitly. The
-// manual link suffix is read from _appState.SelectedLanguage at the moment this runs, e.g. "EN"
-// gives ...UserGuide_EN.pdf.
+// manual link suffix is the resolved Language, e.g. "EN" gives ...UserGuide_EN.pdf.
 Body =  @"
 1. Creating a New To-Do Entry:
 - New To-Do entries are created using the button <b>'Add Todo'</b> in the top left of the menu bar.
@@ -137,7 +136,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Note
 A detailed description of the application can be found in our linked user manual
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "DE":
@@ -172,7 +171,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Hinweis
 Eine detaillierte Beschreibung der Anwendung finden Sie in unserem verlinkten Benutzerhandbuch
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "FR":                 
@@ -207,7 +206,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Note
 Une description détaillée de l'application se trouve dans notre manuel utilisateur lié
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "IT":                 
@@ -242,7 +241,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Nota
 Una descrizione dettagliata dell'applicazione si trova nel nostro manuale utente collegato
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 // The text runs right to left, but the button names, gif paths and link stay in
@@ -280,7 +279,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 ملاحظة
 وصف مفصل للتطبيق موجود في دليل المستخدم المرتبط لدينا
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 // The running text uses full-width colons and commas, while the quoted sample list
@@ -317,7 +316,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 注意
 应用的详细描述可在我们链接的用户手册中找到
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "HI":                 
@@ -352,7 +351,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 नोट
 एप्लिकेशन का विस्तृत विवरण हमारे लिंक किए गए यूज़र मैनुअल में मिल सकता है
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "ES":                 
@@ -387,7 +386,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Nota
 Una descripción detallada de la aplicación se encuentra en nuestro manual de usuario vinculado
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "ID":                 
@@ -422,7 +421,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Catatan
 Deskripsi rinci aplikasi dapat ditemukan di manual pengguna yang tertaut kami
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "PT":                 
@@ -457,7 +456,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Nota
 Uma descrição detalhada do aplicativo está disponível em nosso manual do usuário vinculado
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 // SRL and SRC carry the same help text in Latin and Cyrillic script respectively,
@@ -494,7 +493,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Napomena
 Detaljan opis aplikacije nalazi se u našem povezanom korisničkom priručniku
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
 
                 case "SRC":                 
@@ -529,7 +528,7 @@ _content/Shared/img/video_EditDeleteTodo.gif
 
 Напомена
 Детаљан опис апликације налази се у нашем повезаном корисничком приручнику
-https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + _appState.SelectedLanguage + ".pdf\r\n";
+https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGuide_" + Language + ".pdf\r\n";
                     break;
             }
         }
