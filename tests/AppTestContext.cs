@@ -18,7 +18,7 @@ public class AppTestContext : BunitContext
     /// <summary>A port nothing listens on: the cloud's hub is unreachable unless a test serves it.</summary>
     private static readonly int ClosedPort = FreePort();
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         listener.Start();
@@ -32,7 +32,8 @@ public class AppTestContext : BunitContext
 
     /// <param name="folder">The folder of the stores; a second context on the same folder is a restart.</param>
     /// <param name="cloud">The cloud store of a test host, when the app and the host's endpoints share one server.</param>
-    public AppTestContext(string platform = "Wasm", string? folder = null, BlazorCore.Services.Dam.CloudStore? cloud = null)
+    /// <param name="hub">The auth hub's URL, when a test serves it.</param>
+    public AppTestContext(string platform = "Wasm", string? folder = null, BlazorCore.Services.Dam.CloudStore? cloud = null, string? hub = null)
     {
         folder ??= Path.Combine(Path.GetTempPath(), "galteVio-tests", Guid.NewGuid().ToString("N"));
         var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
@@ -40,7 +41,7 @@ public class AppTestContext : BunitContext
             ["Platform"] = platform,
             ["LocalDataFolder"] = Path.Combine(folder, "data"),
             ["MailDropFolder"] = Path.Combine(folder, "maildrop"),
-            ["ConfigWebapi:url_AuthHub"] = $"http://127.0.0.1:{ClosedPort}/hubs/auth",
+            ["ConfigWebapi:url_AuthHub"] = hub ?? $"http://127.0.0.1:{ClosedPort}/hubs/auth",
         }).Build();
         Services.AddSingleton<IConfiguration>(configuration);
         Services.AddLogging();

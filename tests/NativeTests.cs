@@ -9,6 +9,8 @@ using galteVio.Shared;
 using galteVio.Shared.Global;
 using galteVio.Shared.Pages.Common.Authentication;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.SignalR.Client;
+using System.Reflection;
 using p11.UI;
 using p11.UI.Services;
 
@@ -56,7 +58,7 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
     }
 
     /// <summary>Polls for what no render need follow (a navigation, a script call).</summary>
-    private static async Task Until(Func<bool> condition)
+    internal static async Task Until(Func<bool> condition)
     {
         for (var i = 0; i < 300 && !condition(); i++) await Task.Delay(50);
         Assert.True(condition());
@@ -160,6 +162,20 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
     }
 
     [Fact]
+    public async Task A_provider_sign_in_whose_system_browser_fails_shows_the_error_and_frees_the_login_button()
+    {
+        await using var ctx = new AppTestContext("Android");
+        await Started(ctx, STORAGE_LOCATION.CLOUD);
+        ctx.JSInterop.SetupVoid("open", _ => true).SetException(new Microsoft.JSInterop.JSException("no browser"));
+        var page = Render<AuthenticationLogin>(ctx, ("Visible", true));
+
+        page.FindAll("button").Single(b => b.TextContent.Trim() == "Google").Click();
+        page.WaitForAssertion(() => Assert.Contains("no browser", page.Markup));
+        page.FindAll(".modal-footer button").Single(b => b.TextContent == "OK").Click();
+        page.WaitForAssertion(() => Assert.False(page.Find(".modal form button[type=submit]").HasAttribute("disabled")));
+    }
+
+    [Fact]
     public async Task The_home_page_logout_ends_a_provider_session_with_its_identity_provider()
     {
         await using var ctx = new AppTestContext("Android");
@@ -209,6 +225,10 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
         await WaitForReload(ctx);
         Assert.False(await LocalAccountExists(ctx, "lea", "pw"));
         Assert.Equal("1", ctx.Storage["storagelocation"]);
+
+        // A change raised off the renderer's thread (as the hub's handlers raise theirs) reaches the badge too.
+        await Task.Run(() => app.UpdateStorageLocation(STORAGE_LOCATION.LOCAL));
+        routes.WaitForAssertion(() => Assert.Equal("Local", routes.Find("footer .badge.text-bg-secondary").TextContent));
     }
 
     [Fact]
@@ -227,6 +247,42 @@ public class NativeTests(TestHost host) : IClassFixture<TestHost>
         Assert.Empty(ctx.Services.GetRequiredService<CloudStore>().Rows("AuthUsers"));
     }
 
+}
+
+/// <summary>A native sign-in in the system browser while the auth hub is served (its URL is shared by the whole
+/// process, hence alone).</summary>
+[CollectionDefinition(nameof(AuthHubTests), DisableParallelization = true)]
+public class AuthHubCollection;
+
+[Collection(nameof(AuthHubTests))]
+public class AuthHubTests
+{
+    [Fact]
+    public async Task Closing_the_login_while_a_provider_sign_in_waits_on_the_hub_ends_that_sign_in()
+    {
+        var port = AppTestContext.FreePort();
+        var closedHub = Configuration.ConfigWebapi.url_AuthHub;
+        await using var server = new TestHost();
+        server.UseKestrel(port);
+        server.StartServer();
+        await using var ctx = new AppTestContext("Android", hub: $"http://127.0.0.1:{port}/hubs/auth");
+        try
+        {
+            var routes = StartupTests.Boot(ctx);
+            routes.WaitForAssertion(() => routes.FindAll("button").Single(b => b.TextContent.Trim() == "Login").Click());
+            routes.WaitForAssertion(() => routes.FindAll("button").Single(b => b.TextContent.Trim() == "Google").Click());
+            var login = routes.FindComponent<AuthenticationLogin>().Instance;
+            var hub = typeof(AuthenticationLogin).GetField("_hubConnection", BindingFlags.NonPublic | BindingFlags.Instance)!;
+            await NativeTests.Until(() => (hub.GetValue(login) as HubConnection)?.State == HubConnectionState.Connected);
+
+            routes.Find("#modalTitleLogin").ParentElement!.QuerySelector<AngleSharp.Html.Dom.IHtmlElement>(".btn-close")!.Click();
+            routes.WaitForAssertion(() => Assert.Contains("no_token", routes.Find(".modal-body").TextContent));
+        }
+        finally
+        {
+            Configuration.ConfigWebapi.url_AuthHub = closedHub;
+        }
+    }
 }
 
 /// <summary>The start of a native app that keeps its data in SQLite (ConfigGeneral.LocalStorageType, shared by

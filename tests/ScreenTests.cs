@@ -1,9 +1,12 @@
+using System.Reflection;
 using BlazorCore.Services.AppState;
+using BlazorCore.Services.EventAggregator;
 using Bunit;
 using Bunit.TestDoubles;
 using galteVio.Shared.Global;
 using galteVio.Shared.Pages.Common;
 using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
 using p11.UI;
 using p11.UI.Services;
 
@@ -49,6 +52,10 @@ public class ScreenTests
         routes.Find("#fruitSelect").Change("DE");
         routes.WaitForAssertion(() => routes.Find("button[title=Barrierefreiheit]"));
         Assert.NotSame(page, routes.FindComponent<Accessibility>().Instance);
+        // The page that the language change replaced no longer follows the language event.
+        var languageEvent = (Action?)typeof(EventAggregator).GetField(nameof(EventAggregator.OnLanguageHasChanged), BindingFlags.NonPublic | BindingFlags.Instance)!
+            .GetValue(ctx.Services.GetRequiredService<IEventAggregator>());
+        Assert.DoesNotContain(languageEvent!.GetInvocationList(), h => h.Target == page);
         routes.FindAll("button[title=Vergrößern]")[0].Click();
         routes.FindAll("button[title=Vergrößern]")[1].Click();
         routes.FindAll("select")[1].Change("Georgia");
@@ -58,6 +65,14 @@ public class ScreenTests
         Assert.Equal(["fontfamily", "fontlineheight", "fontsize", "fontspacing", "fontweigh", "language", "ltrrtl", "thememode"], ctx.Storage.Keys.Order());
         Assert.Equal("DE", ctx.Storage["language"]);
         routes.WaitForAssertion(() => Assert.Empty(routes.FindAll(".toast")), TimeSpan.FromSeconds(5));
+
+        // A write that fails shows the error and leaves Save usable.
+        ctx.JSInterop.SetupVoid("localStorage.setItem", _ => true).SetException(new JSException("storage full"));
+        routes.Find("button[title=Barrierefreiheit]").Click();
+        routes.FindAll("button").Single(b => b.TextContent.Trim() == "Speichern").Click();
+        routes.WaitForAssertion(() => Assert.Contains("storage full", routes.Find(".modal-body").TextContent));
+        routes.Find(".modal-footer button").Click();
+        routes.WaitForAssertion(() => Assert.False(routes.FindAll("button").Single(b => b.TextContent.Trim() == "Speichern").HasAttribute("disabled")));
     }
 
     [Fact]

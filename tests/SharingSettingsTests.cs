@@ -3,6 +3,7 @@ using BlazorCore.Services.AppInitializer;
 using BlazorCore.Services.AppState;
 using BlazorCore.Services.Dam;
 using Bunit;
+using Bunit.TestDoubles;
 using galteVio.Shared.Global;
 using galteVio.Shared.Pages.Common;
 using galteVio.Shared.Pages.Common.AppState;
@@ -162,6 +163,10 @@ public class SharingSettingsTests
         Assert.Equal(saved ? ["StorageMode=2"] : [], local!.out_list.Select(r => r.ParameterName + "=" + r.ParameterValue));
         Assert.Empty(cloud.Rows("AppParameter").Where(r => r.GetValueOrDefault("Scope") == "set"));
         Assert.Equal(saved ? STORAGE_LOCATION.LOCAL : STORAGE_LOCATION.CLOUD, appState.StorageLocation);
+        // No keeps the page and its edits: no reload follows (the wait gives one the time to come).
+        var history = ctx.Services.GetRequiredService<BunitNavigationManager>().History;
+        if (!saved) await Task.Delay(300);
+        page.WaitForAssertion(() => Assert.Equal(saved, history.Any(h => h.Options.ForceLoad)));
     }
 
     [Fact]

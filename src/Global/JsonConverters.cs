@@ -126,8 +126,8 @@ namespace galteVio.Shared.Global
 
         public override void Write(Utf8JsonWriter writer, string value, JsonSerializerOptions options)
         {
-            var parsed = value.ValidInt();
-            writer.WriteNumberValue(parsed);
+            // The date text is written as it is, so Read gets it back as "yyyy-MM-dd".
+            writer.WriteStringValue(value);
         }
     }
 }

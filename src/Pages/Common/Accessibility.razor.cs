@@ -16,7 +16,7 @@ namespace galteVio.Shared.Pages.Common;
 /// directly. The Save button persists those values to platform storage.
 /// </summary>
 [Route("/Accessibility")]
-public class Accessibility : ComponentBase
+public class Accessibility : ComponentBase, IDisposable
 {
     [Inject]
     private BlazorCore.Services.GlobalState.IGlobalStateBase? _globalState { get; set; }
@@ -398,6 +398,7 @@ public class Accessibility : ComponentBase
         }
         catch (Exception ex)
         {
+            isSaving = false;
             // The general error text from global state, or the fallback sentence, goes through
             // translation. The error context built from the exception message and this method's
             // name is appended after a space.

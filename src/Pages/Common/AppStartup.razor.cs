@@ -202,7 +202,7 @@ namespace galteVio.Shared.Pages.Common
         {
             // The zero timeout makes a second concurrent call return at once instead of queuing
             // behind the running initialization.
-            if (_isDisposed || !await _initLock.WaitAsync(0) || Assembly == null || _appState == null || _jsonHybridStorage == null || _platform == null)
+            if (_isDisposed || Assembly == null || _appState == null || _jsonHybridStorage == null || _platform == null || !await _initLock.WaitAsync(0))
             {
                 return;
             }

@@ -74,7 +74,7 @@ namespace galteVio.Shared.Pages.Common
                 builder.AddAttribute(2, "role", "region");
                 builder.AddAttribute(3, "aria-labelledby", "terms-header");
                 // For example "DE" becomes lang="de".
-                builder.AddAttribute(4, "lang", Language.ToLower());
+                builder.AddAttribute(4, "lang", Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => Language.ToLower() });
                 builder.AddAttribute(5, "tabindex", "0");
 
                 builder.OpenElement(6, "div");

@@ -45,12 +45,12 @@ namespace galteVio.Shared.Pages.Common
                 builder.OpenElement(0, "div");
                 builder.AddAttribute(1, "class", "card");
                 builder.AddAttribute(2, "role", "region");
-                builder.AddAttribute(3, "aria-labelledby", "impressum-header");
-                builder.AddAttribute(4, "lang", Language.ToLower());
+                builder.AddAttribute(3, "aria-labelledby", IsHeaderHidden ? null : "impressum-header");
+                builder.AddAttribute(4, "lang", Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => Language.ToLower() });
                 builder.AddAttribute(5, "tabindex", "0");
 
                 // Hiding the header removes the element whose id the card's aria-labelledby refers
-                // to.
+                // to, so the card then has no aria-labelledby.
                 if (!IsHeaderHidden)
                 {
                     builder.OpenElement(6, "div");

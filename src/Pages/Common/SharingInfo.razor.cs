@@ -229,6 +229,7 @@ namespace galteVio.Shared.Pages.Common
             builder.AddComponentParameter(83, "Value", IsTextCopyToClipboard);
             builder.AddComponentParameter(84, "ValueChanged", EventCallback.Factory.Create<bool>(this, async (bool val) =>
             {
+                IsTextCopyToClipboard = val;
                 await copyTextToClipboard(val);
             }));
             builder.AddComponentParameter(85, "Label", _appState.T("Copy text to clipboard"));

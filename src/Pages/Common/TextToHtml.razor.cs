@@ -51,8 +51,8 @@ public class TextToHtml : ComponentBase
         builder.OpenElement(0, "div");
         builder.AddAttribute(1, "class", "card");
         builder.AddAttribute(2, "role", "region");
-        builder.AddAttribute(3, "aria-labelledby", "policy-header");
-        builder.AddAttribute(4, "lang", Language.ToLower());
+        builder.AddAttribute(3, "aria-labelledby", IsHeaderHidden ? null : "policy-header");
+        builder.AddAttribute(4, "lang", Language switch { "SRL" => "sr-Latn", "SRC" => "sr-Cyrl", _ => Language.ToLower() });
         builder.AddAttribute(5, "tabindex", "0");
 
         if (!IsHeaderHidden)

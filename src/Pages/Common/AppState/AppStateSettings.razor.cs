@@ -288,7 +288,7 @@ public class
     {
         // Re-renders when app state changes; Dispose must remove this handler so the app state
         // does not keep a disposed component alive.
-        _appState.OnChange += StateHasChanged;
+        _appState.OnChange += HandleStateChange;
 
         // Handle save action registration
         if (OnProvideSaveAction.HasDelegate)
@@ -296,14 +296,20 @@ public class
     }
 
 
+    /// <summary>
+    /// OnChange can fire outside the renderer's context, so the re-render goes through InvokeAsync.
+    /// </summary>
+    private void HandleStateChange() => InvokeAsync(StateHasChanged);
+
     public void Dispose()
     {
-        _appState.OnChange -= StateHasChanged;
+        _appState.OnChange -= HandleStateChange;
     }
 
     private async Task HandleSave()
     {
-        await SaveData();
+        // A declined storage-location change saved nothing: the page stays with the edits.
+        if (!await SaveData()) return;
 
         if (AutoRedirect)
         {
@@ -353,7 +359,7 @@ public class
         }
         else
         {
-            await SaveData();
+            if (!await SaveData()) return;
 
             if (AutoRedirect)
             {
@@ -372,15 +378,15 @@ public class
     /// <summary>
     /// Writes changed settings to the targets chosen by the storage location. A storage-location
     /// change asks for confirmation and ends in logout; any other save ends in app
-    /// reinitialization.
+    /// reinitialization. Returns false only when the storage-location change is declined.
     /// </summary>
-    private async Task SaveData()
+    private async Task<bool> SaveData()
     {
         try
         {
             // With no platform storage or no LocalStorage catalog nothing is saved and the app is
             // neither reinitialized nor logged out.
-            if (_platformStorage == null || _appState.Catalog.LocalStorage == null) return;
+            if (_platformStorage == null || _appState.Catalog.LocalStorage == null) return true;
 
             var saveChanges = true;
             var isStorageLocationChanged = false;
@@ -410,10 +416,10 @@ public class
                                     break;
                                 case MessageBoxResult.No:
                                     saveChanges = false;
-                                    return;
+                                    return false;
                                 case MessageBoxResult.Cancelled:
                                     saveChanges = false;
-                                    return;
+                                    return false;
                             }
                         }
 
@@ -630,6 +636,7 @@ public class
                 // Reinitialize app state
                 await _appInitializer.InitializeAfterSavingAsync();
             }
+            return true;
         }
         catch (Exception)
         {

@@ -52,8 +52,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
 		{
 			_errorMessage = null;
 
-			// Account is not checked here, so an empty account is still sent.
-			if (string.IsNullOrEmpty(Model.Password) || string.IsNullOrEmpty(Model.NewPassword) || string.IsNullOrEmpty(Model.NewPasswordRepeat))
+			if (string.IsNullOrEmpty(Model.Account) || string.IsNullOrEmpty(Model.Password) || string.IsNullOrEmpty(Model.NewPassword) || string.IsNullOrEmpty(Model.NewPasswordRepeat))
 			{
 				_errorMessage = _appState.T("Please fill in all fields.");
 				

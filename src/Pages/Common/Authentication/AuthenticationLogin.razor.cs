@@ -570,6 +570,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                             await SetCloudStorage();
                             await _platformStorage.RemoveAsync(_appState.Catalog.LocalStorage.oauth_token);
                             _navigationManager.NavigateTo(NavigateTo, forceLoad: true); //To load the route, forceLoad must be set to true for this to work!
+                            goto nativ_end_tpc;
                         }
                     }
                     else
@@ -738,6 +739,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                                 {
                                     //sqlite initialization failed
                                     await SetLocalStorage();
+                                    _isLoadingLoginButton = false;
                                     return;
                                 }
 
@@ -815,6 +817,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
         }
         catch (Exception ex)
         {
+            _isLoadingLoginButton = false;
             await _messageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(_globalState != null ? _globalState.ConfigGeneral?.ErrorText ?? "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!") + " " + BlazorCore.ErrorHelper.GetErrorContext(ex.Message));
         }
 
@@ -1099,6 +1102,12 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                 catch (Exception)
                 {
                 }
+                finally
+                {
+                    // A poll that ends without a token (declined, failed or cancelled) ends the wait
+                    // with an empty result; a ticket already received keeps its result.
+                    tcs.TrySetResult(new ClientStorageModel { WebApiToken = string.Empty, UnixTS = string.Empty });
+                }
             }, cancellationToken);
 
             result = await tcs.Task;
@@ -1168,6 +1177,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
         }
         catch (Exception ex)
         {
+            _isLoadingLoginButton = false;
             await _messageBoxService.ShowOkAsync(_appState.T("Error"), _appState.T(_globalState != null ? _globalState.ConfigGeneral?.ErrorText ?? "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!") + " " + BlazorCore.ErrorHelper.GetErrorContext(ex.Message));
         }
     }

@@ -669,9 +669,10 @@ public class Otp : ComponentBase, IDisposable
         else
         {
             _otpErrorMessage = _appState!.T("Please enter your PIN.");
+            return;
         }
 
-        // Every path ends here, success included. The PIN and both messages are cleared after the
+        // Every other path ends here, success included. The PIN and both messages are cleared after the
         // host callback returns.
         PinValue = string.Empty;
         _otpErrorMessage = null;

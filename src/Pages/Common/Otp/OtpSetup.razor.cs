@@ -76,8 +76,7 @@ namespace galteVio.Shared.Pages.Common.Otp
                     OtpBackupCode = backupCode
                 });
 
-                // A null result, a set err or a null secret ends here without any message to the
-                // user.
+                // A null result, a set err or a null secret ends in the error box below.
                 if (OtpGenerateResult != null && string.IsNullOrEmpty(OtpGenerateResult.err) && OtpGenerateResult.secret != null) 
                 { 
 					// Generate the QrSvg and check it
@@ -106,6 +105,11 @@ namespace galteVio.Shared.Pages.Common.Otp
 													" " + OtpResult.err
 										           );
                     }
+                }
+                else
+                {
+                    await _messageBoxService.ShowOkAsync(_appState.T("Error"),
+                        _appState.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!") + " " + OtpGenerateResult?.err);
                 }
             }
             // hide loading

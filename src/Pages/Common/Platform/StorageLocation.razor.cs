@@ -59,8 +59,13 @@ public class StorageLocation : ComponentBase, IDisposable
     protected override void OnInitialized()
     {
         if (_appState.IsNativeApp == true)
-            AppState.OnChange += StateHasChanged;
+            AppState.OnChange += HandleStateChange;
     }
+
+    /// <summary>
+    /// OnChange can fire outside the renderer's context, so the re-render goes through InvokeAsync.
+    /// </summary>
+    private void HandleStateChange() => InvokeAsync(StateHasChanged);
 
     private string GetStorageStatus()
     {
@@ -78,6 +83,6 @@ public class StorageLocation : ComponentBase, IDisposable
         // The same check as the subscription guards this, so only a handler that was added gets
         // removed.
         if (_appState.IsNativeApp == true)
-            AppState.OnChange -= StateHasChanged;
+            AppState.OnChange -= HandleStateChange;
     }
 }
