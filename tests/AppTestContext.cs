@@ -18,6 +18,10 @@ public class AppTestContext : BunitContext
     /// <summary>A port nothing listens on: the cloud's hub is unreachable unless a test serves it.</summary>
     private static readonly int ClosedPort = FreePort();
 
+    // The tests block threads while they wait; with the pool's default minimum, an app's 60 ms delay could take
+    // over 500 ms and outlast the account panel host's close timer.
+    static AppTestContext() => ThreadPool.SetMinThreads(32, 32);
+
     internal static int FreePort()
     {
         var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);

@@ -69,7 +69,7 @@ public class ScreenTests
         // A write that fails shows the error and leaves Save usable.
         ctx.JSInterop.SetupVoid("localStorage.setItem", _ => true).SetException(new JSException("storage full"));
         routes.Find("button[title=Barrierefreiheit]").Click();
-        routes.FindAll("button").Single(b => b.TextContent.Trim() == "Speichern").Click();
+        routes.WaitForAssertion(() => routes.FindAll("button").Single(b => b.TextContent.Trim() == "Speichern").Click());
         routes.WaitForAssertion(() => Assert.Contains("storage full", routes.Find(".modal-body").TextContent));
         routes.Find(".modal-footer button").Click();
         routes.WaitForAssertion(() => Assert.False(routes.FindAll("button").Single(b => b.TextContent.Trim() == "Speichern").HasAttribute("disabled")));
