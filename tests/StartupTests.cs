@@ -69,8 +69,7 @@ public class StartupTests
             routes.WaitForAssertion(() => Assert.Equal("Terms/Conditions/EULA rejected", routes.Find(".modal-title").TextContent));
             routes.Find(".modal-footer button").Click();
             // Polled: no render follows the logout's script call.
-            for (var i = 0; i < 500 && !ctx.JSInterop.Invocations.Any(c => c.Identifier == "JaltetorModalJs.submitLogoutForm"); i++) await Task.Delay(20);
-            Assert.Contains(ctx.JSInterop.Invocations, c => c.Identifier == "JaltetorModalJs.submitLogoutForm");
+            await NativeTests.Until(() => ctx.JSInterop.Invocations.Any(c => c.Identifier == "JaltetorModalJs.submitLogoutForm"));
         }
         routes.WaitForAssertion(() => Assert.Equal(stored, cloud.Rows("AuthUsers").Single()["TermsAccepted"]));
     }
