@@ -11,7 +11,6 @@ namespace galteVio.Shared
 {
     public partial class Routes : IDisposable
     {
-        // --- Render ---
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
             // READY renders the router and the global UI hosts. RELOADING_APP renders a spinner.

@@ -38,7 +38,6 @@ public partial class MainLayout : LayoutComponentBase, IDisposable
     private PLATFORMS _currentPlatform;
     private NativeDevice device;
 
-    // --- Init ---
     protected override void OnInitialized()
     {
         _currentPlatform = _platform.GetCurrPlatform();

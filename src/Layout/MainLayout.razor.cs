@@ -12,7 +12,6 @@ using galteVio.Shared.Pages.Common.Platform;
 namespace galteVio.Shared.Layout;
 public partial class MainLayout : LayoutComponentBase, IDisposable
 {
-    // --- Render ---
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
         // The render tree is built by hand. Sequence numbers must stay constant per position for

@@ -8,7 +8,6 @@ namespace galteVio.Shared.Layout;
 /// </summary>
 public class ReconnectModal : ComponentBase
 {
-    // --- Render ---
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
         // Loaded as a module from the Shared library's static content path.

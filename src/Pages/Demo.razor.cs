@@ -247,7 +247,6 @@ public class Demo : ComponentBase, IDisposable
             }
         }
 
-        // --- Inlined Demo Logic ---
         _config = new P11ChartConfig();
         // Built in OnInitialized, which Blazor runs before OnInitializedAsync and the first
         // render. The chart therefore has a config before data loading starts. The chart handlers
@@ -268,7 +267,6 @@ public class Demo : ComponentBase, IDisposable
         _config.SetOption("responsive", true);
         _config.SetOption("maintainAspectRatio", false);
         _config.SetOption("scales.y.beginAtZero", true);
-        // --- Inlined Logic Ends ---
     }
 
 
