@@ -686,7 +686,7 @@ public class Demo : ComponentBase, IDisposable
         builder.AddComponentParameter(19, "ButtonOrientation", ButtonOrientation.Vertical);
         builder.AddComponentParameter(20, "ImageDataUrl", _imgJpeg);
         builder.AddComponentParameter(21, "ThumbnailDataUrl", _imgJpegThumbnail);
-        builder.AddComponentParameter(22, "ThumbnailSize", (int?)64);
+        builder.AddComponentParameter(22, "ThumbnailSize", 64);
         builder.AddComponentParameter(23, "ImageDataUrlChanged", EventCallback.Factory.Create<string>(this, (string newValue) =>
         {
             _imgJpeg = newValue;

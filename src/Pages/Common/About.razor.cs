@@ -327,7 +327,7 @@ namespace galteVio.Shared.Pages.Common
                 builder.OpenComponent<P11Button>(142);
                 builder.AddComponentParameter(143, "Text", _appState.T("Close"));
                 builder.AddComponentParameter(144, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCancel));
-                builder.AddComponentParameter(145, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
+                builder.AddComponentParameter(145, "ButtonVariant", ButtonVariant.Secondary);
                 builder.AddComponentParameter(146, "CssClass", "flex-fill");
                 builder.CloseComponent();
                 builder.CloseElement();

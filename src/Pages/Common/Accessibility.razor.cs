@@ -144,7 +144,7 @@ public class Accessibility : ComponentBase, IDisposable
             // change picks up the new texts.
             content.AddComponentParameter(14, "AriaLabel", appState.T("Accessibility"));
             content.AddComponentParameter(15, "Title", appState.T("Accessibility"));
-            content.AddComponentParameter(16, "ButtonVariant", (ButtonVariant?)ButtonVariantDropdown);
+            content.AddComponentParameter(16, "ButtonVariant", ButtonVariantDropdown);
             content.CloseComponent();
         }));
         builder.AddComponentParameter(17, "DropdownContent", (RenderFragment)(content =>

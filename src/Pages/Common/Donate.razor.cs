@@ -202,7 +202,7 @@ public class Donate : ComponentBase
             builder.AddComponentParameter(99, "IsDisabled", SelectedDonationAmount == "none");
             builder.AddComponentParameter(100, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClickDonate));
             builder.AddComponentParameter(101, "Text", _appState.T("Donate"));
-            builder.AddComponentParameter(102, "ButtonVariant", (ButtonVariant?)ButtonVariant.Primary);
+            builder.AddComponentParameter(102, "ButtonVariant", ButtonVariant.Primary);
             builder.AddComponentParameter(103, "CssClass", "flex-fill");
             builder.CloseComponent();
         }
@@ -212,7 +212,7 @@ public class Donate : ComponentBase
             builder.OpenComponent<P11Button>(104);
             builder.AddComponentParameter(105, "Text", _appState.T("Cancel"));
             builder.AddComponentParameter(106, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnCloseModal));
-            builder.AddComponentParameter(107, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
+            builder.AddComponentParameter(107, "ButtonVariant", ButtonVariant.Secondary);
             builder.AddComponentParameter(108, "CssClass", "flex-fill");
             builder.CloseComponent();
         }

@@ -10,7 +10,6 @@ using BlazorCore.Services.AppState;
 using BlazorCore.Services.Platform;
 using BlazorCore.Services.SqlClient;
 using p11.UI.Services;
-using p11.UI;
 
 namespace galteVio.Shared.Pages.Common
 {

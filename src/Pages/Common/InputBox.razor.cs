@@ -51,14 +51,14 @@ namespace galteVio.Shared.Pages.Common
             builder.OpenComponent<P11Button>(11);
             builder.AddComponentParameter(12, "Text", TextOk);
             builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleAccept));
-            builder.AddComponentParameter(14, "ButtonVariant", (ButtonVariant?)ButtonVariant.Primary);
+            builder.AddComponentParameter(14, "ButtonVariant", ButtonVariant.Primary);
             builder.AddComponentParameter(15, "CssClass", "flex-fill");
             builder.CloseComponent();
 
             builder.OpenComponent<P11Button>(17);
             builder.AddComponentParameter(18, "Text", TextCancel);
             builder.AddComponentParameter(19, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCancel));
-            builder.AddComponentParameter(20, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
+            builder.AddComponentParameter(20, "ButtonVariant", ButtonVariant.Secondary);
             builder.AddComponentParameter(21, "CssClass", "flex-fill");
             builder.CloseComponent();
 

@@ -89,7 +89,7 @@ public class PEdemo : ComponentBase
         builder.OpenComponent<P11Button>(9);
         builder.AddComponentParameter(10, "Text", "Send");
         builder.AddComponentParameter(11, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SendNotificationAsync));
-        builder.AddComponentParameter(12, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
+        builder.AddComponentParameter(12, "ButtonVariant", ButtonVariant.Secondary);
         builder.CloseComponent();
         builder.AddMarkupContent(13, "\r\n        <br> <hr> <br>\r\n\r\n\r\n        ");
 
@@ -103,7 +103,7 @@ public class PEdemo : ComponentBase
         builder.AddComponentParameter(21, "ButtonOrientation", ButtonOrientation.Horizontal);
         builder.AddComponentParameter(22, "ImageDataUrl", ImageData);
         builder.AddComponentParameter(23, "ThumbnailDataUrl", ThumbnailData);
-        builder.AddComponentParameter(24, "ThumbnailSize", (int?)64);
+        builder.AddComponentParameter(24, "ThumbnailSize", 64);
         // Only the full image is written back from the component. ThumbnailData keeps whatever
         // value this page holds.
         builder.AddComponentParameter(25, "ImageDataUrlChanged", EventCallback.Factory.Create<string>(this, newValue => ImageData = newValue));

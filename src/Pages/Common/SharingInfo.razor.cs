@@ -193,7 +193,7 @@ namespace galteVio.Shared.Pages.Common
             builder.AddComponentParameter(60, "Text", _appState.T("Cancel"));
             builder.AddComponentParameter(61, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Task.CompletedTask));
             builder.AddComponentParameter(62, "IconClass", "bi bi-x-lg");
-            builder.AddComponentParameter(63, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
+            builder.AddComponentParameter(63, "ButtonVariant", ButtonVariant.Secondary);
             builder.AddComponentParameter(64, "AriaLabel", _appState.T("Cancel sharing"));
             builder.AddComponentParameter(65, "Title", _appState.T("Cancel sharing"));
             builder.CloseComponent();
@@ -204,7 +204,7 @@ namespace galteVio.Shared.Pages.Common
             builder.AddComponentParameter(68, "Text", _appState.T("Manage"));
             // Manage does nothing when no OpenModalCallback is cascaded.
             builder.AddComponentParameter(69, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenModalCallback?.Invoke()));
-            builder.AddComponentParameter(70, "ButtonVariant", (ButtonVariant?)ButtonVariant.OutlinePrimary);
+            builder.AddComponentParameter(70, "ButtonVariant", ButtonVariant.OutlinePrimary);
             builder.AddComponentParameter(71, "IconClass", "bi bi-share me-2");
             builder.AddComponentParameter(72, "AriaLabel", _appState.T("Manage sharing"));
             builder.AddComponentParameter(73, "Title", _appState.T("Manage sharing"));
@@ -246,7 +246,7 @@ namespace galteVio.Shared.Pages.Common
                 await _platform.ShareText(Title ?? string.Empty, Text ?? string.Empty);
             }));
             builder.AddComponentParameter(92, "IconClass", "bi bi-share-fill me-2");
-            builder.AddComponentParameter(93, "ButtonVariant", (ButtonVariant?)ButtonVariant.Success);
+            builder.AddComponentParameter(93, "ButtonVariant", ButtonVariant.Success);
             builder.CloseComponent();
 
             builder.CloseElement();

@@ -542,10 +542,10 @@ https://manuals.example/_doc/PROJECTAPPLICATIONNAME/PROJECTAPPLICATIONNAMEUserGu
             __builder.OpenComponent<galteVio.Shared.Pages.Common.Help>(0);
             // Body is passed as a plain string. Any markup or image path inside it is left for the
             // Help component to handle.
-            __builder.AddComponentParameter(1, "DocumentBody", (object?)((string)(Body)));
+            __builder.AddComponentParameter(1, "DocumentBody", Body);
             // Language can still be null here when the storage catalog or service was missing,
             // because no lookup ran in that case.
-            __builder.AddComponentParameter(2, "Language", (object?)((string)(Language)));
+            __builder.AddComponentParameter(2, "Language", Language);
             __builder.CloseComponent();
         }
     }

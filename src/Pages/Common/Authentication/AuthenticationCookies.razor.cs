@@ -66,12 +66,12 @@ namespace galteVio.Shared.Pages.Common.Authentication
                 var cookiename = field.GetValue(_appState.Catalog.LocalStorage)?.ToString();
                 if (!string.IsNullOrEmpty(cookiename))
                 {
-                    var resultCookie = await _platformStorage.GetAsync(cookiename.ToString());
+                    var resultCookie = await _platformStorage.GetAsync(cookiename);
                     if (resultCookie != null && string.IsNullOrEmpty(resultCookie.out_err) && !string.IsNullOrEmpty(resultCookie.out_value_str) && cookies != null && cookiename != null)
                     {
                         // The SQLite key is masked with six stars, so neither button can delete
                         // it.
-                        if (cookiename.ToString() == _appState.Catalog.LocalStorage.sqlitekey)
+                        if (cookiename == _appState.Catalog.LocalStorage.sqlitekey)
                         {
                             cookies.Add(cookiename, "******");
                         }

@@ -231,7 +231,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                     accordionBuilder.OpenElement(90, "div");
                     accordionBuilder.AddAttribute(91, "class", "d-flex flex-column gap-1");
                     accordionBuilder.OpenComponent<P11AccordionNative>(92);
-                    accordionBuilder.AddComponentParameter(93, "HeaderBackgroundVariant", (BackgroundVariant?)BackgroundVariant.Danger);
+                    accordionBuilder.AddComponentParameter(93, "HeaderBackgroundVariant", BackgroundVariant.Danger);
                     accordionBuilder.AddAttribute(94, "Title", (RenderFragment)(cookiesTitleBuilder =>
                     {
                         cookiesTitleBuilder.OpenElement(95, "span");
@@ -281,7 +281,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                     accordionBuilder.AddComponentParameter(118, "Text", _appState.T("Delete cloud/local account"));
                     accordionBuilder.AddComponentParameter(119, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick_DeleteAccount));
                     accordionBuilder.AddComponentParameter(120, "IsDisabled", _appState.StorageLocation == STORAGE_LOCATION.LOCAL);
-                    accordionBuilder.AddComponentParameter(121, "ButtonVariant", (ButtonVariant?)ButtonVariant.Danger);
+                    accordionBuilder.AddComponentParameter(121, "ButtonVariant", ButtonVariant.Danger);
                     accordionBuilder.CloseComponent();
                     accordionBuilder.CloseElement();
                     // Never shows a button. It exists only so the delete handlers can call
@@ -307,7 +307,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                 builder.OpenComponent<P11Button>(129);
                 builder.AddComponentParameter(130, "Text", _appState.T("Close"));
                 builder.AddComponentParameter(131, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCancel));
-                builder.AddComponentParameter(132, "ButtonVariant", (ButtonVariant?)ButtonVariant.Secondary);
+                builder.AddComponentParameter(132, "ButtonVariant", ButtonVariant.Secondary);
                 builder.AddComponentParameter(133, "CssClass", "flex-fill");
                 builder.CloseComponent();
                 builder.CloseElement();

@@ -20,6 +20,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Http.Connections.Client;
 using Microsoft.AspNetCore.SignalR.Client;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using p11.UI;
 using p11.UI.Services;
@@ -676,7 +677,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                     switch (_appState.StorageLocation)
                     {
                         case BlazorCore.Services.AppState.STORAGE_LOCATION.Local:
-                            var sqlite = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetService<ISqLiteBase>(ServiceProvider);
+                            var sqlite = ServiceProvider.GetService<ISqLiteBase>();
 
                             if (sqlite != null)
                             {
@@ -728,7 +729,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                     {
                         if (_appState.StorageLocation == BlazorCore.Services.AppState.STORAGE_LOCATION.Local_CloudOrFallbackToLocal && _platform.GetCurrPlatform() != PLATFORMS.Maui)
                         {
-                            var sqlite = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetService<ISqLiteBase>(ServiceProvider);
+                            var sqlite = ServiceProvider.GetService<ISqLiteBase>();
                             if (sqlite != null)
                             {
                                 await _appState.Log("[BLAZOR AuthenticationLogin.razor OnLoginClicked()] SqLite initialize: register=true , Useraccount(hash)=" + emailEncrypt);

@@ -208,7 +208,7 @@ public class Otp : ComponentBase, IDisposable
                 builder.AddComponentParameter(22, "Size", Size.Medium);
                 builder.AddComponentParameter(23, "AriaLabel", _appState.T("Ok"));
                 builder.AddComponentParameter(24, "Title", _appState.T("Ok"));
-                builder.AddComponentParameter(25, "ButtonVariant", (ButtonVariant?)ButtonVariant.Success);
+                builder.AddComponentParameter(25, "ButtonVariant", ButtonVariant.Success);
                 builder.CloseComponent();
                 builder.CloseElement();
                 builder.CloseElement();
@@ -272,13 +272,13 @@ public class Otp : ComponentBase, IDisposable
             // mode.
             builder.AddComponentParameter(56, "Text", _isPin ? _appState!.T("Cloud/Local") : _appState!.T("Local"));
             builder.AddComponentParameter(57, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ResetStorageLocation));
-            builder.AddComponentParameter(58, "ButtonVariant", (ButtonVariant?)ButtonVariant.Link);
+            builder.AddComponentParameter(58, "ButtonVariant", ButtonVariant.Link);
             builder.AddComponentParameter(59, "Size", Size.Small);
             builder.CloseComponent();
             builder.OpenComponent<P11Button>(61);
             builder.AddComponentParameter(62, "Text", _appState.T("Clear"));
             builder.AddComponentParameter(63, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ResetInternalState));
-            builder.AddComponentParameter(64, "ButtonVariant", (ButtonVariant?)ButtonVariant.Link);
+            builder.AddComponentParameter(64, "ButtonVariant", ButtonVariant.Link);
             builder.AddComponentParameter(65, "Size", Size.Small);
             builder.CloseComponent();
             builder.CloseElement();
@@ -386,7 +386,7 @@ public class Otp : ComponentBase, IDisposable
                 contentBuilder.OpenComponent<P11Button>(126);
                 contentBuilder.AddComponentParameter(127, "Text", _appState.T("Reset 2FA"));
                 contentBuilder.AddComponentParameter(128, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleRevoke2FA));
-                contentBuilder.AddComponentParameter(129, "ButtonVariant", (ButtonVariant?)ButtonVariant.Primary);
+                contentBuilder.AddComponentParameter(129, "ButtonVariant", ButtonVariant.Primary);
                 contentBuilder.CloseComponent();
             }));
             builder.CloseComponent();
