@@ -485,7 +485,7 @@ namespace galteVio.Shared.Pages.Common
                 {
                     string _text = Title ?? string.Empty;
                     _text = !string.IsNullOrWhiteSpace(_text)
-                        ? _text += ": " + (this.Text ?? string.Empty)
+                        ? _text + ": " + (this.Text ?? string.Empty)
                         : "";
 
                     if (!string.IsNullOrWhiteSpace(_text))

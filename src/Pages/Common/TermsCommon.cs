@@ -99,7 +99,7 @@ namespace galteVio.Shared.Pages.Common
                             // after ShowOkAsync completes, and the terms are filled in after that.
                             await _messageBoxService.ShowOkAsync(
                                 title: _appState?.T("Error") ?? "Error",
-                                message: _appState?.T(_globalState != null ? _globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!") + " " + slSelectedLanguage.out_err
+                                message: _appState?.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!") + " " + slSelectedLanguage.out_err
                             );
                         }
                         // The default applies in every case where no usable stored value was

@@ -541,7 +541,7 @@ public class
                                                 : "SaveJson>>AppParameter";
 
                                             await _messageBoxService.ShowOkAsync(_appState.T("Error"),
-                                                $"{_appState.T(_globalState != null ? _globalState is not null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
+                                                $"{_appState.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
                                         }
                                     }
                                     else
@@ -550,7 +550,7 @@ public class
                                             ? returnedScalarCloud.out_err
                                             : "SaveJson>>AppParameter";
                                         await _messageBoxService.ShowOkAsync(_appState.T("Error"),
-                                            $"{_appState.T(_globalState != null ? _globalState is not null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
+                                            $"{_appState.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
                                     }
                                 }
 
@@ -586,7 +586,7 @@ public class
                                                 : "SaveJson>>AppParameter";
 
                                             await _messageBoxService.ShowOkAsync(_appState.T("Error"),
-                                                $"{_appState.T(_globalState != null ? _globalState is not null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
+                                                $"{_appState.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
                                         }
                                     }
                                     else
@@ -595,7 +595,7 @@ public class
                                             ? returnedScalarLocal.out_err
                                             : "SaveJson>>AppParameter";
                                         await _messageBoxService.ShowOkAsync(_appState.T("Error"),
-                                            $"{_appState.T(_globalState != null ? _globalState is not null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
+                                            $"{_appState.T(_globalState != null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!")} {errorMessageSaveJson}");
                                     }
                                 }
 

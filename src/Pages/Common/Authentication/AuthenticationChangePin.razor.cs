@@ -232,7 +232,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                 // first 600. The form stays open.
                 isLoading = false;
                 //display error message
-                _errorMessage = _appState.T(_globalState is not null ? (_globalState is not null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!") : "We’re sorry, but an error occurred!") + " " + ex.Message.Substring(0, ex.Message.Length > 600 ? 600 : ex.Message.Length);
+                _errorMessage = _appState.T(_globalState is not null ? _globalState.ConfigGeneral.ErrorText : "We’re sorry, but an error occurred!") + " " + ex.Message.Substring(0, ex.Message.Length > 600 ? 600 : ex.Message.Length);
             }
 
         }

@@ -649,8 +649,7 @@ public class Otp : ComponentBase, IDisposable
             // reaches the host.
             if (PinValue == Pin)
             {
-                var fullCode = PinValue;
-                var numbersEntered = (Otp: fullCode, BackupCode: string.Empty, Email: string.Empty, Password: string.Empty);
+                var numbersEntered = (Otp: PinValue, BackupCode: string.Empty, Email: string.Empty, Password: string.Empty);
 
                 if (OnSecretEnteredAction is not null)
                     OnSecretEnteredAction(numbersEntered);
