@@ -413,13 +413,13 @@ namespace galteVio.Shared.Pages.Common
                                 {"@LastUpdateUnixTS", "0" },
                                 {"cmd_no_cloud", string.Empty }
                             };
-                            BlazorCore.Services.SqlClient.ScalarModel? resultscalar2 = await _dam.Save(arguments);
+                            BlazorCore.Services.SqlClient.ScalarModel? saveResult = await _dam.Save(arguments);
                             // A failed save shows a dialog but the loop goes on with the remaining
                             // rows.
-                            if (resultscalar2 != null && string.IsNullOrEmpty(resultscalar2.out_err) == false)
+                            if (saveResult != null && string.IsNullOrEmpty(saveResult.out_err) == false)
                             {
                                 // Falls Fehler auftauchen: unbedingt dies hier überprüfen!
-                                await _messageBoxService.ShowOkAsync(_appState.T("Error"), $"{_appState.T("An unexpected error has occurred. Description:")} {resultscalar2.out_err}");
+                                await _messageBoxService.ShowOkAsync(_appState.T("Error"), $"{_appState.T("An unexpected error has occurred. Description:")} {saveResult.out_err}");
                             }
                             // Memory aktualiseren
                             if (_appState.Catalog.DownloadApp.Any(x => x.Id == item.ParameterName))

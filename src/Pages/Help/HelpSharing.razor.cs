@@ -31,7 +31,7 @@ public partial class HelpSharing : ComponentBase
 	private IMessageBoxService _messageBoxService { get; set; } = default!;
 	
 	/// <summary>
-	/// This is a plain property, not a [Parameter]. Once it holds a non-blank value,
+	/// A parent may pass it. Once it holds a non-blank value,
 	/// OnParametersSetAsync keeps it and skips the whole lookup on every later parameter update.
 	/// </summary>
 	[Parameter] public string? Language { get; set; }
@@ -69,19 +69,19 @@ public partial class HelpSharing : ComponentBase
 			{
 				// Reads the stored language under the key that the catalog defines. The result
 				// reports failure through out_err rather than by throwing.
-				ScalarModel? rErgGetMain = await _platformStorage.GetAsync(_appState.Catalog.LocalStorage.language);
+				ScalarModel? storedLanguage = await _platformStorage.GetAsync(_appState.Catalog.LocalStorage.language);
 
 				// The stored value is accepted only when all three hold: a result came back, it
 				// carries no error text, and its value is non-empty.
-				if (rErgGetMain is not null && string.IsNullOrEmpty(rErgGetMain.out_err) && !string.IsNullOrEmpty(rErgGetMain.out_value_str))
+				if (storedLanguage is not null && string.IsNullOrEmpty(storedLanguage.out_err) && !string.IsNullOrEmpty(storedLanguage.out_value_str))
 				{
-					Language = rErgGetMain.out_value_str;
+					Language = storedLanguage.out_value_str;
 				}
 				else
 				{
 					// The message box appears only when out_err has text. A null result or an
 					// empty stored value falls through to the default silently.
-					if (rErgGetMain is not null && !string.IsNullOrEmpty(rErgGetMain.out_err))
+					if (storedLanguage is not null && !string.IsNullOrEmpty(storedLanguage.out_err))
 					{
 						// Both the title and the body are passed through T. Each has a built-in
 						// English fallback for when app state is null or the configured error text
@@ -89,7 +89,7 @@ public partial class HelpSharing : ComponentBase
 						// "<translated ErrorText> <out_err>".
 						await _messageBoxService.ShowOkAsync(_appState?.T("Error") ?? "Error",
 						                                     _appState?.T(_globalState is not null ? _globalState?.ConfigGeneral.ErrorText ?? "We’re sorry, but an error occurred!" : "We’re sorry, but an error occurred!") + " " +
-						                                     rErgGetMain.out_err);
+						                                     storedLanguage.out_err);
 					}
 
 					// Reached both after a storage error and when nothing usable is stored. The

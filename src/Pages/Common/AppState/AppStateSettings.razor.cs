@@ -328,7 +328,7 @@ public class
 
         // Only clones marked Changed trigger the prompt; the storage-mode clone was reset when
         // loaded, so its forced value does not count.
-        if (SettingsClone.Any(AbandonedMutexException => AbandonedMutexException.Changed))
+        if (SettingsClone.Any(x => x.Changed))
         {
             // Lets a render happen before the modal opens.
             await Task.Delay(30);

@@ -56,10 +56,10 @@ namespace galteVio.Shared.Pages.Common.Authentication
                 // when OauthTokenEnableDeleteButton is true.
                 cookies?.Add(_appState.Catalog.LocalStorage.oauth_token, OauthTokenEnableDeleteButton ? "*****" : "******");
             }
-            var storageTypeCookieName = await _platformStorage.GetAsync(_appState.Catalog.LocalStorage.storagelocation);
-            if (storageTypeCookieName != null && string.IsNullOrEmpty(storageTypeCookieName.out_err) && !string.IsNullOrEmpty(storageTypeCookieName.out_value_str))
+            var storageLocation = await _platformStorage.GetAsync(_appState.Catalog.LocalStorage.storagelocation);
+            if (storageLocation != null && string.IsNullOrEmpty(storageLocation.out_err) && !string.IsNullOrEmpty(storageLocation.out_value_str))
             {
-                cookies?.Add(_appState.Catalog.LocalStorage.storagelocation, storageTypeCookieName.out_value_str);
+                cookies?.Add(_appState.Catalog.LocalStorage.storagelocation, storageLocation.out_value_str);
             }
             foreach (var field in _fields)
             {

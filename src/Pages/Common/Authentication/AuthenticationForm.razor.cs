@@ -43,7 +43,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
         /// Hidden logout instance inside the GDPR accordion, used by all delete handlers. It is set
         /// only by the reference capture, so it is null until that content has rendered.
         /// </summary>
-        private AuthenticationLogout logoutComponent;
+        private AuthenticationLogout _hiddenLogoutComponent;
         private bool ChangePasswordVisible = false;
         private bool ChangePinVisible = false;
 
@@ -51,7 +51,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
         private System.Collections.Generic.Dictionary<string, string> cookies;
         /// <summary>
         /// Visible logout instance in the action section. The cookie-deletion panel's OnLogout uses
-        /// it. Unlike logoutComponent, it passes the idp cookie name and navigates to "/".
+        /// it. Unlike _hiddenLogoutComponent, it passes the idp cookie name and navigates to "/".
         /// </summary>
         private AuthenticationLogout _logoutComponent;
 
@@ -289,7 +289,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                     accordionBuilder.OpenComponent<AuthenticationLogout>(123);
                     accordionBuilder.AddComponentParameter(124, "IsButtonHidden", true);
                     accordionBuilder.AddComponentParameter(125, "UseNativeFeatures", _appState.IsNativeApp ?? false);
-                    accordionBuilder.AddComponentReferenceCapture(126, value => logoutComponent = (AuthenticationLogout)value);
+                    accordionBuilder.AddComponentReferenceCapture(126, value => _hiddenLogoutComponent = (AuthenticationLogout)value);
                     accordionBuilder.CloseComponent();
                 }));
                 gdprBuilder.CloseComponent();
@@ -385,14 +385,14 @@ namespace galteVio.Shared.Pages.Common.Authentication
                         );
                     }
 
-                    // logoutComponent is the hidden logout instance rendered inside the GDPR
+                    // _hiddenLogoutComponent is the hidden logout instance rendered inside the GDPR
                     // accordion. It is captured only after that accordion content has rendered. If
                     // the reference is still null, the data is deleted but no logout happens.
-                    if (logoutComponent != null)
+                    if (_hiddenLogoutComponent != null)
                     {
                         await Task.Delay(30);
                         await _appState.Log("TriggerLogoutAsync", BlazorCore.Services.AppState.AppLogLevel.Info);
-                        await logoutComponent.TriggerLogoutAsync();
+                        await _hiddenLogoutComponent.TriggerLogoutAsync();
                     }
                     break;
                 case MessageBoxResult.No:
@@ -466,7 +466,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                             // The storage location is switched to CLOUD even when ClearAllData
                             // reported an error. The switch happens only inside this branch, so
                             // without a logout reference the location is not changed.
-                            if (logoutComponent != null)
+                            if (_hiddenLogoutComponent != null)
                             {
                                 await Task.Delay(30);
                                 // Platform storage is written first, then the in-memory state is
@@ -476,7 +476,7 @@ namespace galteVio.Shared.Pages.Common.Authentication
                                 _appState.UpdateStorageLocation(STORAGE_LOCATION.CLOUD);
                                 await Task.Delay(30);
                                 await _appState.Log("TriggerLogoutAsync", BlazorCore.Services.AppState.AppLogLevel.Info);
-                                await logoutComponent.TriggerLogoutAsync();
+                                await _hiddenLogoutComponent.TriggerLogoutAsync();
                             }
                             break;
                         case MessageBoxResult.No:
@@ -553,11 +553,11 @@ namespace galteVio.Shared.Pages.Common.Authentication
                             // box and this warning.
                             if ((resultDeleteDB != null) && (resultDeleteDB.out_value_bool == true))
                             {
-                                if (logoutComponent != null)
+                                if (_hiddenLogoutComponent != null)
                                 {
                                     await Task.Delay(30);
                                     await _appState.Log("TriggerLogoutAsync", BlazorCore.Services.AppState.AppLogLevel.Info);
-                                    await logoutComponent.TriggerLogoutAsync();
+                                    await _hiddenLogoutComponent.TriggerLogoutAsync();
                                 }
                             }
                             else
@@ -662,11 +662,11 @@ namespace galteVio.Shared.Pages.Common.Authentication
                         }
                         // As in the other handlers, the logout still runs after a cloud error has
                         // been shown.
-                        if (logoutComponent != null)
+                        if (_hiddenLogoutComponent != null)
                         {
                             await Task.Delay(30);
                             await _appState.Log("TriggerLogoutAsync", BlazorCore.Services.AppState.AppLogLevel.Info);
-                            await logoutComponent.TriggerLogoutAsync();
+                            await _hiddenLogoutComponent.TriggerLogoutAsync();
                         }
                     }
                     else

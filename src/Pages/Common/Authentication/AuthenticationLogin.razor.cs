@@ -509,7 +509,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                     OtpParametersModel otpParameters = new OtpParametersModel();
 
                     string emailEncrypt = Login.Account;
-                    string stateData = string.Empty;
+                    string storedPin = string.Empty;
                     string pinListEncrypt = string.Empty;
 
                     otpParameters.Account = Login.Account;
@@ -558,7 +558,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                                 forceLogout = true;
                             }
                             await _appState.Log($"[BLAZOR AuthenticationLogin.razor OnLoginClicked()] pinid: {resultPinVal.pinId}, pinname: {resultPinVal.PinName}, forceLogout: {forceLogout}, enabled2FA: true");
-                            stateData = resultPinVal.PinObj;
+                            storedPin = resultPinVal.PinObj;
                             enabled2FA = true;
                         } 
                         else
@@ -584,7 +584,7 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                     if (enabled2FA && Login.Register == false)
                     {
                         this.StateHasChanged();
-                        (string otpUserInput, string backupCode, string, string) result = await _messageBoxService.ShowAsync<Otp.Otp, (string, string, string, string)>(new { EmailHash = Login.Account, PasswordHash = Login.Password, FocusDelayMilliseconds = 150, Pin = stateData }, string.IsNullOrEmpty(stateData) ? _appState.T("OTP Code") : _appState.T("PIN"), CssClassModalContent = "tpc-form-bg-01", false);
+                        (string otpUserInput, string backupCode, string, string) result = await _messageBoxService.ShowAsync<Otp.Otp, (string, string, string, string)>(new { EmailHash = Login.Account, PasswordHash = Login.Password, FocusDelayMilliseconds = 150, Pin = storedPin }, string.IsNullOrEmpty(storedPin) ? _appState.T("OTP Code") : _appState.T("PIN"), CssClassModalContent = "tpc-form-bg-01", false);
 
                         if (result.otpUserInput != null)
                         {
@@ -655,11 +655,11 @@ public class AuthenticationLogin: ComponentBase, IAsyncDisposable
                         }
                     }
 
-                    string defaultSetting = _appState.GenerateUniqueId(); //unixts
+                    string newUnixTS = _appState.GenerateUniqueId();
                     var db_para = new Dictionary<string, string>
                     {
                         { "@Case_", "Register>>AuthUsers" },
-                        { "@UnixTS", Login.Register ? defaultSetting : string.Empty },
+                        { "@UnixTS", Login.Register ? newUnixTS : string.Empty },
                         { "@EmailHash", Login.Account },
                         { "@PasswordHash", Login.Password },
                         { "@Int__Registration",  Login.Register ? "1" : "0" },
