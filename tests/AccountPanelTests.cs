@@ -72,7 +72,7 @@ public class AccountPanelTests
         other.Find("input:not([type=file])").Input("jojo");
         other.FindAll("button").Single(b => b.TextContent.Contains("Save")).Click();
 
-        other.WaitForAssertion(() => Assert.Contains(((ToastService)ctx.Services.GetRequiredService<IToastService>()).Toasts, t => t.Message.Contains("already in use")));
+        other.WaitForAssertion(() => Assert.Contains(ctx.Services.GetRequiredService<IToastService>().Toasts, t => t.Message.Contains("already in use")));
         other.WaitForAssertion(() => Assert.Equal("", other.Find("input:not([type=file])").GetAttribute("value") ?? ""));
         Assert.Single(cloud.Rows("AuthUsersExtend"));
 
@@ -101,7 +101,7 @@ public class AccountPanelTests
         foreach (var (input, value) in inputs.Zip(["lea", old, @new, repeat])) input.Input(value);
         page.FindAll("button").Single(b => b.TextContent == "Save").Click();
 
-        var toasts = (ToastService)ctx.Services.GetRequiredService<IToastService>();
+        var toasts = ctx.Services.GetRequiredService<IToastService>();
         page.WaitForAssertion(() => Assert.Contains(message, string.Join(" ", toasts.Toasts.Select(t => t.Message).Append(page.Markup))));
         Assert.Equal(message == "changed successfully", ctx.JSInterop.Invocations.Any(i => i.Identifier == "JaltetorModalJs.submitLogoutForm"));
         if (idp == "tpc") Assert.True(StoreCommands.PasswordMatches(cloud.Rows("AuthUsers").Single(), validAfter));

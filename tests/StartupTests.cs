@@ -12,7 +12,7 @@ public class StartupTests
     internal static IRenderedComponent<Routes> Boot(AppTestContext ctx)
     {
         var routes = ctx.Render<Routes>();
-        routes.WaitForAssertion(() => Assert.Equal(APP_LOADING_STATUS.READY, ctx.Services.GetRequiredService<IAppStateBase>().AppLoadingStatus), TimeSpan.FromSeconds(10));
+        routes.WaitForAssertion(() => Assert.Equal(APP_LOADING_STATUS.READY, ctx.Services.GetRequiredService<IAppStateBase>().AppLoadingStatus));
         return routes;
     }
 
@@ -24,7 +24,7 @@ public class StartupTests
         Assert.Equal("galteVio", routes.Find(".tpc-landing-container h1").TextContent);
         Assert.NotNull(routes.Find(".tpc-landing-container .spinner-border"));
 
-        routes.WaitForAssertion(() => Assert.Equal("Blazor-Cross Host", routes.Find("h1").TextContent), TimeSpan.FromSeconds(10));
+        routes.WaitForAssertion(() => Assert.Equal("Blazor-Cross Host", routes.Find("h1").TextContent));
     }
 
     [Fact]
@@ -83,7 +83,7 @@ public class StartupTests
         ctx.Storage["oauth_token"] = token;
         var routes = ctx.Render<Routes>();
 
-        routes.WaitForAssertion(() => Assert.Equal("Cloud token is invalid", routes.Find(".modal-title").TextContent), TimeSpan.FromSeconds(10));
+        routes.WaitForAssertion(() => Assert.Equal("Cloud token is invalid", routes.Find(".modal-title").TextContent));
         routes.FindAll(".modal-footer button").Single(b => b.TextContent == "Local").Click();
 
         // Polled: no render follows the write, so a wait for the next render would not see it.

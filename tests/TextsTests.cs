@@ -90,8 +90,8 @@ public class TextsTests
         await using var ctx = new AppTestContext();
         ctx.Storage["language"] = "AR";
         var routes = ctx.Render<Routes>();
-        var about = ctx.Services.GetRequiredService<BlazorCore.Services.AppState.IAppStateBase>();
-        routes.WaitForAssertion(() => routes.FindAll("button").First(b => b.TextContent.Trim() == about.T("About")).Click(), TimeSpan.FromSeconds(10));
+        var appState = ctx.Services.GetRequiredService<IAppStateBase>();
+        routes.WaitForAssertion(() => routes.FindAll("button").First(b => b.TextContent.Trim() == appState.T("About")).Click());
 
         routes.WaitForAssertion(() => Assert.Equal(2, routes.FindAll(".modal .card[lang=ar] .card-body li").Select(li => li.Closest(".card")).Distinct().Count()));
         var modal = routes.Find(".modal");

@@ -33,9 +33,9 @@ public static class AuthEndpoints
             return await SignInAsync(context, result, form["account"].ToString());
         }).DisableAntiforgery();
 
-        const string provider = "/login/{idp:regex(^(microsoft|google|apple)$)}";
-        app.MapGet(provider, (string idp) => ProviderPage(idp, ""));
-        app.MapPost(provider, async (HttpContext context, CloudStore cloud, string idp) =>
+        const string providerRoute = "/login/{idp:regex(^(microsoft|google|apple)$)}";
+        app.MapGet(providerRoute, (string idp) => ProviderPage(idp, ""));
+        app.MapPost(providerRoute, async (HttpContext context, CloudStore cloud, string idp) =>
         {
             var user = (await context.Request.ReadFormAsync())["user"].ToString().Trim();
             var result = await cloud.Execute("SignInExternal>>AuthUsers", new Dictionary<string, string?> { ["@IdP"] = idp, ["@IdPUser"] = user });
